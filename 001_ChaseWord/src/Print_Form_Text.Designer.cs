@@ -1,0 +1,988 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+namespace ChaseWord;
+
+public partial class Print_Form :Form
+{
+  private void InitializeComponent()
+  {
+    ComponentResourceManager resources = new ComponentResourceManager(typeof (Print_Form));
+    this.panelEx1 = new Panel();
+    this.btn_Exit = new Button();
+    this.btn_Print = new Button();
+    this.btn_Prv = new Button();
+    this.btn_PageSet = new Button();
+    this.label1 = new Label();
+    this.gb_Font = new GroupBox();
+    this.btn_Txt_Sec_Color = new Button();
+    this.btn_Txt_Sec = new Button();
+    this.cmb_Summary_05_Aligment = new ComboBox();
+    this.btn_Summary_05_Color = new Button();
+    this.cmb_Summary_04_Aligment = new ComboBox();
+    this.btn_Summary_05_Font = new Button();
+    this.btn_BoldItalic = new Button();
+    this.btn_Bold = new Button();
+    this.btn_Italic = new Button();
+    this.btn_Menu_Lever_6_Font = new Button();
+    this.btn_Menu_Lever_5_Font = new Button();
+    this.btn_Menu_Lever_4_Font = new Button();
+    this.btn_Menu_Lever_3_Font = new Button();
+    this.btn_Menu_Lever_2_Font = new Button();
+    this.btn_Menu_Lever_1_Font = new Button();
+    this.btn_Menu_Title_Font = new Button();
+    this.cb_Prn_BookFlag_B = new CheckBox();
+    this.cb_Prn_UserFlag_B = new CheckBox();
+    this.cb_Prn_UserFlag_A = new CheckBox();
+    this.cmb_Summary_03_Aligment = new ComboBox();
+    this.btn_Summary_03_Color = new Button();
+    this.btn_Summary_03_Font = new Button();
+    this.cmb_Summary_02_Aligment = new ComboBox();
+    this.btn_Summary_02_Color = new Button();
+    this.btn_Summary_02_Font = new Button();
+    this.cmb_Summary_01_Aligment = new ComboBox();
+    this.cb_Memo_Middle = new CheckBox();
+    this.cb_Text_Middle = new CheckBox();
+    this.cb_Level6_Middle = new CheckBox();
+    this.cb_Level5_Middle = new CheckBox();
+    this.cb_Level4_Middle = new CheckBox();
+    this.cb_Level3_Middle = new CheckBox();
+    this.cb_Level2_Middle = new CheckBox();
+    this.cb_Level1_Middle = new CheckBox();
+    this.cb_Title_Middle = new CheckBox();
+    this.btn_MemoColor = new Button();
+    this.btn_Memo = new Button();
+    this.btn_BookColor = new Button();
+    this.btn_Book = new Button();
+    this.btn_UserColor = new Button();
+    this.btn_User = new Button();
+    this.btn_Summary_04_Color = new Button();
+    this.btn_Summary_04_Font = new Button();
+    this.btn_Summary_01_Color = new Button();
+    this.btn_Summary_01_Font = new Button();
+    this.btn_Txt_Color = new Button();
+    this.btn_Txt = new Button();
+    this.btn_Lever_6_Color = new Button();
+    this.btn_Lever_6 = new Button();
+    this.btn_Lever_5_Color = new Button();
+    this.btn_Lever_5 = new Button();
+    this.btn_Lever_4_Color = new Button();
+    this.btn_Lever_4 = new Button();
+    this.btn_Lever_3_Color = new Button();
+    this.btn_Lever_3 = new Button();
+    this.btn_Lever_2_Color = new Button();
+    this.btn_Lever_2 = new Button();
+    this.btn_Lever_1_Color = new Button();
+    this.btn_Lever_1 = new Button();
+    this.btn_TitleColor = new Button();
+    this.btn_Title = new Button();
+    this.gb_PrnSet = new GroupBox();
+    this.pb_PrintPageNumber_B = new Panel();
+    this.rb_PageNumber_Header = new RadioButton();
+    this.rb_PageNumber_Footer = new RadioButton();
+    this.pb_PrintPageNumber_A = new Panel();
+    this.rb_PageNumber_Right = new RadioButton();
+    this.rb_PageNumber_Right_Odd = new RadioButton();
+    this.rb_PageNumber_Center = new RadioButton();
+    this.rb_PageNumber_Right_Even = new RadioButton();
+    this.rb_PageNumber_Left = new RadioButton();
+    this.cmb_New_Page_Lever = new ComboBox();
+    this.btn_PageNumberColor = new Button();
+    this.btn_PageNumber_Font = new Button();
+    this.cb_PrintNewPage = new CheckBox();
+    this.cb_AddFirstTitle_Header = new CheckBox();
+    this.cb_Footer_Line = new CheckBox();
+    this.cb_Header_Line = new CheckBox();
+    this.txt_PageLastInfo = new TextBox();
+    this.txt_PageFirstInfo = new TextBox();
+    this.label3 = new Label();
+    this.label2 = new Label();
+    this.cb_PrintPageInfo = new CheckBox();
+    this.cb_MenuFontColor = new CheckBox();
+    this.cb_MenuNumFont = new CheckBox();
+    this.txt_MenuFlag = new TextBox();
+    this.txt_MenuList_String = new TextBox();
+    this.label5 = new Label();
+    this.label4 = new Label();
+    this.rb_Menu_Double = new RadioButton();
+    this.rb_Menu_Single = new RadioButton();
+    this.cb_PrintList = new CheckBox();
+    this.gb_MemoSet = new GroupBox();
+    this.rb_MemoCurr = new RadioButton();
+    this.rb_MemoLast = new RadioButton();
+    this.rb_MemoInText = new RadioButton();
+    this.rb_NoMemo = new RadioButton();
+    this.txt_Memo = new TextBox();
+    this.label7 = new Label();
+    this.cmb_Memo = new ComboBox();
+    this.label6 = new Label();
+    this.gb_Line = new GroupBox();
+    this.cb_ClearLine = new CheckBox();
+    this.cmb_WordSpcae = new ComboBox();
+    this.label11 = new Label();
+    this.cmb_PrnLine = new ComboBox();
+    this.label10 = new Label();
+    this.gb_ImgSet = new GroupBox();
+    this.rb_PrnImg_Left = new RadioButton();
+    this.rb_PrnImg_Middle = new RadioButton();
+    this.rb_NoPrnImg = new RadioButton();
+    this.psd = new PageSetupDialog();
+    this.pDocument = new PrintDocument();
+    this.pd = new PrintDialog();
+    this.printPreview = new PrintPreviewControl();
+    this.panel1 = new Panel();
+    this.gb_MenuSet = new GroupBox();
+    this.panelEx1.SuspendLayout();
+    this.gb_Font.SuspendLayout();
+    this.gb_PrnSet.SuspendLayout();
+    this.pb_PrintPageNumber_B.SuspendLayout();
+    this.pb_PrintPageNumber_A.SuspendLayout();
+    this.gb_MemoSet.SuspendLayout();
+    this.gb_Line.SuspendLayout();
+    this.gb_ImgSet.SuspendLayout();
+    this.panel1.SuspendLayout();
+    this.gb_MenuSet.SuspendLayout();
+    this.SuspendLayout();
+    resources.ApplyResources((object) this.panelEx1, "panelEx1");
+    this.panelEx1.BackColor = Color.Transparent;
+    this.panelEx1.BorderStyle = BorderStyle.Fixed3D;
+    this.panelEx1.Controls.Add((Control) this.btn_Exit);
+    this.panelEx1.Controls.Add((Control) this.btn_Print);
+    this.panelEx1.Controls.Add((Control) this.btn_Prv);
+    this.panelEx1.Controls.Add((Control) this.btn_PageSet);
+    this.panelEx1.Name = "panelEx1";
+    resources.ApplyResources((object) this.btn_Exit, "btn_Exit");
+    this.btn_Exit.Name = "btn_Exit";
+    this.btn_Exit.UseVisualStyleBackColor = true;
+    resources.ApplyResources((object) this.btn_Print, "btn_Print");
+    this.btn_Print.Name = "btn_Print";
+    this.btn_Print.UseVisualStyleBackColor = true;
+    this.btn_Print.Click += new EventHandler(this.Btn_Print_Click);
+    resources.ApplyResources((object) this.btn_Prv, "btn_Prv");
+    this.btn_Prv.Name = "btn_Prv";
+    this.btn_Prv.UseVisualStyleBackColor = true;
+    this.btn_Prv.Click += new EventHandler(this.Btn_Prv_Click);
+    resources.ApplyResources((object) this.btn_PageSet, "btn_PageSet");
+    this.btn_PageSet.Name = "btn_PageSet";
+    this.btn_PageSet.UseVisualStyleBackColor = true;
+    this.btn_PageSet.Click += new EventHandler(this.Btn_PageSet_Click);
+    resources.ApplyResources((object) this.label1, "label1");
+    this.label1.BackColor = Color.Transparent;
+    this.label1.ForeColor = Color.Blue;
+    this.label1.Name = "label1";
+    resources.ApplyResources((object) this.gb_Font, "gb_Font");
+    this.gb_Font.BackColor = Color.Transparent;
+    this.gb_Font.Controls.Add((Control) this.btn_Txt_Sec_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Txt_Sec);
+    this.gb_Font.Controls.Add((Control) this.cmb_Summary_05_Aligment);
+    this.gb_Font.Controls.Add((Control) this.btn_Summary_05_Color);
+    this.gb_Font.Controls.Add((Control) this.cmb_Summary_04_Aligment);
+    this.gb_Font.Controls.Add((Control) this.btn_Summary_05_Font);
+    this.gb_Font.Controls.Add((Control) this.btn_BoldItalic);
+    this.gb_Font.Controls.Add((Control) this.btn_Bold);
+    this.gb_Font.Controls.Add((Control) this.btn_Italic);
+    this.gb_Font.Controls.Add((Control) this.btn_Menu_Lever_6_Font);
+    this.gb_Font.Controls.Add((Control) this.btn_Menu_Lever_5_Font);
+    this.gb_Font.Controls.Add((Control) this.btn_Menu_Lever_4_Font);
+    this.gb_Font.Controls.Add((Control) this.btn_Menu_Lever_3_Font);
+    this.gb_Font.Controls.Add((Control) this.btn_Menu_Lever_2_Font);
+    this.gb_Font.Controls.Add((Control) this.btn_Menu_Lever_1_Font);
+    this.gb_Font.Controls.Add((Control) this.btn_Menu_Title_Font);
+    this.gb_Font.Controls.Add((Control) this.cb_Prn_BookFlag_B);
+    this.gb_Font.Controls.Add((Control) this.cb_Prn_UserFlag_B);
+    this.gb_Font.Controls.Add((Control) this.cb_Prn_UserFlag_A);
+    this.gb_Font.Controls.Add((Control) this.cmb_Summary_03_Aligment);
+    this.gb_Font.Controls.Add((Control) this.btn_Summary_03_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Summary_03_Font);
+    this.gb_Font.Controls.Add((Control) this.cmb_Summary_02_Aligment);
+    this.gb_Font.Controls.Add((Control) this.btn_Summary_02_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Summary_02_Font);
+    this.gb_Font.Controls.Add((Control) this.cmb_Summary_01_Aligment);
+    this.gb_Font.Controls.Add((Control) this.cb_Memo_Middle);
+    this.gb_Font.Controls.Add((Control) this.cb_Text_Middle);
+    this.gb_Font.Controls.Add((Control) this.cb_Level6_Middle);
+    this.gb_Font.Controls.Add((Control) this.cb_Level5_Middle);
+    this.gb_Font.Controls.Add((Control) this.cb_Level4_Middle);
+    this.gb_Font.Controls.Add((Control) this.cb_Level3_Middle);
+    this.gb_Font.Controls.Add((Control) this.cb_Level2_Middle);
+    this.gb_Font.Controls.Add((Control) this.cb_Level1_Middle);
+    this.gb_Font.Controls.Add((Control) this.cb_Title_Middle);
+    this.gb_Font.Controls.Add((Control) this.btn_MemoColor);
+    this.gb_Font.Controls.Add((Control) this.btn_Memo);
+    this.gb_Font.Controls.Add((Control) this.btn_BookColor);
+    this.gb_Font.Controls.Add((Control) this.btn_Book);
+    this.gb_Font.Controls.Add((Control) this.btn_UserColor);
+    this.gb_Font.Controls.Add((Control) this.btn_User);
+    this.gb_Font.Controls.Add((Control) this.btn_Summary_04_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Summary_04_Font);
+    this.gb_Font.Controls.Add((Control) this.btn_Summary_01_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Summary_01_Font);
+    this.gb_Font.Controls.Add((Control) this.btn_Txt_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Txt);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_6_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_6);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_5_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_5);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_4_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_4);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_3_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_3);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_2_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_2);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_1_Color);
+    this.gb_Font.Controls.Add((Control) this.btn_Lever_1);
+    this.gb_Font.Controls.Add((Control) this.btn_TitleColor);
+    this.gb_Font.Controls.Add((Control) this.btn_Title);
+    this.gb_Font.ForeColor = Color.FromArgb(192, 0, 0);
+    this.gb_Font.Name = "gb_Font";
+    this.gb_Font.TabStop = false;
+    resources.ApplyResources((object) this.btn_Txt_Sec_Color, "btn_Txt_Sec_Color");
+    this.btn_Txt_Sec_Color.ForeColor = Color.Black;
+    this.btn_Txt_Sec_Color.Name = "btn_Txt_Sec_Color";
+    this.btn_Txt_Sec_Color.UseVisualStyleBackColor = true;
+    this.btn_Txt_Sec_Color.Click += new EventHandler(this.Btn_Txt_Sec_Color_Click);
+    resources.ApplyResources((object) this.btn_Txt_Sec, "btn_Txt_Sec");
+    this.btn_Txt_Sec.ForeColor = Color.Black;
+    this.btn_Txt_Sec.Name = "btn_Txt_Sec";
+    this.btn_Txt_Sec.UseVisualStyleBackColor = true;
+    this.btn_Txt_Sec.Click += new EventHandler(this.Btn_Txt_Sec_Click);
+    resources.ApplyResources((object) this.cmb_Summary_05_Aligment, "cmb_Summary_05_Aligment");
+    this.cmb_Summary_05_Aligment.DropDownStyle = ComboBoxStyle.DropDownList;
+    this.cmb_Summary_05_Aligment.FormattingEnabled = true;
+    this.cmb_Summary_05_Aligment.Items.AddRange(new object[3]
+    {
+      resources.GetString("cmb_Summary_05_Aligment.Items"),
+      resources.GetString("cmb_Summary_05_Aligment.Items1"),
+      resources.GetString("cmb_Summary_05_Aligment.Items2")
+    });
+    this.cmb_Summary_05_Aligment.Name = "cmb_Summary_05_Aligment";
+    this.cmb_Summary_05_Aligment.SelectedIndexChanged += new EventHandler(this.Cmb_Summary_05_Aligment_SelectedIndexChanged);
+    resources.ApplyResources((object) this.btn_Summary_05_Color, "btn_Summary_05_Color");
+    this.btn_Summary_05_Color.ForeColor = Color.Black;
+    this.btn_Summary_05_Color.Name = "btn_Summary_05_Color";
+    this.btn_Summary_05_Color.UseVisualStyleBackColor = true;
+    this.btn_Summary_05_Color.Click += new EventHandler(this.Btn_Summary_05_Color_Click);
+    resources.ApplyResources((object) this.cmb_Summary_04_Aligment, "cmb_Summary_04_Aligment");
+    this.cmb_Summary_04_Aligment.DropDownStyle = ComboBoxStyle.DropDownList;
+    this.cmb_Summary_04_Aligment.FormattingEnabled = true;
+    this.cmb_Summary_04_Aligment.Items.AddRange(new object[3]
+    {
+      resources.GetString("cmb_Summary_04_Aligment.Items"),
+      resources.GetString("cmb_Summary_04_Aligment.Items1"),
+      resources.GetString("cmb_Summary_04_Aligment.Items2")
+    });
+    this.cmb_Summary_04_Aligment.Name = "cmb_Summary_04_Aligment";
+    this.cmb_Summary_04_Aligment.SelectedIndexChanged += new EventHandler(this.Cmb_Summary_04_Aligment_SelectedIndexChanged);
+    resources.ApplyResources((object) this.btn_Summary_05_Font, "btn_Summary_05_Font");
+    this.btn_Summary_05_Font.ForeColor = Color.Black;
+    this.btn_Summary_05_Font.Name = "btn_Summary_05_Font";
+    this.btn_Summary_05_Font.UseVisualStyleBackColor = true;
+    this.btn_Summary_05_Font.Click += new EventHandler(this.Btn_Summary_05_Font_Click);
+    resources.ApplyResources((object) this.btn_BoldItalic, "btn_BoldItalic");
+    this.btn_BoldItalic.ForeColor = Color.Black;
+    this.btn_BoldItalic.Name = "btn_BoldItalic";
+    this.btn_BoldItalic.UseVisualStyleBackColor = true;
+    this.btn_BoldItalic.Click += new EventHandler(this.Btn_BoldItalic_Click);
+    resources.ApplyResources((object) this.btn_Bold, "btn_Bold");
+    this.btn_Bold.ForeColor = Color.Black;
+    this.btn_Bold.Name = "btn_Bold";
+    this.btn_Bold.UseVisualStyleBackColor = true;
+    this.btn_Bold.Click += new EventHandler(this.Btn_Bold_Click);
+    resources.ApplyResources((object) this.btn_Italic, "btn_Italic");
+    this.btn_Italic.ForeColor = Color.Black;
+    this.btn_Italic.Name = "btn_Italic";
+    this.btn_Italic.UseVisualStyleBackColor = true;
+    this.btn_Italic.Click += new EventHandler(this.Btn_Italic_Click);
+    resources.ApplyResources((object) this.btn_Menu_Lever_6_Font, "btn_Menu_Lever_6_Font");
+    this.btn_Menu_Lever_6_Font.ForeColor = Color.Black;
+    this.btn_Menu_Lever_6_Font.Name = "btn_Menu_Lever_6_Font";
+    this.btn_Menu_Lever_6_Font.UseVisualStyleBackColor = true;
+    this.btn_Menu_Lever_6_Font.Click += new EventHandler(this.Btn_Menu_Lever_6_Font_Click);
+    resources.ApplyResources((object) this.btn_Menu_Lever_5_Font, "btn_Menu_Lever_5_Font");
+    this.btn_Menu_Lever_5_Font.ForeColor = Color.Black;
+    this.btn_Menu_Lever_5_Font.Name = "btn_Menu_Lever_5_Font";
+    this.btn_Menu_Lever_5_Font.UseVisualStyleBackColor = true;
+    this.btn_Menu_Lever_5_Font.Click += new EventHandler(this.Btn_Menu_Lever_5_Font_Click);
+    resources.ApplyResources((object) this.btn_Menu_Lever_4_Font, "btn_Menu_Lever_4_Font");
+    this.btn_Menu_Lever_4_Font.ForeColor = Color.Black;
+    this.btn_Menu_Lever_4_Font.Name = "btn_Menu_Lever_4_Font";
+    this.btn_Menu_Lever_4_Font.UseVisualStyleBackColor = true;
+    this.btn_Menu_Lever_4_Font.Click += new EventHandler(this.Btn_Menu_Lever_4_Font_Click);
+    resources.ApplyResources((object) this.btn_Menu_Lever_3_Font, "btn_Menu_Lever_3_Font");
+    this.btn_Menu_Lever_3_Font.ForeColor = Color.Black;
+    this.btn_Menu_Lever_3_Font.Name = "btn_Menu_Lever_3_Font";
+    this.btn_Menu_Lever_3_Font.UseVisualStyleBackColor = true;
+    this.btn_Menu_Lever_3_Font.Click += new EventHandler(this.Btn_Menu_Lever_3_Font_Click);
+    resources.ApplyResources((object) this.btn_Menu_Lever_2_Font, "btn_Menu_Lever_2_Font");
+    this.btn_Menu_Lever_2_Font.ForeColor = Color.Black;
+    this.btn_Menu_Lever_2_Font.Name = "btn_Menu_Lever_2_Font";
+    this.btn_Menu_Lever_2_Font.UseVisualStyleBackColor = true;
+    this.btn_Menu_Lever_2_Font.Click += new EventHandler(this.Btn_Menu_Lever_2_Font_Click);
+    resources.ApplyResources((object) this.btn_Menu_Lever_1_Font, "btn_Menu_Lever_1_Font");
+    this.btn_Menu_Lever_1_Font.ForeColor = Color.Black;
+    this.btn_Menu_Lever_1_Font.Name = "btn_Menu_Lever_1_Font";
+    this.btn_Menu_Lever_1_Font.UseVisualStyleBackColor = true;
+    this.btn_Menu_Lever_1_Font.Click += new EventHandler(this.Btn_Menu_Lever_1_Font_Click);
+    resources.ApplyResources((object) this.btn_Menu_Title_Font, "btn_Menu_Title_Font");
+    this.btn_Menu_Title_Font.ForeColor = Color.Black;
+    this.btn_Menu_Title_Font.Name = "btn_Menu_Title_Font";
+    this.btn_Menu_Title_Font.UseVisualStyleBackColor = true;
+    this.btn_Menu_Title_Font.Click += new EventHandler(this.Btn_Menu_Title_Font_Click);
+    resources.ApplyResources((object) this.cb_Prn_BookFlag_B, "cb_Prn_BookFlag_B");
+    this.cb_Prn_BookFlag_B.ForeColor = Color.Blue;
+    this.cb_Prn_BookFlag_B.Name = "cb_Prn_BookFlag_B";
+    this.cb_Prn_BookFlag_B.UseVisualStyleBackColor = true;
+    this.cb_Prn_BookFlag_B.Click += new EventHandler(this.Cb_Prn_BookFlag_B_Click);
+    resources.ApplyResources((object) this.cb_Prn_UserFlag_B, "cb_Prn_UserFlag_B");
+    this.cb_Prn_UserFlag_B.ForeColor = Color.Blue;
+    this.cb_Prn_UserFlag_B.Name = "cb_Prn_UserFlag_B";
+    this.cb_Prn_UserFlag_B.UseVisualStyleBackColor = true;
+    this.cb_Prn_UserFlag_B.Click += new EventHandler(this.Cb_Prn_UserFlag_B_Click);
+    resources.ApplyResources((object) this.cb_Prn_UserFlag_A, "cb_Prn_UserFlag_A");
+    this.cb_Prn_UserFlag_A.ForeColor = Color.Blue;
+    this.cb_Prn_UserFlag_A.Name = "cb_Prn_UserFlag_A";
+    this.cb_Prn_UserFlag_A.UseVisualStyleBackColor = true;
+    this.cb_Prn_UserFlag_A.Click += new EventHandler(this.Cb_Prn_UserFlag_A_Click);
+    resources.ApplyResources((object) this.cmb_Summary_03_Aligment, "cmb_Summary_03_Aligment");
+    this.cmb_Summary_03_Aligment.DropDownStyle = ComboBoxStyle.DropDownList;
+    this.cmb_Summary_03_Aligment.FormattingEnabled = true;
+    this.cmb_Summary_03_Aligment.Items.AddRange(new object[3]
+    {
+      resources.GetString("cmb_Summary_03_Aligment.Items"),
+      resources.GetString("cmb_Summary_03_Aligment.Items1"),
+      resources.GetString("cmb_Summary_03_Aligment.Items2")
+    });
+    this.cmb_Summary_03_Aligment.Name = "cmb_Summary_03_Aligment";
+    this.cmb_Summary_03_Aligment.SelectedIndexChanged += new EventHandler(this.Cmb_Summary_03_Aligment_SelectedIndexChanged);
+    resources.ApplyResources((object) this.btn_Summary_03_Color, "btn_Summary_03_Color");
+    this.btn_Summary_03_Color.ForeColor = Color.Black;
+    this.btn_Summary_03_Color.Name = "btn_Summary_03_Color";
+    this.btn_Summary_03_Color.UseVisualStyleBackColor = true;
+    this.btn_Summary_03_Color.Click += new EventHandler(this.Btn_Summary_03_Color_Click);
+    resources.ApplyResources((object) this.btn_Summary_03_Font, "btn_Summary_03_Font");
+    this.btn_Summary_03_Font.ForeColor = Color.Black;
+    this.btn_Summary_03_Font.Name = "btn_Summary_03_Font";
+    this.btn_Summary_03_Font.UseVisualStyleBackColor = true;
+    this.btn_Summary_03_Font.Click += new EventHandler(this.Btn_Summary_03_Font_Click);
+    resources.ApplyResources((object) this.cmb_Summary_02_Aligment, "cmb_Summary_02_Aligment");
+    this.cmb_Summary_02_Aligment.DropDownStyle = ComboBoxStyle.DropDownList;
+    this.cmb_Summary_02_Aligment.FormattingEnabled = true;
+    this.cmb_Summary_02_Aligment.Items.AddRange(new object[3]
+    {
+      resources.GetString("cmb_Summary_02_Aligment.Items"),
+      resources.GetString("cmb_Summary_02_Aligment.Items1"),
+      resources.GetString("cmb_Summary_02_Aligment.Items2")
+    });
+    this.cmb_Summary_02_Aligment.Name = "cmb_Summary_02_Aligment";
+    this.cmb_Summary_02_Aligment.SelectedIndexChanged += new EventHandler(this.Cmb_Summary_02_Aligment_SelectedIndexChanged);
+    resources.ApplyResources((object) this.btn_Summary_02_Color, "btn_Summary_02_Color");
+    this.btn_Summary_02_Color.ForeColor = Color.Black;
+    this.btn_Summary_02_Color.Name = "btn_Summary_02_Color";
+    this.btn_Summary_02_Color.UseVisualStyleBackColor = true;
+    this.btn_Summary_02_Color.Click += new EventHandler(this.Btn_Summary_02_Color_Click);
+    resources.ApplyResources((object) this.btn_Summary_02_Font, "btn_Summary_02_Font");
+    this.btn_Summary_02_Font.ForeColor = Color.Black;
+    this.btn_Summary_02_Font.Name = "btn_Summary_02_Font";
+    this.btn_Summary_02_Font.UseVisualStyleBackColor = true;
+    this.btn_Summary_02_Font.Click += new EventHandler(this.Btn_Summary_02_Font_Click);
+    resources.ApplyResources((object) this.cmb_Summary_01_Aligment, "cmb_Summary_01_Aligment");
+    this.cmb_Summary_01_Aligment.DropDownStyle = ComboBoxStyle.DropDownList;
+    this.cmb_Summary_01_Aligment.FormattingEnabled = true;
+    this.cmb_Summary_01_Aligment.Items.AddRange(new object[3]
+    {
+      resources.GetString("cmb_Summary_01_Aligment.Items"),
+      resources.GetString("cmb_Summary_01_Aligment.Items1"),
+      resources.GetString("cmb_Summary_01_Aligment.Items2")
+    });
+    this.cmb_Summary_01_Aligment.Name = "cmb_Summary_01_Aligment";
+    this.cmb_Summary_01_Aligment.SelectedIndexChanged += new EventHandler(this.Cmb_Summary_01_Aligment_SelectedIndexChanged);
+    resources.ApplyResources((object) this.cb_Memo_Middle, "cb_Memo_Middle");
+    this.cb_Memo_Middle.ForeColor = Color.Blue;
+    this.cb_Memo_Middle.Name = "cb_Memo_Middle";
+    this.cb_Memo_Middle.UseVisualStyleBackColor = true;
+    this.cb_Memo_Middle.Click += new EventHandler(this.Cb_Memo_Middle_Click);
+    resources.ApplyResources((object) this.cb_Text_Middle, "cb_Text_Middle");
+    this.cb_Text_Middle.ForeColor = Color.Blue;
+    this.cb_Text_Middle.Name = "cb_Text_Middle";
+    this.cb_Text_Middle.UseVisualStyleBackColor = true;
+    this.cb_Text_Middle.Click += new EventHandler(this.Cb_Text_Middle_Click);
+    resources.ApplyResources((object) this.cb_Level6_Middle, "cb_Level6_Middle");
+    this.cb_Level6_Middle.ForeColor = Color.Blue;
+    this.cb_Level6_Middle.Name = "cb_Level6_Middle";
+    this.cb_Level6_Middle.UseVisualStyleBackColor = true;
+    this.cb_Level6_Middle.Click += new EventHandler(this.Cb_Level6_Middle_Click);
+    resources.ApplyResources((object) this.cb_Level5_Middle, "cb_Level5_Middle");
+    this.cb_Level5_Middle.ForeColor = Color.Blue;
+    this.cb_Level5_Middle.Name = "cb_Level5_Middle";
+    this.cb_Level5_Middle.UseVisualStyleBackColor = true;
+    this.cb_Level5_Middle.Click += new EventHandler(this.Cb_Level5_Middle_Click);
+    resources.ApplyResources((object) this.cb_Level4_Middle, "cb_Level4_Middle");
+    this.cb_Level4_Middle.ForeColor = Color.Blue;
+    this.cb_Level4_Middle.Name = "cb_Level4_Middle";
+    this.cb_Level4_Middle.UseVisualStyleBackColor = true;
+    this.cb_Level4_Middle.Click += new EventHandler(this.Cb_Level4_Middle_Click);
+    resources.ApplyResources((object) this.cb_Level3_Middle, "cb_Level3_Middle");
+    this.cb_Level3_Middle.ForeColor = Color.Blue;
+    this.cb_Level3_Middle.Name = "cb_Level3_Middle";
+    this.cb_Level3_Middle.UseVisualStyleBackColor = true;
+    this.cb_Level3_Middle.Click += new EventHandler(this.Cb_Level3_Middle_Click);
+    resources.ApplyResources((object) this.cb_Level2_Middle, "cb_Level2_Middle");
+    this.cb_Level2_Middle.ForeColor = Color.Blue;
+    this.cb_Level2_Middle.Name = "cb_Level2_Middle";
+    this.cb_Level2_Middle.UseVisualStyleBackColor = true;
+    this.cb_Level2_Middle.Click += new EventHandler(this.Cb_Level2_Middle_Click);
+    resources.ApplyResources((object) this.cb_Level1_Middle, "cb_Level1_Middle");
+    this.cb_Level1_Middle.ForeColor = Color.Blue;
+    this.cb_Level1_Middle.Name = "cb_Level1_Middle";
+    this.cb_Level1_Middle.UseVisualStyleBackColor = true;
+    this.cb_Level1_Middle.Click += new EventHandler(this.Cb_Level1_Middle_Click);
+    resources.ApplyResources((object) this.cb_Title_Middle, "cb_Title_Middle");
+    this.cb_Title_Middle.ForeColor = Color.Blue;
+    this.cb_Title_Middle.Name = "cb_Title_Middle";
+    this.cb_Title_Middle.UseVisualStyleBackColor = true;
+    this.cb_Title_Middle.Click += new EventHandler(this.Cb_Title_Middle_Click);
+    resources.ApplyResources((object) this.btn_MemoColor, "btn_MemoColor");
+    this.btn_MemoColor.ForeColor = Color.Black;
+    this.btn_MemoColor.Name = "btn_MemoColor";
+    this.btn_MemoColor.UseVisualStyleBackColor = true;
+    this.btn_MemoColor.Click += new EventHandler(this.Btn_MemoColor_Click);
+    resources.ApplyResources((object) this.btn_Memo, "btn_Memo");
+    this.btn_Memo.ForeColor = Color.Black;
+    this.btn_Memo.Name = "btn_Memo";
+    this.btn_Memo.UseVisualStyleBackColor = true;
+    this.btn_Memo.Click += new EventHandler(this.Btn_Memo_Click);
+    resources.ApplyResources((object) this.btn_BookColor, "btn_BookColor");
+    this.btn_BookColor.ForeColor = Color.Black;
+    this.btn_BookColor.Name = "btn_BookColor";
+    this.btn_BookColor.UseVisualStyleBackColor = true;
+    this.btn_BookColor.Click += new EventHandler(this.Btn_BookColor_Click);
+    resources.ApplyResources((object) this.btn_Book, "btn_Book");
+    this.btn_Book.ForeColor = Color.Black;
+    this.btn_Book.Name = "btn_Book";
+    this.btn_Book.UseVisualStyleBackColor = true;
+    this.btn_Book.Click += new EventHandler(this.Btn_Book_Click);
+    resources.ApplyResources((object) this.btn_UserColor, "btn_UserColor");
+    this.btn_UserColor.ForeColor = Color.Black;
+    this.btn_UserColor.Name = "btn_UserColor";
+    this.btn_UserColor.UseVisualStyleBackColor = true;
+    this.btn_UserColor.Click += new EventHandler(this.Btn_UserColor_Click);
+    resources.ApplyResources((object) this.btn_User, "btn_User");
+    this.btn_User.ForeColor = Color.Black;
+    this.btn_User.Name = "btn_User";
+    this.btn_User.UseVisualStyleBackColor = true;
+    this.btn_User.Click += new EventHandler(this.Btn_User_Click);
+    resources.ApplyResources((object) this.btn_Summary_04_Color, "btn_Summary_04_Color");
+    this.btn_Summary_04_Color.ForeColor = Color.Black;
+    this.btn_Summary_04_Color.Name = "btn_Summary_04_Color";
+    this.btn_Summary_04_Color.UseVisualStyleBackColor = true;
+    this.btn_Summary_04_Color.Click += new EventHandler(this.Btn_Summary_04_Color_Click);
+    resources.ApplyResources((object) this.btn_Summary_04_Font, "btn_Summary_04_Font");
+    this.btn_Summary_04_Font.ForeColor = Color.Black;
+    this.btn_Summary_04_Font.Name = "btn_Summary_04_Font";
+    this.btn_Summary_04_Font.UseVisualStyleBackColor = true;
+    this.btn_Summary_04_Font.Click += new EventHandler(this.Btn_Summary_04_Font_Click);
+    resources.ApplyResources((object) this.btn_Summary_01_Color, "btn_Summary_01_Color");
+    this.btn_Summary_01_Color.ForeColor = Color.Black;
+    this.btn_Summary_01_Color.Name = "btn_Summary_01_Color";
+    this.btn_Summary_01_Color.UseVisualStyleBackColor = true;
+    this.btn_Summary_01_Color.Click += new EventHandler(this.Btn_Summary_01_Color_Click);
+    resources.ApplyResources((object) this.btn_Summary_01_Font, "btn_Summary_01_Font");
+    this.btn_Summary_01_Font.ForeColor = Color.Black;
+    this.btn_Summary_01_Font.Name = "btn_Summary_01_Font";
+    this.btn_Summary_01_Font.UseVisualStyleBackColor = true;
+    this.btn_Summary_01_Font.Click += new EventHandler(this.Btn_Summary_01_Click);
+    resources.ApplyResources((object) this.btn_Txt_Color, "btn_Txt_Color");
+    this.btn_Txt_Color.ForeColor = Color.Black;
+    this.btn_Txt_Color.Name = "btn_Txt_Color";
+    this.btn_Txt_Color.UseVisualStyleBackColor = true;
+    this.btn_Txt_Color.Click += new EventHandler(this.Btn_Txt_Color_Click);
+    resources.ApplyResources((object) this.btn_Txt, "btn_Txt");
+    this.btn_Txt.ForeColor = Color.Black;
+    this.btn_Txt.Name = "btn_Txt";
+    this.btn_Txt.UseVisualStyleBackColor = true;
+    this.btn_Txt.Click += new EventHandler(this.Btn_Txt_Click);
+    resources.ApplyResources((object) this.btn_Lever_6_Color, "btn_Lever_6_Color");
+    this.btn_Lever_6_Color.ForeColor = Color.Black;
+    this.btn_Lever_6_Color.Name = "btn_Lever_6_Color";
+    this.btn_Lever_6_Color.UseVisualStyleBackColor = true;
+    this.btn_Lever_6_Color.Click += new EventHandler(this.Btn_Lever_6_Color_Click);
+    resources.ApplyResources((object) this.btn_Lever_6, "btn_Lever_6");
+    this.btn_Lever_6.ForeColor = Color.Black;
+    this.btn_Lever_6.Name = "btn_Lever_6";
+    this.btn_Lever_6.UseVisualStyleBackColor = true;
+    this.btn_Lever_6.Click += new EventHandler(this.Btn_Lever_6_Click);
+    resources.ApplyResources((object) this.btn_Lever_5_Color, "btn_Lever_5_Color");
+    this.btn_Lever_5_Color.ForeColor = Color.Black;
+    this.btn_Lever_5_Color.Name = "btn_Lever_5_Color";
+    this.btn_Lever_5_Color.UseVisualStyleBackColor = true;
+    this.btn_Lever_5_Color.Click += new EventHandler(this.Btn_Lever_5_Color_Click);
+    resources.ApplyResources((object) this.btn_Lever_5, "btn_Lever_5");
+    this.btn_Lever_5.ForeColor = Color.Black;
+    this.btn_Lever_5.Name = "btn_Lever_5";
+    this.btn_Lever_5.UseVisualStyleBackColor = true;
+    this.btn_Lever_5.Click += new EventHandler(this.Btn_Lever_5_Click);
+    resources.ApplyResources((object) this.btn_Lever_4_Color, "btn_Lever_4_Color");
+    this.btn_Lever_4_Color.ForeColor = Color.Black;
+    this.btn_Lever_4_Color.Name = "btn_Lever_4_Color";
+    this.btn_Lever_4_Color.UseVisualStyleBackColor = true;
+    this.btn_Lever_4_Color.Click += new EventHandler(this.Btn_Lever_4_Color_Click);
+    resources.ApplyResources((object) this.btn_Lever_4, "btn_Lever_4");
+    this.btn_Lever_4.ForeColor = Color.Black;
+    this.btn_Lever_4.Name = "btn_Lever_4";
+    this.btn_Lever_4.UseVisualStyleBackColor = true;
+    this.btn_Lever_4.Click += new EventHandler(this.Btn_Lever_4_Click);
+    resources.ApplyResources((object) this.btn_Lever_3_Color, "btn_Lever_3_Color");
+    this.btn_Lever_3_Color.ForeColor = Color.Black;
+    this.btn_Lever_3_Color.Name = "btn_Lever_3_Color";
+    this.btn_Lever_3_Color.UseVisualStyleBackColor = true;
+    this.btn_Lever_3_Color.Click += new EventHandler(this.Btn_Lever_3_Color_Click);
+    resources.ApplyResources((object) this.btn_Lever_3, "btn_Lever_3");
+    this.btn_Lever_3.ForeColor = Color.Black;
+    this.btn_Lever_3.Name = "btn_Lever_3";
+    this.btn_Lever_3.UseVisualStyleBackColor = true;
+    this.btn_Lever_3.Click += new EventHandler(this.Btn_Lever_3_Click);
+    resources.ApplyResources((object) this.btn_Lever_2_Color, "btn_Lever_2_Color");
+    this.btn_Lever_2_Color.ForeColor = Color.Black;
+    this.btn_Lever_2_Color.Name = "btn_Lever_2_Color";
+    this.btn_Lever_2_Color.UseVisualStyleBackColor = true;
+    this.btn_Lever_2_Color.Click += new EventHandler(this.Btn_Lever_2_Color_Click);
+    resources.ApplyResources((object) this.btn_Lever_2, "btn_Lever_2");
+    this.btn_Lever_2.ForeColor = Color.Black;
+    this.btn_Lever_2.Name = "btn_Lever_2";
+    this.btn_Lever_2.UseVisualStyleBackColor = true;
+    this.btn_Lever_2.Click += new EventHandler(this.Btn_Lever_2_Click);
+    resources.ApplyResources((object) this.btn_Lever_1_Color, "btn_Lever_1_Color");
+    this.btn_Lever_1_Color.ForeColor = Color.Black;
+    this.btn_Lever_1_Color.Name = "btn_Lever_1_Color";
+    this.btn_Lever_1_Color.UseVisualStyleBackColor = true;
+    this.btn_Lever_1_Color.Click += new EventHandler(this.Btn_Lever_1_Color_Click);
+    resources.ApplyResources((object) this.btn_Lever_1, "btn_Lever_1");
+    this.btn_Lever_1.ForeColor = Color.Black;
+    this.btn_Lever_1.Name = "btn_Lever_1";
+    this.btn_Lever_1.UseVisualStyleBackColor = true;
+    this.btn_Lever_1.Click += new EventHandler(this.Btn_Lever_1_Click);
+    resources.ApplyResources((object) this.btn_TitleColor, "btn_TitleColor");
+    this.btn_TitleColor.ForeColor = Color.Black;
+    this.btn_TitleColor.Name = "btn_TitleColor";
+    this.btn_TitleColor.UseVisualStyleBackColor = true;
+    this.btn_TitleColor.Click += new EventHandler(this.Btn_TitleColor_Click);
+    resources.ApplyResources((object) this.btn_Title, "btn_Title");
+    this.btn_Title.ForeColor = Color.Black;
+    this.btn_Title.Name = "btn_Title";
+    this.btn_Title.UseVisualStyleBackColor = true;
+    this.btn_Title.Click += new EventHandler(this.Btn_Title_Click);
+    resources.ApplyResources((object) this.gb_PrnSet, "gb_PrnSet");
+    this.gb_PrnSet.BackColor = Color.Transparent;
+    this.gb_PrnSet.Controls.Add((Control) this.pb_PrintPageNumber_B);
+    this.gb_PrnSet.Controls.Add((Control) this.pb_PrintPageNumber_A);
+    this.gb_PrnSet.Controls.Add((Control) this.cmb_New_Page_Lever);
+    this.gb_PrnSet.Controls.Add((Control) this.btn_PageNumberColor);
+    this.gb_PrnSet.Controls.Add((Control) this.btn_PageNumber_Font);
+    this.gb_PrnSet.Controls.Add((Control) this.cb_PrintNewPage);
+    this.gb_PrnSet.Controls.Add((Control) this.cb_AddFirstTitle_Header);
+    this.gb_PrnSet.Controls.Add((Control) this.cb_Footer_Line);
+    this.gb_PrnSet.Controls.Add((Control) this.cb_Header_Line);
+    this.gb_PrnSet.Controls.Add((Control) this.txt_PageLastInfo);
+    this.gb_PrnSet.Controls.Add((Control) this.txt_PageFirstInfo);
+    this.gb_PrnSet.Controls.Add((Control) this.label3);
+    this.gb_PrnSet.Controls.Add((Control) this.label2);
+    this.gb_PrnSet.Controls.Add((Control) this.cb_PrintPageInfo);
+    this.gb_PrnSet.FlatStyle = FlatStyle.Flat;
+    this.gb_PrnSet.ForeColor = Color.FromArgb(192, 0, 0);
+    this.gb_PrnSet.Name = "gb_PrnSet";
+    this.gb_PrnSet.TabStop = false;
+    resources.ApplyResources((object) this.pb_PrintPageNumber_B, "pb_PrintPageNumber_B");
+    this.pb_PrintPageNumber_B.Controls.Add((Control) this.rb_PageNumber_Header);
+    this.pb_PrintPageNumber_B.Controls.Add((Control) this.rb_PageNumber_Footer);
+    this.pb_PrintPageNumber_B.Name = "pb_PrintPageNumber_B";
+    resources.ApplyResources((object) this.rb_PageNumber_Header, "rb_PageNumber_Header");
+    this.rb_PageNumber_Header.ForeColor = Color.Blue;
+    this.rb_PageNumber_Header.Name = "rb_PageNumber_Header";
+    this.rb_PageNumber_Header.TabStop = true;
+    this.rb_PageNumber_Header.UseVisualStyleBackColor = true;
+    this.rb_PageNumber_Header.Click += new EventHandler(this.Rb_PageNumber_Header_Click);
+    resources.ApplyResources((object) this.rb_PageNumber_Footer, "rb_PageNumber_Footer");
+    this.rb_PageNumber_Footer.ForeColor = Color.Blue;
+    this.rb_PageNumber_Footer.Name = "rb_PageNumber_Footer";
+    this.rb_PageNumber_Footer.TabStop = true;
+    this.rb_PageNumber_Footer.UseVisualStyleBackColor = true;
+    this.rb_PageNumber_Footer.Click += new EventHandler(this.Rb_PageNumber_Footer_Click);
+    resources.ApplyResources((object) this.pb_PrintPageNumber_A, "pb_PrintPageNumber_A");
+    this.pb_PrintPageNumber_A.Controls.Add((Control) this.rb_PageNumber_Right);
+    this.pb_PrintPageNumber_A.Controls.Add((Control) this.rb_PageNumber_Right_Odd);
+    this.pb_PrintPageNumber_A.Controls.Add((Control) this.rb_PageNumber_Center);
+    this.pb_PrintPageNumber_A.Controls.Add((Control) this.rb_PageNumber_Right_Even);
+    this.pb_PrintPageNumber_A.Controls.Add((Control) this.rb_PageNumber_Left);
+    this.pb_PrintPageNumber_A.Name = "pb_PrintPageNumber_A";
+    resources.ApplyResources((object) this.rb_PageNumber_Right, "rb_PageNumber_Right");
+    this.rb_PageNumber_Right.ForeColor = Color.Blue;
+    this.rb_PageNumber_Right.Name = "rb_PageNumber_Right";
+    this.rb_PageNumber_Right.TabStop = true;
+    this.rb_PageNumber_Right.UseVisualStyleBackColor = true;
+    this.rb_PageNumber_Right.Click += new EventHandler(this.Rb_PageNumber_Right_Click);
+    resources.ApplyResources((object) this.rb_PageNumber_Right_Odd, "rb_PageNumber_Right_Odd");
+    this.rb_PageNumber_Right_Odd.ForeColor = Color.Blue;
+    this.rb_PageNumber_Right_Odd.Name = "rb_PageNumber_Right_Odd";
+    this.rb_PageNumber_Right_Odd.TabStop = true;
+    this.rb_PageNumber_Right_Odd.UseVisualStyleBackColor = true;
+    this.rb_PageNumber_Right_Odd.Click += new EventHandler(this.Rb_PageNumber_Right_Odd_Click);
+    resources.ApplyResources((object) this.rb_PageNumber_Center, "rb_PageNumber_Center");
+    this.rb_PageNumber_Center.ForeColor = Color.Blue;
+    this.rb_PageNumber_Center.Name = "rb_PageNumber_Center";
+    this.rb_PageNumber_Center.TabStop = true;
+    this.rb_PageNumber_Center.UseVisualStyleBackColor = true;
+    this.rb_PageNumber_Center.Click += new EventHandler(this.Rb_PageNumber_Center_Click);
+    resources.ApplyResources((object) this.rb_PageNumber_Right_Even, "rb_PageNumber_Right_Even");
+    this.rb_PageNumber_Right_Even.ForeColor = Color.Blue;
+    this.rb_PageNumber_Right_Even.Name = "rb_PageNumber_Right_Even";
+    this.rb_PageNumber_Right_Even.TabStop = true;
+    this.rb_PageNumber_Right_Even.UseVisualStyleBackColor = true;
+    this.rb_PageNumber_Right_Even.Click += new EventHandler(this.Rb_PageNumber_Right_Even_Click);
+    resources.ApplyResources((object) this.rb_PageNumber_Left, "rb_PageNumber_Left");
+    this.rb_PageNumber_Left.ForeColor = Color.Blue;
+    this.rb_PageNumber_Left.Name = "rb_PageNumber_Left";
+    this.rb_PageNumber_Left.TabStop = true;
+    this.rb_PageNumber_Left.UseVisualStyleBackColor = true;
+    this.rb_PageNumber_Left.Click += new EventHandler(this.Rb_PageNumber_Left_Click);
+    resources.ApplyResources((object) this.cmb_New_Page_Lever, "cmb_New_Page_Lever");
+    this.cmb_New_Page_Lever.DropDownStyle = ComboBoxStyle.DropDownList;
+    this.cmb_New_Page_Lever.FormattingEnabled = true;
+    this.cmb_New_Page_Lever.Items.AddRange(new object[6]
+    {
+      resources.GetString("cmb_New_Page_Lever.Items"),
+      resources.GetString("cmb_New_Page_Lever.Items1"),
+      resources.GetString("cmb_New_Page_Lever.Items2"),
+      resources.GetString("cmb_New_Page_Lever.Items3"),
+      resources.GetString("cmb_New_Page_Lever.Items4"),
+      resources.GetString("cmb_New_Page_Lever.Items5")
+    });
+    this.cmb_New_Page_Lever.Name = "cmb_New_Page_Lever";
+    this.cmb_New_Page_Lever.SelectedIndexChanged += new EventHandler(this.Cmb_New_Page_Lever_SelectedIndexChanged);
+    resources.ApplyResources((object) this.btn_PageNumberColor, "btn_PageNumberColor");
+    this.btn_PageNumberColor.ForeColor = Color.Black;
+    this.btn_PageNumberColor.Name = "btn_PageNumberColor";
+    this.btn_PageNumberColor.UseVisualStyleBackColor = true;
+    this.btn_PageNumberColor.Click += new EventHandler(this.Btn_PageNumberColor_Click);
+    resources.ApplyResources((object) this.btn_PageNumber_Font, "btn_PageNumber_Font");
+    this.btn_PageNumber_Font.ForeColor = Color.Black;
+    this.btn_PageNumber_Font.Name = "btn_PageNumber_Font";
+    this.btn_PageNumber_Font.UseVisualStyleBackColor = true;
+    this.btn_PageNumber_Font.Click += new EventHandler(this.Btn_PageNumber_Font_Click);
+    resources.ApplyResources((object) this.cb_PrintNewPage, "cb_PrintNewPage");
+    this.cb_PrintNewPage.ForeColor = Color.Blue;
+    this.cb_PrintNewPage.Name = "cb_PrintNewPage";
+    this.cb_PrintNewPage.UseVisualStyleBackColor = true;
+    this.cb_PrintNewPage.Click += new EventHandler(this.Cb_PrintNewPage_Click);
+    resources.ApplyResources((object) this.cb_AddFirstTitle_Header, "cb_AddFirstTitle_Header");
+    this.cb_AddFirstTitle_Header.ForeColor = Color.Blue;
+    this.cb_AddFirstTitle_Header.Name = "cb_AddFirstTitle_Header";
+    this.cb_AddFirstTitle_Header.UseVisualStyleBackColor = true;
+    this.cb_AddFirstTitle_Header.Click += new EventHandler(this.Cb_AddFirstTitle_Header_Click);
+    resources.ApplyResources((object) this.cb_Footer_Line, "cb_Footer_Line");
+    this.cb_Footer_Line.ForeColor = Color.Blue;
+    this.cb_Footer_Line.Name = "cb_Footer_Line";
+    this.cb_Footer_Line.UseVisualStyleBackColor = true;
+    this.cb_Footer_Line.Click += new EventHandler(this.Cb_Footer_Line_Click);
+    resources.ApplyResources((object) this.cb_Header_Line, "cb_Header_Line");
+    this.cb_Header_Line.ForeColor = Color.Blue;
+    this.cb_Header_Line.Name = "cb_Header_Line";
+    this.cb_Header_Line.UseVisualStyleBackColor = true;
+    this.cb_Header_Line.Click += new EventHandler(this.Cb_Header_Line_Click);
+    resources.ApplyResources((object) this.txt_PageLastInfo, "txt_PageLastInfo");
+    this.txt_PageLastInfo.Name = "txt_PageLastInfo";
+    this.txt_PageLastInfo.TextChanged += new EventHandler(this.Txt_PageLastInfo_TextChanged);
+    resources.ApplyResources((object) this.txt_PageFirstInfo, "txt_PageFirstInfo");
+    this.txt_PageFirstInfo.Name = "txt_PageFirstInfo";
+    this.txt_PageFirstInfo.TextChanged += new EventHandler(this.Txt_PageFirstInfo_TextChanged);
+    resources.ApplyResources((object) this.label3, "label3");
+    this.label3.ForeColor = Color.Blue;
+    this.label3.Name = "label3";
+    resources.ApplyResources((object) this.label2, "label2");
+    this.label2.ForeColor = Color.Blue;
+    this.label2.Name = "label2";
+    resources.ApplyResources((object) this.cb_PrintPageInfo, "cb_PrintPageInfo");
+    this.cb_PrintPageInfo.ForeColor = Color.Blue;
+    this.cb_PrintPageInfo.Name = "cb_PrintPageInfo";
+    this.cb_PrintPageInfo.UseVisualStyleBackColor = true;
+    this.cb_PrintPageInfo.Click += new EventHandler(this.Cb_PrintPageInfo_Click);
+    resources.ApplyResources((object) this.cb_MenuFontColor, "cb_MenuFontColor");
+    this.cb_MenuFontColor.ForeColor = Color.Blue;
+    this.cb_MenuFontColor.Name = "cb_MenuFontColor";
+    this.cb_MenuFontColor.UseVisualStyleBackColor = true;
+    this.cb_MenuFontColor.Click += new EventHandler(this.Cb_MenuFontColor_Click);
+    resources.ApplyResources((object) this.cb_MenuNumFont, "cb_MenuNumFont");
+    this.cb_MenuNumFont.ForeColor = Color.Blue;
+    this.cb_MenuNumFont.Name = "cb_MenuNumFont";
+    this.cb_MenuNumFont.UseVisualStyleBackColor = true;
+    this.cb_MenuNumFont.Click += new EventHandler(this.Cb_MenuNumFont_Click);
+    resources.ApplyResources((object) this.txt_MenuFlag, "txt_MenuFlag");
+    this.txt_MenuFlag.Name = "txt_MenuFlag";
+    this.txt_MenuFlag.MouseClick += new MouseEventHandler(this.Txt_MenuFlag_MouseClick);
+    this.txt_MenuFlag.TextChanged += new EventHandler(this.Txt_MenuFlag_TextChanged);
+    this.txt_MenuFlag.Enter += new EventHandler(this.Txt_MenuFlag_Enter);
+    this.txt_MenuFlag.Leave += new EventHandler(this.Txt_MenuFlag_Leave);
+    resources.ApplyResources((object) this.txt_MenuList_String, "txt_MenuList_String");
+    this.txt_MenuList_String.Name = "txt_MenuList_String";
+    this.txt_MenuList_String.TextChanged += new EventHandler(this.Txt_MenuList_String_TextChanged);
+    resources.ApplyResources((object) this.label5, "label5");
+    this.label5.ForeColor = Color.Blue;
+    this.label5.Name = "label5";
+    resources.ApplyResources((object) this.label4, "label4");
+    this.label4.ForeColor = Color.Blue;
+    this.label4.Name = "label4";
+    resources.ApplyResources((object) this.rb_Menu_Double, "rb_Menu_Double");
+    this.rb_Menu_Double.ForeColor = Color.Blue;
+    this.rb_Menu_Double.Name = "rb_Menu_Double";
+    this.rb_Menu_Double.TabStop = true;
+    this.rb_Menu_Double.UseVisualStyleBackColor = true;
+    this.rb_Menu_Double.Click += new EventHandler(this.Rb_Menu_Single_Click);
+    resources.ApplyResources((object) this.rb_Menu_Single, "rb_Menu_Single");
+    this.rb_Menu_Single.ForeColor = Color.Blue;
+    this.rb_Menu_Single.Name = "rb_Menu_Single";
+    this.rb_Menu_Single.TabStop = true;
+    this.rb_Menu_Single.UseVisualStyleBackColor = true;
+    this.rb_Menu_Single.Click += new EventHandler(this.Rb_Menu_Single_Click);
+    resources.ApplyResources((object) this.cb_PrintList, "cb_PrintList");
+    this.cb_PrintList.ForeColor = Color.Blue;
+    this.cb_PrintList.Name = "cb_PrintList";
+    this.cb_PrintList.UseVisualStyleBackColor = true;
+    this.cb_PrintList.Click += new EventHandler(this.Cb_PrintList_Click);
+    resources.ApplyResources((object) this.gb_MemoSet, "gb_MemoSet");
+    this.gb_MemoSet.BackColor = Color.Transparent;
+    this.gb_MemoSet.Controls.Add((Control) this.rb_MemoCurr);
+    this.gb_MemoSet.Controls.Add((Control) this.rb_MemoLast);
+    this.gb_MemoSet.Controls.Add((Control) this.rb_MemoInText);
+    this.gb_MemoSet.Controls.Add((Control) this.rb_NoMemo);
+    this.gb_MemoSet.Controls.Add((Control) this.txt_Memo);
+    this.gb_MemoSet.Controls.Add((Control) this.label7);
+    this.gb_MemoSet.Controls.Add((Control) this.cmb_Memo);
+    this.gb_MemoSet.Controls.Add((Control) this.label6);
+    this.gb_MemoSet.ForeColor = Color.FromArgb(192, 0, 0);
+    this.gb_MemoSet.Name = "gb_MemoSet";
+    this.gb_MemoSet.TabStop = false;
+    resources.ApplyResources((object) this.rb_MemoCurr, "rb_MemoCurr");
+    this.rb_MemoCurr.ForeColor = Color.Blue;
+    this.rb_MemoCurr.Name = "rb_MemoCurr";
+    this.rb_MemoCurr.TabStop = true;
+    this.rb_MemoCurr.UseVisualStyleBackColor = true;
+    this.rb_MemoCurr.Click += new EventHandler(this.Rb_NoMemo_Click);
+    resources.ApplyResources((object) this.rb_MemoLast, "rb_MemoLast");
+    this.rb_MemoLast.ForeColor = Color.Blue;
+    this.rb_MemoLast.Name = "rb_MemoLast";
+    this.rb_MemoLast.TabStop = true;
+    this.rb_MemoLast.UseVisualStyleBackColor = true;
+    this.rb_MemoLast.Click += new EventHandler(this.Rb_NoMemo_Click);
+    resources.ApplyResources((object) this.rb_MemoInText, "rb_MemoInText");
+    this.rb_MemoInText.ForeColor = Color.Blue;
+    this.rb_MemoInText.Name = "rb_MemoInText";
+    this.rb_MemoInText.TabStop = true;
+    this.rb_MemoInText.UseVisualStyleBackColor = true;
+    this.rb_MemoInText.Click += new EventHandler(this.Rb_NoMemo_Click);
+    resources.ApplyResources((object) this.rb_NoMemo, "rb_NoMemo");
+    this.rb_NoMemo.ForeColor = Color.Blue;
+    this.rb_NoMemo.Name = "rb_NoMemo";
+    this.rb_NoMemo.TabStop = true;
+    this.rb_NoMemo.UseVisualStyleBackColor = true;
+    this.rb_NoMemo.Click += new EventHandler(this.Rb_NoMemo_Click);
+    resources.ApplyResources((object) this.txt_Memo, "txt_Memo");
+    this.txt_Memo.Name = "txt_Memo";
+    this.txt_Memo.TextChanged += new EventHandler(this.Txt_Memo_TextChanged);
+    this.txt_Memo.Leave += new EventHandler(this.Txt_Memo_Leave);
+    resources.ApplyResources((object) this.label7, "label7");
+    this.label7.ForeColor = Color.Blue;
+    this.label7.Name = "label7";
+    resources.ApplyResources((object) this.cmb_Memo, "cmb_Memo");
+    this.cmb_Memo.DropDownStyle = ComboBoxStyle.DropDownList;
+    this.cmb_Memo.FormattingEnabled = true;
+    this.cmb_Memo.Items.AddRange(new object[11]
+    {
+      resources.GetString("cmb_Memo.Items"),
+      resources.GetString("cmb_Memo.Items1"),
+      resources.GetString("cmb_Memo.Items2"),
+      resources.GetString("cmb_Memo.Items3"),
+      resources.GetString("cmb_Memo.Items4"),
+      resources.GetString("cmb_Memo.Items5"),
+      resources.GetString("cmb_Memo.Items6"),
+      resources.GetString("cmb_Memo.Items7"),
+      resources.GetString("cmb_Memo.Items8"),
+      resources.GetString("cmb_Memo.Items9"),
+      resources.GetString("cmb_Memo.Items10")
+    });
+    this.cmb_Memo.Name = "cmb_Memo";
+    this.cmb_Memo.SelectedIndexChanged += new EventHandler(this.Cmb_Memo_SelectedIndexChanged);
+    resources.ApplyResources((object) this.label6, "label6");
+    this.label6.ForeColor = Color.Blue;
+    this.label6.Name = "label6";
+    resources.ApplyResources((object) this.gb_Line, "gb_Line");
+    this.gb_Line.BackColor = Color.Transparent;
+    this.gb_Line.Controls.Add((Control) this.cb_ClearLine);
+    this.gb_Line.Controls.Add((Control) this.cmb_WordSpcae);
+    this.gb_Line.Controls.Add((Control) this.label11);
+    this.gb_Line.Controls.Add((Control) this.cmb_PrnLine);
+    this.gb_Line.Controls.Add((Control) this.label10);
+    this.gb_Line.ForeColor = Color.FromArgb(192, 0, 0);
+    this.gb_Line.Name = "gb_Line";
+    this.gb_Line.TabStop = false;
+    resources.ApplyResources((object) this.cb_ClearLine, "cb_ClearLine");
+    this.cb_ClearLine.ForeColor = Color.Blue;
+    this.cb_ClearLine.Name = "cb_ClearLine";
+    this.cb_ClearLine.UseVisualStyleBackColor = true;
+    this.cb_ClearLine.Click += new EventHandler(this.Cb_ClearLine_CheckedChanged);
+    resources.ApplyResources((object) this.cmb_WordSpcae, "cmb_WordSpcae");
+    this.cmb_WordSpcae.DropDownStyle = ComboBoxStyle.DropDownList;
+    this.cmb_WordSpcae.FormattingEnabled = true;
+    this.cmb_WordSpcae.Items.AddRange(new object[22]
+    {
+      resources.GetString("cmb_WordSpcae.Items"),
+      resources.GetString("cmb_WordSpcae.Items1"),
+      resources.GetString("cmb_WordSpcae.Items2"),
+      resources.GetString("cmb_WordSpcae.Items3"),
+      resources.GetString("cmb_WordSpcae.Items4"),
+      resources.GetString("cmb_WordSpcae.Items5"),
+      resources.GetString("cmb_WordSpcae.Items6"),
+      resources.GetString("cmb_WordSpcae.Items7"),
+      resources.GetString("cmb_WordSpcae.Items8"),
+      resources.GetString("cmb_WordSpcae.Items9"),
+      resources.GetString("cmb_WordSpcae.Items10"),
+      resources.GetString("cmb_WordSpcae.Items11"),
+      resources.GetString("cmb_WordSpcae.Items12"),
+      resources.GetString("cmb_WordSpcae.Items13"),
+      resources.GetString("cmb_WordSpcae.Items14"),
+      resources.GetString("cmb_WordSpcae.Items15"),
+      resources.GetString("cmb_WordSpcae.Items16"),
+      resources.GetString("cmb_WordSpcae.Items17"),
+      resources.GetString("cmb_WordSpcae.Items18"),
+      resources.GetString("cmb_WordSpcae.Items19"),
+      resources.GetString("cmb_WordSpcae.Items20"),
+      resources.GetString("cmb_WordSpcae.Items21")
+    });
+    this.cmb_WordSpcae.Name = "cmb_WordSpcae";
+    this.cmb_WordSpcae.SelectedIndexChanged += new EventHandler(this.Cmb_WordSpcae_SelectedIndexChanged);
+    resources.ApplyResources((object) this.label11, "label11");
+    this.label11.ForeColor = Color.Blue;
+    this.label11.Name = "label11";
+    resources.ApplyResources((object) this.cmb_PrnLine, "cmb_PrnLine");
+    this.cmb_PrnLine.DropDownStyle = ComboBoxStyle.DropDownList;
+    this.cmb_PrnLine.FormattingEnabled = true;
+    this.cmb_PrnLine.Items.AddRange(new object[17]
+    {
+      resources.GetString("cmb_PrnLine.Items"),
+      resources.GetString("cmb_PrnLine.Items1"),
+      resources.GetString("cmb_PrnLine.Items2"),
+      resources.GetString("cmb_PrnLine.Items3"),
+      resources.GetString("cmb_PrnLine.Items4"),
+      resources.GetString("cmb_PrnLine.Items5"),
+      resources.GetString("cmb_PrnLine.Items6"),
+      resources.GetString("cmb_PrnLine.Items7"),
+      resources.GetString("cmb_PrnLine.Items8"),
+      resources.GetString("cmb_PrnLine.Items9"),
+      resources.GetString("cmb_PrnLine.Items10"),
+      resources.GetString("cmb_PrnLine.Items11"),
+      resources.GetString("cmb_PrnLine.Items12"),
+      resources.GetString("cmb_PrnLine.Items13"),
+      resources.GetString("cmb_PrnLine.Items14"),
+      resources.GetString("cmb_PrnLine.Items15"),
+      resources.GetString("cmb_PrnLine.Items16")
+    });
+    this.cmb_PrnLine.Name = "cmb_PrnLine";
+    this.cmb_PrnLine.SelectedIndexChanged += new EventHandler(this.Cmb_PrnLine_SelectedIndexChanged);
+    resources.ApplyResources((object) this.label10, "label10");
+    this.label10.ForeColor = Color.Blue;
+    this.label10.Name = "label10";
+    resources.ApplyResources((object) this.gb_ImgSet, "gb_ImgSet");
+    this.gb_ImgSet.BackColor = Color.Transparent;
+    this.gb_ImgSet.Controls.Add((Control) this.rb_PrnImg_Left);
+    this.gb_ImgSet.Controls.Add((Control) this.rb_PrnImg_Middle);
+    this.gb_ImgSet.Controls.Add((Control) this.rb_NoPrnImg);
+    this.gb_ImgSet.ForeColor = Color.FromArgb(192, 0, 0);
+    this.gb_ImgSet.Name = "gb_ImgSet";
+    this.gb_ImgSet.TabStop = false;
+    resources.ApplyResources((object) this.rb_PrnImg_Left, "rb_PrnImg_Left");
+    this.rb_PrnImg_Left.ForeColor = Color.Blue;
+    this.rb_PrnImg_Left.Name = "rb_PrnImg_Left";
+    this.rb_PrnImg_Left.TabStop = true;
+    this.rb_PrnImg_Left.UseVisualStyleBackColor = true;
+    this.rb_PrnImg_Left.Click += new EventHandler(this.Rb_NoPrnImg_Click);
+    resources.ApplyResources((object) this.rb_PrnImg_Middle, "rb_PrnImg_Middle");
+    this.rb_PrnImg_Middle.ForeColor = Color.Blue;
+    this.rb_PrnImg_Middle.Name = "rb_PrnImg_Middle";
+    this.rb_PrnImg_Middle.TabStop = true;
+    this.rb_PrnImg_Middle.UseVisualStyleBackColor = true;
+    this.rb_PrnImg_Middle.Click += new EventHandler(this.Rb_NoPrnImg_Click);
+    resources.ApplyResources((object) this.rb_NoPrnImg, "rb_NoPrnImg");
+    this.rb_NoPrnImg.ForeColor = Color.Blue;
+    this.rb_NoPrnImg.Name = "rb_NoPrnImg";
+    this.rb_NoPrnImg.TabStop = true;
+    this.rb_NoPrnImg.UseVisualStyleBackColor = true;
+    this.rb_NoPrnImg.Click += new EventHandler(this.Rb_NoPrnImg_Click);
+    this.psd.Document = this.pDocument;
+    this.psd.EnableMetric = true;
+    this.pDocument.BeginPrint += new PrintEventHandler(this.PDocument_BeginPrint);
+    this.pDocument.EndPrint += new PrintEventHandler(this.PDocument_EndPrint);
+    this.pDocument.PrintPage += new PrintPageEventHandler(this.PDocument_PrintPage);
+    this.pd.Document = this.pDocument;
+    this.pd.PrintToFile = true;
+    this.pd.UseEXDialog = true;
+    resources.ApplyResources((object) this.printPreview, "printPreview");
+    this.printPreview.AutoZoom = false;
+    this.printPreview.Document = this.pDocument;
+    this.printPreview.Name = "printPreview";
+    this.printPreview.Zoom = 0.49615055603079555;
+    this.printPreview.SizeChanged += new EventHandler(this.PrintPreview_SizeChanged);
+    resources.ApplyResources((object) this.panel1, "panel1");
+    this.panel1.BackColor = Color.Transparent;
+    this.panel1.Controls.Add((Control) this.gb_MenuSet);
+    this.panel1.Controls.Add((Control) this.gb_Font);
+    this.panel1.Controls.Add((Control) this.gb_Line);
+    this.panel1.Controls.Add((Control) this.gb_ImgSet);
+    this.panel1.Controls.Add((Control) this.gb_MemoSet);
+    this.panel1.Controls.Add((Control) this.gb_PrnSet);
+    this.panel1.Name = "panel1";
+    resources.ApplyResources((object) this.gb_MenuSet, "gb_MenuSet");
+    this.gb_MenuSet.BackColor = Color.Transparent;
+    this.gb_MenuSet.Controls.Add((Control) this.cb_PrintList);
+    this.gb_MenuSet.Controls.Add((Control) this.rb_Menu_Single);
+    this.gb_MenuSet.Controls.Add((Control) this.rb_Menu_Double);
+    this.gb_MenuSet.Controls.Add((Control) this.cb_MenuNumFont);
+    this.gb_MenuSet.Controls.Add((Control) this.cb_MenuFontColor);
+    this.gb_MenuSet.Controls.Add((Control) this.txt_MenuFlag);
+    this.gb_MenuSet.Controls.Add((Control) this.txt_MenuList_String);
+    this.gb_MenuSet.Controls.Add((Control) this.label5);
+    this.gb_MenuSet.Controls.Add((Control) this.label4);
+    this.gb_MenuSet.ForeColor = Color.FromArgb(192, 0, 0);
+    this.gb_MenuSet.Name = "gb_MenuSet";
+    this.gb_MenuSet.TabStop = false;
+    resources.ApplyResources((object) this, "$this");
+    this.AutoScaleMode = AutoScaleMode.Dpi;
+    this.CancelButton = (IButtonControl) this.btn_Exit;
+    this.Controls.Add((Control) this.printPreview);
+    this.Controls.Add((Control) this.label1);
+    this.Controls.Add((Control) this.panel1);
+    this.Controls.Add((Control) this.panelEx1);
+    this.DoubleBuffered = true;
+    this.KeyPreview = true;
+    this.Name = nameof (Print_Form);
+    this.Load += new EventHandler(this.Print_Form_Load);
+    this.ResizeBegin += new EventHandler(this.Print_Form_ResizeBegin);
+    this.ResizeEnd += new EventHandler(this.Print_Form_ResizeEnd);
+    this.panelEx1.ResumeLayout(false);
+    this.gb_Font.ResumeLayout(false);
+    this.gb_Font.PerformLayout();
+    this.gb_PrnSet.ResumeLayout(false);
+    this.gb_PrnSet.PerformLayout();
+    this.pb_PrintPageNumber_B.ResumeLayout(false);
+    this.pb_PrintPageNumber_A.ResumeLayout(false);
+    this.gb_MemoSet.ResumeLayout(false);
+    this.gb_MemoSet.PerformLayout();
+    this.gb_Line.ResumeLayout(false);
+    this.gb_Line.PerformLayout();
+    this.gb_ImgSet.ResumeLayout(false);
+    this.panel1.ResumeLayout(false);
+    this.gb_MenuSet.ResumeLayout(false);
+    this.gb_MenuSet.PerformLayout();
+    this.ResumeLayout(false);
+  }
+}
