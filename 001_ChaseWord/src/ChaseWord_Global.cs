@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using Microsoft.Win32;
-using Keyboard = ChaseWord.CwKeyboard;
 using System.Security.Principal;
 using System.Security.Permissions;
 using System.Security.Cryptography;
