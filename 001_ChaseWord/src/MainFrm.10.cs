@@ -1,8 +1,5 @@
-using static ChaseWord_Class_Lib.Cw_Utility.Cw_CharacterType;
-using ChaseWord.SimpleTag;
 using System.Text;
 using System.Text.RegularExpressions;
-using static ChaseWord_Class_Lib.Common_Method;
 
 namespace ChaseWord
 {
@@ -145,31 +142,31 @@ namespace ChaseWord
                     Cw.Vert_Text.Append('\n');
                 }
 
-                _ = Cw.Vert_Text.Replace("\r\n", "\n").Replace("\u000B", "\n").Replace("\u000C", "\n");
-                _ = Cw.Vert_Text.Replace("\r", "\n");
-                _ = Cw.Vert_Text.Replace("\t", " ");
+                Cw.Vert_Text.Replace("\r\n", "\n").Replace("\u000B", "\n").Replace("\u000C", "\n");
+                Cw.Vert_Text.Replace("\r", "\n");
+                Cw.Vert_Text.Replace("\t", " ");
 
                 // Trailing whitespace before a line break is removed. Because \s also matches
                 // "\n", a run of blank lines collapses into one break.
                 MatchCollection m = Regex.Matches(Cw.Vert_Text.ToString(), @"\s+\n", RegexOptions.Multiline);
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index, m[i].Length);
-                    _ = Cw.Vert_Text.Insert(m[i].Index, "\n");
+                    Cw.Vert_Text.Remove(m[i].Index, m[i].Length);
+                    Cw.Vert_Text.Insert(m[i].Index, "\n");
                 }
 
                 m = Regex.Matches(Cw.Vert_Text.ToString(), "^" + TitleFlag, RegexOptions.Multiline);
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index, m[i].Length);
-                    _ = Cw.Vert_Text.Insert(m[i].Index, TitleFlag);
+                    Cw.Vert_Text.Remove(m[i].Index, m[i].Length);
+                    Cw.Vert_Text.Insert(m[i].Index, TitleFlag);
                 }
 
                 // Picture markup is dropped entirely, since vertical text has no images.
                 m = Regex.Matches(Cw.Vert_Text.ToString(), picturePattern, RegexOptions.Multiline);
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index, m[i].Length);
+                    Cw.Vert_Text.Remove(m[i].Index, m[i].Length);
                 }
                 m = Regex.Matches(Cw.Vert_Text.ToString(), textChar);
                 mc = Regex.Matches(txt, memoTemp);
@@ -244,7 +241,7 @@ namespace ChaseWord
                     // The contents list is placed in front, followed by "\np\n".
                     Cw.Vert_Text.Insert(0, menu + "\np\n");
                 }
-                _ = Cw.Vert_Text.Replace("\r", "");
+                Cw.Vert_Text.Replace("\r", "");
                 {
                     int num = 0;
                     // Doubled breaks are collapsed until none remain, or until a pass no longer
@@ -252,7 +249,7 @@ namespace ChaseWord
                     while (Cw.Vert_Text.ToString().IndexOf("\n\n") != -1 && Cw.Vert_Text.Length != num)
                     {
                         num = Cw.Vert_Text.Length;
-                        _ = Cw.Vert_Text.Replace("\n\n", "\n");
+                        Cw.Vert_Text.Replace("\n\n", "\n");
                     }
                 }
 
@@ -261,14 +258,14 @@ namespace ChaseWord
                 m = Regex.Matches(Cw.Vert_Text.ToString(), @"^[\t\a 　]*PP\s*", RegexOptions.Multiline);
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index, m[i].Length);
-                    _ = Cw.Vert_Text.Insert(m[i].Index, "P\n");
+                    Cw.Vert_Text.Remove(m[i].Index, m[i].Length);
+                    Cw.Vert_Text.Insert(m[i].Index, "P\n");
                 }
 
                 // ASCII punctuation is mapped to the full-width forms used in vertical text. "..."
                 // must be replaced before "." or the ellipsis would become three 。. The
                 // replacement of "//" runs after the "." step.
-                _ = Cw.Vert_Text.Replace("[", "【")
+                Cw.Vert_Text.Replace("[", "【")
                     .Replace("]", "】")
                     .Replace("［", "【")
                     .Replace("］", "】")
@@ -292,7 +289,7 @@ namespace ChaseWord
 
                 // A trailing _1 to _5 at the end of a line is dropped together with its line's
                 // content marker.
-                _ = Cw.Vert_Text.Replace("_1\n", "\n")
+                Cw.Vert_Text.Replace("_1\n", "\n")
                     .Replace("_2\n", "\n")
                     .Replace("_3\n", "\n")
                     .Replace("_4\n", "\n")
@@ -305,14 +302,14 @@ namespace ChaseWord
                 m = Regex.Matches(Cw.Vert_Text.ToString(), @"~{2}[^ |^~].*?~{2}");
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 2, 2);
-                    _ = Cw.Vert_Text.Remove(m[i].Index, 2);
+                    Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 2, 2);
+                    Cw.Vert_Text.Remove(m[i].Index, 2);
                 }
                 m = Regex.Matches(Cw.Vert_Text.ToString(), @"`{2}[^ |^`].*?`{2}");
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 2, 2);
-                    _ = Cw.Vert_Text.Remove(m[i].Index, 2);
+                    Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 2, 2);
+                    Cw.Vert_Text.Remove(m[i].Index, 2);
                 }
 
                 // Double asterisks must be stripped before single ones. Otherwise "**x**" would be
@@ -320,35 +317,35 @@ namespace ChaseWord
                 m = Regex.Matches(Cw.Vert_Text.ToString(), @"\*{2}[^ |^\*].*?\*{2}");
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 2, 2);
-                    _ = Cw.Vert_Text.Remove(m[i].Index, 2);
+                    Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 2, 2);
+                    Cw.Vert_Text.Remove(m[i].Index, 2);
                 }
 
                 m = Regex.Matches(Cw.Vert_Text.ToString(), @"\*{1}[^ |^\*].*?\*{1}");
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 1, 1);
-                    _ = Cw.Vert_Text.Remove(m[i].Index, 1);
+                    Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 1, 1);
+                    Cw.Vert_Text.Remove(m[i].Index, 1);
                 }
 
                 m = Regex.Matches(Cw.Vert_Text.ToString(), @"_{1}[^ |^_].*?_{1}");
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 1, 1);
-                    _ = Cw.Vert_Text.Remove(m[i].Index, 1);
+                    Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 1, 1);
+                    Cw.Vert_Text.Remove(m[i].Index, 1);
                 }
                 m = Regex.Matches(Cw.Vert_Text.ToString(), @"={2}[^ |^=].*?={2}");
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 2, 2);
-                    _ = Cw.Vert_Text.Remove(m[i].Index, 2);
+                    Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 2, 2);
+                    Cw.Vert_Text.Remove(m[i].Index, 2);
                 }
 
                 m = Regex.Matches(Cw.Vert_Text.ToString(), @"\-{2}[^ |^\-].*?\-{2}");
                 for (int i = m.Count - 1; i >= 0; i--)
                 {
-                    _ = Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 2, 2);
-                    _ = Cw.Vert_Text.Remove(m[i].Index, 2);
+                    Cw.Vert_Text.Remove(m[i].Index + m[i].Length - 2, 2);
+                    Cw.Vert_Text.Remove(m[i].Index, 2);
                 }
 
                 // The output always ends with exactly one trailing newline added here if it is
@@ -433,7 +430,7 @@ namespace ChaseWord
             // The counter can sit several steps below zero, so keep raising it until it reaches
             // zero. A single call may leave the cursor hidden.
             while (ShowCursor(1) < 0)
-                _ = ShowCursor(1);
+                ShowCursor(1);
         }
         private void Text_Memo_FontSet()
         {
@@ -480,7 +477,7 @@ namespace ChaseWord
                                 Text_Memo.Text = new StringBuilder(wholeText);
                                 Text_Memo.CreateText();
                             }
-                            _ = Text_Memo.Focus();
+                            Text_Memo.Focus();
                             TextChange = true;
                         }
                     }
@@ -533,7 +530,7 @@ namespace ChaseWord
             };
             frmSet.Lable_Top.Text = _.ChaseWord_00196 + " (0 - 60):";
             frmSet.Label_Left.Text = _.ChaseWord_00197 + " (0 - 60):";
-            _ = frmSet.ShowDialog();
+            frmSet.ShowDialog();
             if (frmSet.DialogResult == DialogResult.OK)
             {
                 // Margin or line-space changes need only a line refresh. A word-space change needs
@@ -567,7 +564,7 @@ namespace ChaseWord
                 TextChange = true;
             }
             frmSet.Dispose();
-            _ = Text_Memo.Focus();
+            Text_Memo.Focus();
         }
         private void Text_Memo_Insert()
         {
@@ -600,7 +597,7 @@ namespace ChaseWord
             m = Regex.Matches(Text_Memo.Text.ToString(), escapeChar, RegexOptions.Multiline);
             int num = m.Count + 1;
             memoFrm.lab_MemoName = "〔" + MemoFlag + num.ToString() + "〕";
-            _ = memoFrm.ShowDialog();
+            memoFrm.ShowDialog();
             if (memoFrm.DialogResult == DialogResult.OK)
             {
                 string memoInfo, insert_String;
@@ -751,10 +748,10 @@ namespace ChaseWord
                 else
                 {
                     lastEnd = Text_Memo.Text.Length - 1;
-                    memoForm.text = string.Concat(Text_Memo.Text.ToString().AsSpan(lastStart + "^".Length + memoName.Length, lastEnd - lastStart - "^".Length - memoName.Length), "\n").Replace("\n\n", "\n");
+                    memoForm.text = string.Concat(Text_Memo.Text.ToString().Substring(lastStart + "^".Length + memoName.Length, lastEnd - lastStart - "^".Length - memoName.Length), "\n").Replace("\n\n", "\n");
                 }
                 string memoContent = memoForm.text;
-                _ = memoForm.ShowDialog();
+                memoForm.ShowDialog();
                 if (memoForm.DialogResult == DialogResult.OK)
                 {
                     string memoInfo = memoForm.Text_Memo.Text.ToString().TrimEnd();
@@ -804,7 +801,7 @@ namespace ChaseWord
             }
             else
             {
-                _ = MessageBox.Show(_.ChaseWord_00047, _.ChaseWord_00017, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(_.ChaseWord_00047, _.ChaseWord_00017, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             memoForm.Dispose();
             Text_Main.ctrlKeepDown = false;

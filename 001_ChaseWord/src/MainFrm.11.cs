@@ -34,9 +34,8 @@ public partial class MainFrm : Form
         sb.Append("BackupPath1=" + BackupPath1 + "\n");
         sb.Append("StartBackup2=" + StartBackup2 + "\n");
         sb.Append("BackupPath2=" + BackupPath2);
-        // StartupPath is joined to the file name without a separator, so the file only ends up
-        // inside the startup folder if that path already ends with a separator.
-        File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+        // StartupPath has no trailing separator, so the file name is joined with "/".
+        File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
         Tree_View.Refresh();
         TreeView_Shwo_MroeInfo();
     }
@@ -214,7 +213,7 @@ public partial class MainFrm : Form
             sb.Append("BackupPath1=" + BackupPath1 + "\n");
             sb.Append("StartBackup2=" + StartBackup2 + "\n");
             sb.Append("BackupPath2=" + BackupPath2);
-            File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
         }
         f.Close();
         Text_Main.Focus();
@@ -520,7 +519,7 @@ public partial class MainFrm : Form
         sb.Append("BackupPath1=" + BackupPath1 + "\n");
         sb.Append("StartBackup2=" + StartBackup2 + "\n");
         sb.Append("BackupPath2=" + BackupPath2);
-        File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+        File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
     }
     private void Lang_en_Click(object sender, EventArgs e)
     {
@@ -535,7 +534,7 @@ public partial class MainFrm : Form
         sb.Append("BackupPath1=" + BackupPath1 + "\n");
         sb.Append("StartBackup2=" + StartBackup2 + "\n");
         sb.Append("BackupPath2=" + BackupPath2);
-        File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+        File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
     }
     private void Lang_es_Click(object sender, EventArgs e)
     {
@@ -550,7 +549,7 @@ public partial class MainFrm : Form
         sb.Append("BackupPath1=" + BackupPath1 + "\n");
         sb.Append("StartBackup2=" + StartBackup2 + "\n");
         sb.Append("BackupPath2=" + BackupPath2);
-        File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+        File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
     }
     private void Lang_fr_Click(object sender, EventArgs e)
     {
@@ -565,7 +564,7 @@ public partial class MainFrm : Form
         sb.Append("BackupPath1=" + BackupPath1 + "\n");
         sb.Append("StartBackup2=" + StartBackup2 + "\n");
         sb.Append("BackupPath2=" + BackupPath2);
-        File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+        File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
     }
     private void Lang_ja_Click(object sender, EventArgs e)
     {
@@ -580,7 +579,7 @@ public partial class MainFrm : Form
         sb.Append("BackupPath1=" + BackupPath1 + "\n");
         sb.Append("StartBackup2=" + StartBackup2 + "\n");
         sb.Append("BackupPath2=" + BackupPath2);
-        File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+        File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
     }
     private void Lang_ko_Click(object sender, EventArgs e)
     {
@@ -595,7 +594,7 @@ public partial class MainFrm : Form
         sb.Append("BackupPath1=" + BackupPath1 + "\n");
         sb.Append("StartBackup2=" + StartBackup2 + "\n");
         sb.Append("BackupPath2=" + BackupPath2);
-        File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+        File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
     }
     private void Lang_ru_Click(object sender, EventArgs e)
     {
@@ -610,7 +609,7 @@ public partial class MainFrm : Form
         sb.Append("BackupPath1=" + BackupPath1 + "\n");
         sb.Append("StartBackup2=" + StartBackup2 + "\n");
         sb.Append("BackupPath2=" + BackupPath2);
-        File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+        File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
     }
     private void Lang_zh_CN_Click(object sender, EventArgs e)
     {
@@ -625,7 +624,7 @@ public partial class MainFrm : Form
         sb.Append("BackupPath1=" + BackupPath1 + "\n");
         sb.Append("StartBackup2=" + StartBackup2 + "\n");
         sb.Append("BackupPath2=" + BackupPath2);
-        File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+        File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
     }
     private void Lang_zh_Hant_Click(object sender, EventArgs e)
     {
@@ -640,7 +639,7 @@ public partial class MainFrm : Form
         sb.Append("BackupPath1=" + BackupPath1 + "\n");
         sb.Append("StartBackup2=" + StartBackup2 + "\n");
         sb.Append("BackupPath2=" + BackupPath2);
-        File.WriteAllText(Application.StartupPath + "Global.ini", sb.ToString(), Encoding.UTF8);
+        File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
     }
     private void Help_HotKey_Click(object sender, EventArgs e)
     {

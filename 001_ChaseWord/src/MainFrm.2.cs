@@ -345,7 +345,7 @@ namespace ChaseWord
                 {
                     Title = _.ChaseWord_00026,
                     Filter = _.ChaseWord_00020,
-                    InitialDirectory = DocPath + @"Backimage\"
+                    InitialDirectory = DocPath + @"Backimage/"
                 };
                 if (openPic.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -712,7 +712,7 @@ namespace ChaseWord
 
             // The heading list is rebuilt from scratch on every call; node order in MyNodeList
             // follows match order, so match i and node i describe the same heading.
-            G_Matches = Regex.Matches(Text_Main.Text, "^" + Regex.Escape(TitleFlag) + @"\d{1}(.*)$",
+            G_Matches = Regex.Matches(Text_Main.Text.ToString(), "^" + Regex.Escape(TitleFlag) + @"\d{1}(.*)$",
                 RegexOptions.Multiline);
             for (int i = 0; i < G_Matches.Count; i++)
             {

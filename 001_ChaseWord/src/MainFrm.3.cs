@@ -138,7 +138,7 @@ namespace ChaseWord
                                 // by the word spacing so truncation matches the spacing used when
                                 // drawing.
                                 int TmpW = (int)Math.Ceiling(TextRenderer.MeasureText(g,
-                                    tmpStr.AsSpan(i, 2),
+                                    tmpStr.Substring(i, 2),
                                     Cw.TreeFont, new Size(max, max),
                                     TextFormatFlags.NoPadding).Width * Cw.Tree_WordSpace);//高代理项
 
@@ -396,11 +396,11 @@ namespace ChaseWord
                                 if (char.IsHighSurrogate(tmpStr[i]))
                                 {
                                     TmpSS = TextRenderer.MeasureText(g,
-                                        tmpStr.AsSpan(i, 2),
+                                        tmpStr.Substring(i, 2),
                                     Cw.TreeFont, new Size(max, max),
                                     TextFormatFlags.NoPadding);
                                     TextRenderer.DrawText(g,
-                                          tmpStr.AsSpan(i, 2),
+                                          tmpStr.Substring(i, 2),
                                           Cw.TreeFont, new Point(NodeIconPos, Y), Cw.TreeFontColor,
                                           TextFormatFlags.NoPadding);//高代理项
 
@@ -483,7 +483,7 @@ namespace ChaseWord
                                     if (retb)
                                     {
                                         Size TmpSS = TextRenderer.MeasureText(g,
-                                        tmpStr.AsSpan(retIdx, 2),
+                                        tmpStr.Substring(retIdx, 2),
                                     Cw.TreeFont, new Size(max, max),
                                     TextFormatFlags.NoPadding);
                                         g.FillRectangle(sb,
@@ -510,7 +510,7 @@ namespace ChaseWord
                                     if (char.IsHighSurrogate(tmpStr[i]))
                                     {
                                         TmpSS = TextRenderer.MeasureText(g,
-                                            tmpStr.AsSpan(i, 2),
+                                            tmpStr.Substring(i, 2),
                                         Cw.TreeFont, new Size(max, max),
                                         TextFormatFlags.NoPadding);
                                         // The last glyph's highlight is widened by the lead-in
@@ -532,7 +532,7 @@ namespace ChaseWord
                                         }
 
                                         TextRenderer.DrawText(g,
-                                        tmpStr.AsSpan(i, 2),
+                                        tmpStr.Substring(i, 2),
                                         Cw.TreeFont, new Point(NodeIconPos, Y), Color.AliceBlue,
                                            TextFormatFlags.NoPadding);//高代理项
                                         // Skips the low surrogate of the pair just drawn.
@@ -1017,7 +1017,7 @@ namespace ChaseWord
 
             // User settings are loaded when this file exists next to the executable. Otherwise the
             // built-in defaults are applied.
-            if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"\DefaultSystemEnv.ini")//系统默认环境
+            if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"/DefaultSystemEnv.ini")//系统默认环境
 )
             {
                 Environment_GetOfUser();

@@ -26,7 +26,7 @@ namespace ChaseWord
                 }
                 var sfd = new SaveFileDialog
                 {
-                    InitialDirectory = DocPath + "Data\\",
+                    InitialDirectory = DocPath + "Data/",
                     Filter = _.ChaseWord_00060,
                     Title = _.ChaseWord_00061
                 };
@@ -79,7 +79,7 @@ namespace ChaseWord
             {
                 var ofd = new OpenFileDialog
                 {
-                    InitialDirectory = DocPath + "Data\\",
+                    InitialDirectory = DocPath + "Data/",
                     Filter = _.ChaseWord_00062
                 };
                 if (ofd.ShowDialog() == DialogResult.OK)
@@ -94,7 +94,7 @@ namespace ChaseWord
                     string mystr = fname;
                     // Keeps only the file name. j then points at the last '.', and if there is no
                     // dot j is -1 and Substring throws.
-                    int j = fname.LastIndexOf("\\", StringComparison.Ordinal) + 1;
+                    int j = fname.LastIndexOf(Path.DirectorySeparatorChar) + 1;
                     mystr = mystr.Substring(j, mystr.Length - j);
                     j = mystr.LastIndexOf('.');
                     if (mystr.Substring(j, mystr.Length - j) == ".ncwd")
@@ -123,15 +123,15 @@ namespace ChaseWord
                             // treat "\n" as the line break.
                             var mytext = File.ReadAllText(fname, FileEncode).Replace("\r\n", "\n");
 
-                            if (fname.LastIndexOf(@"\") != -1)
+                            if (fname.LastIndexOf(Path.DirectorySeparatorChar) != -1)
                             {
-                                Fname = fname.Substring(fname.LastIndexOf("\\") + 1);
+                                Fname = fname.Substring(fname.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                             }
 
                             // Remove throws if the name has no dot. Each collision adds a "0"
                             // before the extension: a.ncwd, then a0.ncwd, then a00.ncwd.
                             Fname = Fname.Remove(Fname.LastIndexOf(".")) + ".ncwd";
-                            while (File.Exists(DocPath + "Data\\" + Fname))
+                            while (File.Exists(DocPath + "Data/" + Fname))
                             {
                                 Fname = Fname.Remove(Fname.LastIndexOf("."));
                                 Fname += "0.ncwd";
@@ -139,7 +139,7 @@ namespace ChaseWord
                             
                             var sfd = new SaveFileDialog
                             {
-                                InitialDirectory = DocPath + "Data\\",
+                                InitialDirectory = DocPath + "Data/",
                                 FileName = Fname,
                                 Filter = _.ChaseWord_00060,
                                 Title = _.ChaseWord_00061
@@ -241,20 +241,20 @@ namespace ChaseWord
                         Fname = fileName;
                         var mytext = File.ReadAllText(fileName, FileEncode).Replace("\r\n", "\n");
 
-                        if (fileName.LastIndexOf(@"\") != -1)
+                        if (fileName.LastIndexOf(Path.DirectorySeparatorChar) != -1)
                         {
-                            Fname = fileName.Substring(fileName.LastIndexOf("\\") + 1);
+                            Fname = fileName.Substring(fileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                         }
 
                         Fname = Fname.Remove(Fname.LastIndexOf(".")) + ".ncwd";
-                        while (File.Exists(DocPath + "Data\\" + Fname))
+                        while (File.Exists(DocPath + "Data/" + Fname))
                         {
                             Fname = Fname.Remove(Fname.LastIndexOf("."));
                             Fname += "0.ncwd";
                         }
                         var sfd = new SaveFileDialog
                         {
-                            InitialDirectory = DocPath + "Data\\",
+                            InitialDirectory = DocPath + "Data/",
                             FileName = Fname,
                             Filter = _.ChaseWord_00060,
                             Title = _.ChaseWord_00061
@@ -378,7 +378,7 @@ namespace ChaseWord
                         // A file that starts with this prefix is taken as encrypted with
                         // Default_Code and needs no password. Any other non-empty file asks for
                         // one.
-                        if (!TextSrc.StartsWith("KFumhKr7BFcIKCSPmBNhA", StringComparison.Ordinal))
+                        if (!TextSrc.StartsWith("yJ6EbcYHyVzJJgSrsrXWC", StringComparison.Ordinal))
                         {
                             string txt_Tmp = TextSrc;
                             // An empty file skips decryption, and openSccu stays false.
@@ -678,10 +678,10 @@ namespace ChaseWord
             }
             string fileName = Fname; //存储文件名
 
-            if (!string.IsNullOrEmpty(fileName) && fileName.LastIndexOf(@"\") != -1)
+            if (!string.IsNullOrEmpty(fileName) && fileName.LastIndexOf(Path.DirectorySeparatorChar) != -1)
             {
                 var mystr = fileName;
-                int j = fileName.LastIndexOf("\\") + 1;
+                int j = fileName.LastIndexOf(Path.DirectorySeparatorChar) + 1;
                 fileName = mystr.Substring(j, mystr.Length - j);
             }
             Env_GetSetInfo();
@@ -766,17 +766,17 @@ namespace ChaseWord
                                 string tmpname = Fname;
                                 // Throws if Fname has no directory part. tmpname restores Fname if
                                 // the dialog is cancelled.
-                                string desDictory = Fname.Substring(0, Fname.LastIndexOf("\\"));
+                                string desDictory = Fname.Substring(0, Fname.LastIndexOf(Path.DirectorySeparatorChar));
 
                                 //这里用tempname是为了防止用户取消保存的情况下，仍然去修改了fname的值，从而导致不必要的修改。
 
-                                Fname = Fname.Substring(Fname.LastIndexOf("\\") + 1);
+                                Fname = Fname.Substring(Fname.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                                 Fname = Fname.Remove(Fname.LastIndexOf(".")) + ".ncwd";
 
                                 var fsave = new SaveFileDialog
                                 {
-                                    InitialDirectory = desDictory + "\\",
+                                    InitialDirectory = desDictory + "/",
                                     FileName = Fname,
                                     Filter = _.ChaseWord_00060,
                                     Title = _.ChaseWord_00061
@@ -820,10 +820,10 @@ namespace ChaseWord
             try
             {
                 // Throws when Fname has no dot.
-                string myFName = Fname.Substring(Fname.LastIndexOf("\\") + 1);
+                string myFName = Fname.Substring(Fname.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 var sfd = new SaveFileDialog
                 {
-                    InitialDirectory = DocPath + "Data\\",
+                    InitialDirectory = DocPath + "Data/",
                     FileName = myFName.Remove(myFName.LastIndexOf(".")) + ".ncwd",
                     Filter = _.ChaseWord_00060,
                     Title = _.ChaseWord_00185
@@ -882,7 +882,7 @@ namespace ChaseWord
             {
                 string backfile = Fname;
                 string backstr = backfile;
-                int j = backfile.LastIndexOf('\\');
+                int j = backfile.LastIndexOf(Path.DirectorySeparatorChar);
                 backfile = backstr.Substring(j, backstr.Length - j);
                 // Adds a local timestamp without zero padding. At 9:05:07 on 3 March 2024,
                 // "\a.ncwd" becomes "\a-2024.3.3-9.5.7.ncwd". The leading backslash is kept here
@@ -899,7 +899,7 @@ namespace ChaseWord
                 backfile = backfile.Replace("\\", "");//去掉字符串中的路径符号
                 // The file on disk is copied before File_Save_Core rewrites it, so the backup
                 // holds the version from before the change.
-                File.Copy(Fname, DocPath + "Backup\\" + backfile, true);
+                File.Copy(Fname, DocPath + "Backup/" + backfile, true);
                 MessageBox.Show(_.ChaseWord_00087, _.ChaseWord_00018, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             File_Save_Core();

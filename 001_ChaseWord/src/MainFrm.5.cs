@@ -26,8 +26,8 @@ namespace ChaseWord
                 // Only the part after the last backslash is kept, so the timestamped backup name
                 // below is built from the bare file name. A name with no backslash is used as it
                 // stands.
-                if (fnameTemp.LastIndexOf("\\") != -1)
-                    fnameTemp = fnameTemp.Substring(fnameTemp.LastIndexOf("\\") + 1, fnameTemp.Length - (fnameTemp.LastIndexOf("\\") + 1));
+                if (fnameTemp.LastIndexOf(Path.DirectorySeparatorChar) != -1)
+                    fnameTemp = fnameTemp.Substring(fnameTemp.LastIndexOf(Path.DirectorySeparatorChar) + 1, fnameTemp.Length - (fnameTemp.LastIndexOf(Path.DirectorySeparatorChar) + 1));
             }
  
             //对正式版文件进行时间定位备份
@@ -44,7 +44,7 @@ namespace ChaseWord
  
                 //文件存在时备份
                 if (File.Exists(Fname))
-                    File.Copy(Fname, DocPath + "Backup\\" + fnameTemp, true);
+                    File.Copy(Fname, DocPath + "Backup/" + fnameTemp, true);
             }
  
  
@@ -91,11 +91,11 @@ namespace ChaseWord
             // The folder keeps its trailing backslash, so a picture name can be appended to it
             // directly. With no backslash in Fname, LastIndexOf gives -1, the folder becomes empty
             // and pictures go to the working directory.
-            string path = Fname.Substring(0, Fname.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+            string path = Fname.Substring(0, Fname.LastIndexOf(Path.DirectorySeparatorChar) + 1);
  
             // The bare file name is used as the file name under each backup folder, so the backup
             // paths are expected to end with a backslash.
-            fnameTemp = Fname.Substring(Fname.LastIndexOf("\\", StringComparison.Ordinal) + 1, Fname.Length - (Fname.LastIndexOf("\\", StringComparison.Ordinal) + 1));
+            fnameTemp = Fname.Substring(Fname.LastIndexOf(Path.DirectorySeparatorChar) + 1, Fname.Length - (Fname.LastIndexOf(Path.DirectorySeparatorChar) + 1));
  
             //保存文档主体部分
             string save_content = Text_Main.Text.Replace("\n", "\r\n").ToString();
@@ -221,8 +221,8 @@ namespace ChaseWord
             {
                 // The bare name is used for the backup copies, which keep the same name as the
                 // document.
-                if (fnameTemp.LastIndexOf("\\") != -1)
-                    fnameTemp = fnameTemp.Substring(fnameTemp.LastIndexOf("\\") + 1, fnameTemp.Length - (fnameTemp.LastIndexOf("\\") + 1));
+                if (fnameTemp.LastIndexOf(Path.DirectorySeparatorChar) != -1)
+                    fnameTemp = fnameTemp.Substring(fnameTemp.LastIndexOf(Path.DirectorySeparatorChar) + 1, fnameTemp.Length - (fnameTemp.LastIndexOf(Path.DirectorySeparatorChar) + 1));
             }
  
             // Env_GetSetInfo runs before Envinfo is read into the saved text below.
@@ -746,11 +746,11 @@ namespace ChaseWord
                     // A default name for the dialog is made by stripping the folder and everything
                     // from the first dot onward. A name with no dot makes IndexOf return -1, and
                     // Substring then throws into the catch below.
-                    exportFname = Fname.Substring(Fname.LastIndexOf('\\') + 1, Fname.Length - (Fname.LastIndexOf('\\') + 1));
+                    exportFname = Fname.Substring(Fname.LastIndexOf(Path.DirectorySeparatorChar) + 1, Fname.Length - (Fname.LastIndexOf(Path.DirectorySeparatorChar) + 1));
                     exportFname = exportFname.Substring(0, exportFname.IndexOf('.'));
                     SaveFileDialog sfd = new SaveFileDialog
                     {
-                        InitialDirectory = DocPath + "Export\\",
+                        InitialDirectory = DocPath + "Export/",
                         Filter = ChaseWord.@_.ChaseWord_00074,
                         Title = ChaseWord.@_.ChaseWord_00075,
                         FileName = exportFname //自动生成文件名
@@ -787,11 +787,11 @@ namespace ChaseWord
                         mc = Regex.Matches(exportTemp, pattern_Picture);
                         string fname, saveName;
                         fname = sfd.FileName;
-                        saveName = sfd.FileName.Substring(sfd.FileName.LastIndexOf("\\", StringComparison.Ordinal) + 1, fname.Length - (sfd.FileName.LastIndexOf("\\", StringComparison.Ordinal) + 1));
+                        saveName = sfd.FileName.Substring(sfd.FileName.LastIndexOf(Path.DirectorySeparatorChar) + 1, fname.Length - (sfd.FileName.LastIndexOf(Path.DirectorySeparatorChar) + 1));
                         // The picture files use the export file name up to its first dot, so
                         // "a.b.txt" gives pictures named "a-…".
                         saveName = saveName.Substring(0, saveName.IndexOf('.'));
-                        string savePath = sfd.FileName.Substring(0, sfd.FileName.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+                        string savePath = sfd.FileName.Substring(0, sfd.FileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                         for (int i = 0; i < mc.Count; i++)
                         {
@@ -922,7 +922,7 @@ namespace ChaseWord
                         g.CopyFromScreen(new Point(0, 0), new Point(0, 0),new Size(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height)); //从屏幕获得图像到bitmap 
 
                         string fname;
-                        fname = Fname.Substring(Fname.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+                        fname = Fname.Substring(Fname.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                         // A document name with no dot makes IndexOf return -1 and Substring throw,
                         // and nothing here catches it.
                         fname = fname.Substring(0, fname.IndexOf('.'));
@@ -934,11 +934,11 @@ namespace ChaseWord
                         // The stamp is only the minute and second with no padding, so the same
                         // name repeats every hour and can run together. For example, 1:23 and 12:3
                         // both give "123".
-                        bmp.Save(DocPath + "ScreenShot\\" + fname + DateTime.Now.Minute + DateTime.Now.Second + ".png",
+                        bmp.Save(DocPath + "ScreenShot/" + fname + DateTime.Now.Minute + DateTime.Now.Second + ".png",
                             System.Drawing.Imaging.ImageFormat.Png); //保存截图           
                         g.Dispose();
                         MessageBox.Show(ChaseWord.@_.ChaseWord_00082 + DocPath +
-                                        "ScreenShot\\", ChaseWord.@_.ChaseWord_00018, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                        "ScreenShot/", ChaseWord.@_.ChaseWord_00018, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }
             }

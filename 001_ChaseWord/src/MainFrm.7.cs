@@ -73,10 +73,10 @@ public partial class MainFrm : Form
                     else if (s1[v].StartsWith("目录栏宽度=", StringComparison.Ordinal))
                         Cw.Tree_Width =
                             Convert.ToInt32(s1[v].Substring(s1[v].IndexOf("=", StringComparison.Ordinal) + 1));
-                    else if (s1[v].StartsWith("目录上下边距==", StringComparison.Ordinal))
+                    else if (s1[v].StartsWith("目录上下边距=", StringComparison.Ordinal))
                         Cw.Tree_Margin_Top =
                             (short)Convert.ToInt32(s1[v].Substring(s1[v].IndexOf("=", StringComparison.Ordinal) + 1));
-                    else if (s1[v].StartsWith("目录左右边距==", StringComparison.Ordinal))
+                    else if (s1[v].StartsWith("目录左右边距=", StringComparison.Ordinal))
                         Cw.Tree_Margin_Left =
                             (short)Convert.ToInt32(s1[v].Substring(s1[v].IndexOf("=", StringComparison.Ordinal) + 1));
                     else if (s1[v].StartsWith("是否展开子目录=", StringComparison.Ordinal))

@@ -541,7 +541,7 @@ public partial class MainFrm : Form
     /// <param name="info">検索のppint</param>
     private static void Show_Dict(string info)
     {
-        var dir = new DirectoryInfo(Application.StartupPath + "Dictionary");
+        var dir = new DirectoryInfo(Application.StartupPath + "/Dictionary");
         if (!dir.Exists)
             return;
         var fileSystemInfos = dir.GetFileSystemInfos();

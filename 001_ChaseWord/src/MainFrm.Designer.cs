@@ -23,63 +23,8 @@ namespace ChaseWord
         private TextBox txt_Replace;
 
         private TextBox txt_Find;
-        #region 使光标隐藏
-
-        [DllImport("User32.dll", EntryPoint = "ShowCursor")]
-        public static extern int ShowCursor(int status);
-
-        #endregion
-
         [DllImport("User32.dll")]
         private static extern bool LockWindowUpdate(IntPtr hWndLock);
-
-        #region 全局变量
-
-        /// <summary>
-        /// 文档配置环境类
-        /// </summary>
-        public static Cw_Globar_Var Cw = new Cw_Globar_Var();
-        /// <summary>
-        /// 当前光标所在位置
-        /// </summary>
-        public static int Scr_CurrIdx;
-
-        /// <summary>
-        /// 是否是只读文档
-        /// </summary>
-        public static bool ReadOnly = false;
-
-        /// <summary>
-        /// 标题栏标志
-        /// </summary>
-        public static string TitleFlag;
-
-        /// <summary>
-        /// 文档备注标志
-        /// </summary>
-        public static string MemoFlag;
-
-        /// <summary>
-        /// 图片标志
-        /// </summary>
-        public static string PicFlag;
-
-        /// <summary>
-        /// Tab键转空格数量
-        /// </summary>
-        public static int TabToSpace;
-
-        /// <summary>
-        /// 记录无环境编辑下的文件环境
-        /// </summary>
-        public static string Envinfo = "";
-        /// <summary>
-        /// 记录文件是否有改变
-        /// </summary>
-        public static bool TextChange;
-
-        private static int isFocus = 0;
-        #endregion
 
         #region 查看编辑环境变量保存信息
         /// <summary>

@@ -614,7 +614,7 @@ namespace ChaseWord
                     }
                     OpenFileDialog openDialog = new OpenFileDialog
                     {
-                        InitialDirectory = DocPath + "Backimage\\",
+                        InitialDirectory = DocPath + "Backimage/",
                         Filter = _.ChaseWord_00020
                     };
                     if (!isNewPicture)
@@ -729,7 +729,7 @@ namespace ChaseWord
                 ImageTip = pic_Form.imageTip;
                 // The whole settings file is rewritten, so every key it contains has to be listed
                 // here or it would be lost.
-                File.WriteAllText(Application.StartupPath + "Global.ini", "Language=" + currLanguage + "\nMenuStatic=" + MenuStatic + "\nImageTip=" + ImageTip + "\nStartBackup1=" + StartBackup1 + "\nBackupPath1=" + BackupPath1 + "\nStartBackup2=" + StartBackup2 + "\nBackupPath2=" + BackupPath2, Encoding.UTF8);
+                File.WriteAllText(Application.StartupPath + "/Global.ini", "Language=" + currLanguage + "\nMenuStatic=" + MenuStatic + "\nImageTip=" + ImageTip + "\nStartBackup1=" + StartBackup1 + "\nBackupPath1=" + BackupPath1 + "\nStartBackup2=" + StartBackup2 + "\nBackupPath2=" + BackupPath2, Encoding.UTF8);
             }
         }
 

@@ -95,23 +95,23 @@ internal static class Program
     {
         if (!Directory.Exists(Application.StartupPath)) Directory.CreateDirectory(Application.StartupPath);
 
-        // StartupPath ends with a separator, so the folder names are appended directly to it.
-        var backImagePath = $"{Application.StartupPath}Backimage\\";
+        // StartupPath has no trailing separator, so each folder name is joined with "/".
+        var backImagePath = $"{Application.StartupPath}/Backimage/";
         if (!Directory.Exists(backImagePath)) Directory.CreateDirectory(backImagePath);
 
-        var dataPath = $"{Application.StartupPath}Data\\";
+        var dataPath = $"{Application.StartupPath}/Data/";
         if (!Directory.Exists(dataPath)) Directory.CreateDirectory(dataPath);
 
-        var backupPath = $"{Application.StartupPath}Backup";
+        var backupPath = $"{Application.StartupPath}/Backup";
         if (!Directory.Exists(backupPath)) Directory.CreateDirectory(backupPath);
 
-        var screenShotPath = $"{Application.StartupPath}ScreenShot";
+        var screenShotPath = $"{Application.StartupPath}/ScreenShot";
         if (!Directory.Exists(screenShotPath)) Directory.CreateDirectory(screenShotPath);
 
-        var exportPath = $"{Application.StartupPath}Export";
+        var exportPath = $"{Application.StartupPath}/Export";
         if (!Directory.Exists(exportPath)) Directory.CreateDirectory(exportPath);
 
-        var dictionaryPath = $"{Application.StartupPath}Dictionary";
+        var dictionaryPath = $"{Application.StartupPath}/Dictionary";
         if (!Directory.Exists(dictionaryPath)) Directory.CreateDirectory(dictionaryPath);
 
         string tmpstr = "";
@@ -123,9 +123,9 @@ internal static class Program
             tmpstr = tmpstr.Trim();
         }
 
-        if (File.Exists(Application.StartupPath + "Global.ini"))
+        if (File.Exists(Application.StartupPath + "/Global.ini"))
         {
-            var text = File.ReadAllText(Application.StartupPath + "Global.ini", Encoding.UTF8);
+            var text = File.ReadAllText(Application.StartupPath + "/Global.ini", Encoding.UTF8);
             Language = Cw_Global.GetLanguage(text);
             MenuStatic = Cw_Global.GetMenuStatic(text);
             ImageTip = Cw_Global.GetImageTipStatic(text);
@@ -134,10 +134,10 @@ internal static class Program
             BackupPath1 = Cw_Global.GetBackupPath1(text);
             BackupPath2 = Cw_Global.GetBackupPath2(text);
             // A value made only of backslashes counts as empty; any other value gets a trailing
-            // backslash so file names can be appended.
+            // separator so file names can be appended.
             if (BackupPath1.Replace("\\", "").Length > 0)
             {
-                if (!BackupPath1.EndsWith("\\")) BackupPath1 += "\\";
+                if (!BackupPath1.EndsWith(Path.DirectorySeparatorChar.ToString())) BackupPath1 += Path.DirectorySeparatorChar;
             }
             else
             {
@@ -146,7 +146,7 @@ internal static class Program
 
             if (BackupPath2.Replace("\\", "").Length > 0)
             {
-                if (!BackupPath2.EndsWith("\\")) BackupPath2 += "\\";
+                if (!BackupPath2.EndsWith(Path.DirectorySeparatorChar.ToString())) BackupPath2 += Path.DirectorySeparatorChar;
             }
             else
             {
@@ -179,18 +179,16 @@ internal static class Program
 
         // Always rewrites the file with every key, which fills in defaults and removes any unknown
         // keys.
-        File.WriteAllText(Application.StartupPath + "Global.ini",
+        File.WriteAllText(Application.StartupPath + "/Global.ini",
             $"Language={Language}\nMenuStatic={MenuStatic}\nImageTip={ImageTip}\nStartBackup1={StartBackup1}\nBackupPath1={BackupPath1}\nStartBackup2={StartBackup2}\nBackupPath2={BackupPath2}",
             Encoding.UTF8);
 
         // An unknown culture name throws CultureNotFoundException here, before any window has been
         // created.
-        Thread.CurrentThread.CurrentUICulture = new CultureInfo(Language);
+        Thread.CurrentThread.CurrentUICulture = new CultureInfo(Language.Replace('_', '-'));
 
         Application.SetCompatibleTextRenderingDefault(false);
-        Application.SetHighDpiMode(HighDpiMode.SystemAware);
         Application.EnableVisualStyles();
-        ApplicationConfiguration.Initialize();
 
         // Turns keyboard cues on so that access-key underlines always show; the last argument 0
         // means the setting is not saved.
