@@ -414,6 +414,8 @@ public partial class MainFrm : Form
         Strip_Capters.Visible = false;
         Strip_Tip.Text = _.ChaseWord_00002;
         Strip_Tip.ToolTipText = "";
+        StripI_Main.BackColor = BackColor;
+        Strip_Tip.BackColor = BackColor;
         StripI_Main.Visible = true;
         Main_Menu_Set_Enabled(false);
         Text = "逐墨 -  ChaseWord";
