@@ -43,5 +43,10 @@ namespace ChaseWord
 
             this.attIns = 0;
         }
+
+        public CharInfo(byte byteInfo, byte doubleChar, sbyte idx_Model, sbyte idx_Fnt, byte idx_Style, bool hide)
+            : this(byteInfo, doubleChar, idx_Model, idx_Fnt, idx_Style, hide, 0, 0, 0, 0, 0, -1, false, 0, false)
+        {
+        }
     }
 }

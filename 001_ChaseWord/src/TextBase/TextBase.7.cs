@@ -1,12 +1,7 @@
-using charinfo;
-using ChaseWord.RichTextEditPanel;
-using ChaseWord.Util;
-using LineInfo;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using static ChaseWord.RichText_Event;
 
 namespace ChaseWord.TextBase
 {
