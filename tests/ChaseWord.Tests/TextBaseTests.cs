@@ -31,13 +31,13 @@ public class TextBaseTests
     static void OnForm(params Action<TextBase.TextBase>[] steps)
     {
         Exception error = null;
-        var thread = new Thread(() =>
+        int next = -1;
+        void Run()
         {
             using var form = new Form { Width = 500, Height = 300 };
             var box = new TextBase.TextBase { Dock = DockStyle.Fill };
             form.Controls.Add(box);
             using var timer = new System.Windows.Forms.Timer { Interval = 150 };
-            int next = -1;
             timer.Tick += (s, e) =>
             {
                 try
@@ -51,11 +51,17 @@ public class TextBaseTests
             };
             form.Shown += (s, e) => timer.Start();
             Application.Run(form);
+        }
+        var thread = new Thread(() =>
+        {
+            try { Run(); }
+            catch (Exception ex) { error ??= ex; }
         });
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
         if (!thread.Join(60000)) throw new TimeoutException("the form did not close");
         if (error != null) throw new Exception("on the form", error);
+        Assert.True(next > steps.Length, "the form closed before every step ran");
     }
 
     static string Text(TextBase.TextBase box) => box.Text.ToString();
