@@ -1,5 +1,3 @@
-using ChaseWord.Model;
-using ChaseWord.Model.MODEL;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
