@@ -8,19 +8,29 @@ namespace ChaseWord.Tests;
 /// </summary>
 public class DialogTests
 {
-    /// <summary>Shows the form modally and runs act once it is on screen (each time it is shown).</summary>
+    /// <summary>
+    /// Shows the form modally and runs act once it is on screen; a failure in act closes the
+    /// form and is thrown here.
+    /// </summary>
     private static DialogResult Show(Form f, Action act)
     {
+        Exception error = null;
         void OnVisible(object s, EventArgs e)
         {
             if (f.Visible)
             {
                 f.VisibleChanged -= OnVisible;
-                f.BeginInvoke(act);
+                f.BeginInvoke(new Action(() =>
+                {
+                    try { act(); }
+                    catch (Exception ex) { error = ex; f.DialogResult = DialogResult.Abort; }
+                }));
             }
         }
         f.VisibleChanged += OnVisible;
-        return f.ShowDialog();
+        DialogResult result = f.ShowDialog();
+        if (error != null) throw new Exception("in the dialog", error);
+        return result;
     }
 
     private static T Find<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];
@@ -40,5 +50,32 @@ public class DialogTests
         f.txt_Code.Text = "";
         Assert.Equal(DialogResult.Cancel, Show(f, () => { f.txt_Code.Text = "300"; Find<Button>(f, "btn_Cancel").PerformClick(); }));
         Assert.Equal("", f.TextBoxValue);
+    }
+
+    [Fact]
+    public void Set_form_hands_back_margins_within_their_bounds_and_spacing_on_OK_only()
+    {
+        using (var f = new Set_Form { top_Max = 30, left_Max = 30, Ctrl_Top = 12, Ctrl_Left = 12, Ctrl_Line = 1.5f, Ctrl_Word = 1.1f })
+        {
+            Assert.Equal(DialogResult.Cancel, Show(f, () => { Find<NumericUpDown>(f, "num_Top").Value = 20; Find<Button>(f, "btn_Cancel").PerformClick(); }));
+            Assert.Equal((short)12, f.Ctrl_Top);
+        }
+
+        using var g = new Set_Form { top_Max = 30, left_Max = 30, Ctrl_Top = 12, Ctrl_Left = 12, Ctrl_Line = 1.5f, Ctrl_Word = 1.1f };
+        g.Lable_Top.Text = "ChaseWord_00196 (0 - 30):";
+        decimal max = 0;
+        Assert.Equal(DialogResult.OK, Show(g, () =>
+        {
+            var top = Find<NumericUpDown>(g, "num_Top");
+            max = top.Maximum;
+            top.Value = max;
+            Find<NumericUpDown>(g, "num_Left").Value = 0;
+            Find<Button>(g, "btn_OK").PerformClick();
+        }));
+        Assert.Equal(30, max);
+        Assert.Equal((short)30, g.Ctrl_Top);
+        Assert.Equal((short)0, g.Ctrl_Left);
+        Assert.Equal(1.5f, g.Ctrl_Line);
+        Assert.Equal(1.1f, g.Ctrl_Word);
     }
 }
