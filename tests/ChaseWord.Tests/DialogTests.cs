@@ -78,4 +78,42 @@ public class DialogTests
         Assert.Equal(1.5f, g.Ctrl_Line);
         Assert.Equal(1.1f, g.Ctrl_Word);
     }
+
+    [Fact]
+    public void Quote_form_edits_the_reference_list_and_a_cancel_leaves_the_callers_entries()
+    {
+        var book = new Cw_Quote("Name1", "Author1", "Press1");
+        void Fill(Quote_Form q)
+        {
+            q.currQuote.Clear();
+            q.isChange = false;
+            q.Code = MainFrm.Default_Code;
+            q.currQuote.Add(book);
+        }
+        void Edit(Quote_Form q, string button)
+        {
+            Find<ListBox>(q, "lst_Quote").SelectedIndex = 0;
+            Find<TextBox>(q, "txt_Name").Text = "Name2";
+            Find<Button>(q, "btn_Change").PerformClick();
+            Find<TextBox>(q, "txt_Name").Text = "Name3";
+            Find<TextBox>(q, "txt_Another").Text = "Author3";
+            Find<Button>(q, "btn_Add").PerformClick();
+            Find<Button>(q, button).PerformClick();
+        }
+
+        using (var f = new Quote_Form())
+        {
+            Fill(f);
+            Assert.Equal(DialogResult.Cancel, Show(f, () => Edit(f, "btn_Cancel")));
+        }
+        Assert.Equal("Name1", book.Book_Name);
+
+        using var g = new Quote_Form();
+        Fill(g);
+        Assert.Equal(DialogResult.OK, Show(g, () => Edit(g, "btn_OK")));
+        Assert.True(g.isChange);
+        Assert.Equal(new[] { "Name2，Author1，Press1", "Name3，Author3，Press1" },
+            g.currQuote.Select(q => q.Book_Name + "，" + q.Book_Another + "，" + q.Book_ReleaseInfo));
+        Assert.Equal("Name1", book.Book_Name);
+    }
 }
