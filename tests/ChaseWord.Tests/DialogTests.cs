@@ -33,6 +33,11 @@ public class DialogTests
         return result;
     }
 
+    /// <summary>Calls a form's own event handler, as a key press or click would.</summary>
+    private static void Raise(Form f, string handler, EventArgs e) =>
+        f.GetType().GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Invoke(f, new object[] { null, e });
+
     private static T Find<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];
 
     [Fact]
@@ -115,5 +120,38 @@ public class DialogTests
         Assert.Equal(new[] { "Name2，Author1，Press1", "Name3，Author3，Press1" },
             g.currQuote.Select(q => q.Book_Name + "，" + q.Book_Another + "，" + q.Book_ReleaseInfo));
         Assert.Equal("Name1", book.Book_Name);
+    }
+
+    [Theory]
+    [InlineData("zh-CN", "【《Name2》，Author2，Press2】")]
+    [InlineData("en", "[<Name2>, Author2, Press2]")]
+    public void InsertRef_form_gives_the_chosen_reference_in_the_marks_of_the_language(string language, string expected)
+    {
+        InsertRef_Form Open()
+        {
+            var r = new InsertRef_Form { Height = 760, Width = 24 };
+            r.list_RefInfo.Items.Clear();
+            r.list_RefInfo.ItemHeight = r.list_RefInfo.Font.Height * 2 + 10;
+            r.list_RefInfo.Items.Add("Name1，Author1，Press1");
+            r.list_RefInfo.Items.Add("Name2，Author2，Press2");
+            r.Width = 500;
+            r.Location = new Point(10, 10);
+            r.list_RefInfo.SelectedIndex = 0;
+            r.info = language;
+            return r;
+        }
+
+        using (var f = Open())
+        {
+            Assert.Equal(DialogResult.Cancel, Show(f, () => Raise(f, "List_RefInfo_KeyDown", new KeyEventArgs(Keys.Escape))));
+        }
+
+        using var g = Open();
+        Assert.Equal(DialogResult.OK, Show(g, () =>
+        {
+            g.list_RefInfo.SelectedIndex = 1;
+            Raise(g, "List_RefInfo_KeyDown", new KeyEventArgs(Keys.Enter));
+        }));
+        Assert.Equal(expected, g.info);
     }
 }
