@@ -154,4 +154,46 @@ public class DialogTests
         }));
         Assert.Equal(expected, g.info);
     }
+
+    [Fact]
+    public void Load_picture_gives_a_new_picture_its_file_data_and_a_turned_one_its_new_data()
+    {
+        string file = Path.Combine(Path.GetTempPath(), "dialogtests_pic.png");
+        using (var bmp = new Bitmap(4, 2))
+        {
+            bmp.SetPixel(0, 0, Color.Red);
+            bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+        }
+
+        // Inserting, as MainFrm.Print.cs does; the tip is turned off on the way.
+        var insert = new Load_Picture { Size = new Size(400, 300), IsInsert = true, Pic_Data = "", isChange = false, imageTip = "1", File_Name = file };
+        Assert.Equal(DialogResult.OK, Show(insert, () =>
+        {
+            Find<CheckBox>(insert, "chk_Tip").Checked = true;
+            Find<Button>(insert, "btn_OK").PerformClick();
+        }));
+        Assert.True(insert.isChange);
+        Assert.Equal(Convert.ToBase64String(File.ReadAllBytes(file)), insert.Pic_Data);
+        Assert.Equal("0", insert.imageTip);
+        insert.Dispose();
+        File.Delete(file);
+
+        // Viewing, as MainFrm.9.cs does: OK without a change hands nothing back.
+        Image Picture() => Image.FromStream(new MemoryStream(Convert.FromBase64String(insert.Pic_Data)));
+        using (var view = new Load_Picture { IsInsert = false, BackgroundImage = Picture(), Pic_Data = "", isChange = false, File_Name = "", imageTip = "0" })
+        {
+            Assert.Equal(DialogResult.Cancel, Show(view, () => Find<Button>(view, "btn_OK").PerformClick()));
+            Assert.False(view.isChange);
+        }
+
+        using var turn = new Load_Picture { IsInsert = false, BackgroundImage = Picture(), Pic_Data = "", isChange = false, File_Name = "", imageTip = "0" };
+        Assert.Equal(DialogResult.OK, Show(turn, () =>
+        {
+            Find<Button>(turn, "btn_Rotate").PerformClick();
+            Find<Button>(turn, "btn_OK").PerformClick();
+        }));
+        Assert.True(turn.isChange);
+        using var turned = Image.FromStream(new MemoryStream(Convert.FromBase64String(turn.Pic_Data)));
+        Assert.Equal(new Size(2, 4), turned.Size);
+    }
 }
