@@ -196,4 +196,55 @@ public class DialogTests
         using var turned = Image.FromStream(new MemoryStream(Convert.FromBase64String(turn.Pic_Data)));
         Assert.Equal(new Size(2, 4), turned.Size);
     }
+
+    [Fact]
+    public void Edit_form_hands_back_every_value_it_was_given_with_the_users_changes()
+    {
+        Edit_Form Open()
+        {
+            var e = new Edit_Form
+            {
+                old_TitleStr = "#", old_MemoStr = "注", old_PicStr = "图",
+                tabToSapce = 4, margin_Top = 36, margin_Left = 36, lineSpace = 1.5f, wordSpace = 1.1f
+            };
+            int k = 0;
+            foreach (var p in typeof(Edit_Form).GetProperties().Where(p => p.DeclaringType == typeof(Edit_Form)))
+            {
+                k++;
+                if (p.PropertyType == typeof(Font)) p.SetValue(e, new Font(FontFamily.GenericSansSerif, 6 + k));
+                else if (p.PropertyType == typeof(Color)) p.SetValue(e, Color.FromArgb(255, k, 2 * k, 3 * k));
+                else if (p.PropertyType == typeof(byte)) p.SetValue(e, (byte)(k % 2));
+            }
+            return e;
+        }
+        Dictionary<string, object> Values(Edit_Form e) =>
+            typeof(Edit_Form).GetProperties().Where(p => p.DeclaringType == typeof(Edit_Form)).ToDictionary(p => p.Name, p => p.GetValue(e));
+
+        using (var f = Open())
+        {
+            Assert.Equal(DialogResult.Cancel, Show(f, () => Find<Button>(f, "btn_Cancel").PerformClick()));
+        }
+
+        using var g = Open();
+        var before = Values(g);
+        Assert.Equal(60, before.Count);
+        Assert.Equal(DialogResult.OK, Show(g, () =>
+        {
+            Find<ListBox>(g, "lst_Item").SelectedIndex = 3;
+            Find<ComboBox>(g, "cmb_Align").SelectedIndex = 2;
+            Raise(g, "Cmb_Align_SelectionChangeCommitted", EventArgs.Empty);
+            Find<CheckBox>(g, "chk_AlgLine").Checked = true;
+            Find<TextBox>(g, "txt_Title").Text = "";
+            Find<TextBox>(g, "txt_Memo").Text = "M";
+            Find<NumericUpDown>(g, "num_Tab").Value = 8;
+            Find<Button>(g, "btn_OK").PerformClick();
+        }));
+        var after = Values(g);
+        var changed = new Dictionary<string, object>
+        {
+            ["LeverIsMiddle_03"] = (byte)2, ["Alg_Line"] = (byte)1, ["old_MemoStr"] = "M", ["tabToSapce"] = 8
+        };
+        foreach (var name in before.Keys)
+            Assert.Equal(changed.TryGetValue(name, out var v) ? v : before[name], after[name]);
+    }
 }
