@@ -247,4 +247,41 @@ public class DialogTests
         foreach (var name in before.Keys)
             Assert.Equal(changed.TryGetValue(name, out var v) ? v : before[name], after[name]);
     }
+
+    [Fact]
+    public void Remark_form_writes_the_tooltip_style_into_the_settings_on_OK_only()
+    {
+        var cw = MainFrm.Cw;
+        var (font, color, change) = (cw.Remark_Title_Font, cw.Remark_Text_Color, MainFrm.TextChange);
+        var picked = new Font(FontFamily.GenericSerif, 20f, FontStyle.Italic);
+        // What the font and colour dialogs would hand back.
+        void Pick(Form f)
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(RemarkForm_Set).GetField("titleFont", flags).SetValue(f, picked);
+            typeof(RemarkForm_Set).GetField("textColor", flags).SetValue(f, Color.Green);
+        }
+        try
+        {
+            MainFrm.TextChange = false;
+            using (var f = new RemarkForm_Set())
+            {
+                Assert.Equal(DialogResult.Cancel, Show(f, () => { Pick(f); Find<Button>(f, "btn_Cancel").PerformClick(); }));
+            }
+            Assert.Same(font, cw.Remark_Title_Font);
+            Assert.False(MainFrm.TextChange);
+
+            using (var g = new RemarkForm_Set())
+            {
+                Assert.Equal(DialogResult.OK, Show(g, () => { Pick(g); Find<Button>(g, "btn_OK").PerformClick(); }));
+            }
+            Assert.Same(picked, cw.Remark_Title_Font);
+            Assert.Equal(Color.Green.ToArgb(), cw.Remark_Text_Color.ToArgb());
+            Assert.True(MainFrm.TextChange);
+        }
+        finally
+        {
+            (cw.Remark_Title_Font, cw.Remark_Text_Color, MainFrm.TextChange) = (font, color, change);
+        }
+    }
 }
