@@ -284,4 +284,19 @@ public class DialogTests
             (cw.Remark_Title_Font, cw.Remark_Text_Color, MainFrm.TextChange) = (font, color, change);
         }
     }
+
+    [Fact]
+    public void Help_form_lists_each_hot_key_with_its_text()
+    {
+        using var f = new Help_Form();
+        string[][] rows = null;
+        Assert.Equal(DialogResult.OK, Show(f, () =>
+        {
+            rows = Find<ListView>(f, "lv_HotKey").Items.Cast<ListViewItem>()
+                .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray();
+            Find<Button>(f, "btn_OK").PerformClick();
+        }));
+        Assert.Equal(Help_Form.HotKeys, rows.Select(r => r[0]));
+        Assert.Equal(Enumerable.Range(1, rows.Length).Select(i => "HotKey_" + i.ToString("00")), rows.Select(r => r[1]));
+    }
 }
