@@ -1,13 +1,7 @@
-using ChaseWord.Util;
-using ChaseWord.Util.MDStructs;
-using charinfo;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-
-using tag_type = ChaseWord.RichTextEditPanel.RichText_TagInf.tag_type;
-using static ChaseWord.MD_HeaderItem_Group;
 
 namespace ChaseWord.FocusPictureBox
 {
