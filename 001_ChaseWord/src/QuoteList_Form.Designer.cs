@@ -4,7 +4,7 @@ partial class QuoteList_Form
 {
     private System.ComponentModel.IContainer components = null;
     public Cw_ListBox list_RefMemo;
-    private ChaseWord.TextShow.TextShow ToolTip;
+    private ChaseWord.TextBase.TextBase ToolTip;
 
     protected override void Dispose(bool disposing)
     {
@@ -20,7 +20,7 @@ partial class QuoteList_Form
     {
         var resources = new System.ComponentModel.ComponentResourceManager(typeof(QuoteList_Form));
         list_RefMemo = new Cw_ListBox();
-        ToolTip = new ChaseWord.TextShow.TextShow();
+        ToolTip = new ChaseWord.TextBase.TextBase();
         SuspendLayout();
         // 
         // list_RefMemo
