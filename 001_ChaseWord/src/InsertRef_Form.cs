@@ -19,17 +19,13 @@ namespace ChaseWord
         }
 
         /// <summary>
-        /// The chosen row as a reference in the marks the editor shows as one: 【…】 holding the
-        /// title in 《…》 for the Chinese, Japanese and Korean texts, [ … ] holding &lt;…&gt; for
-        /// the others.
+        /// A "title，author，publication" row as a reference in the marks the editor shows as one:
+        /// 【…】 holding the title in 《…》 for the Chinese, Japanese and Korean texts, [ … ] holding
+        /// &lt;…&gt; for the others.
         /// </summary>
-        private void Choose()
+        internal static string RefText(string row, string language)
         {
-            if (list_RefInfo.SelectedIndex < 0)
-            {
-                return;
-            }
-            string[] parts = list_RefInfo.SelectedItem.ToString().Split('，');
+            string[] parts = row.Split('，');
             List<string> rest = new List<string>();
             for (int i = 1; i < parts.Length; i++)
             {
@@ -38,16 +34,21 @@ namespace ChaseWord
                     rest.Add(parts[i].Trim());
                 }
             }
-            string language = info ?? "";
+            language ??= "";
             if (language.StartsWith("zh") || language == "ja" || language == "ko")
             {
-                info = "【《" + parts[0] + "》" + (rest.Count > 0 ? "，" + string.Join("，", rest) : "") + "】";
+                return "【《" + parts[0] + "》" + (rest.Count > 0 ? "，" + string.Join("，", rest) : "") + "】";
             }
-            else
+            return "[<" + parts[0] + ">" + (rest.Count > 0 ? ", " + string.Join(", ", rest) : "") + "]";
+        }
+
+        private void Choose()
+        {
+            if (list_RefInfo.SelectedIndex >= 0)
             {
-                info = "[<" + parts[0] + ">" + (rest.Count > 0 ? ", " + string.Join(", ", rest) : "") + "]";
+                info = RefText(list_RefInfo.SelectedItem.ToString(), info);
+                DialogResult = DialogResult.OK;
             }
-            DialogResult = DialogResult.OK;
         }
 
         private void List_RefInfo_KeyDown(object sender, KeyEventArgs e)
