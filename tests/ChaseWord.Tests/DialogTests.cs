@@ -299,4 +299,32 @@ public class DialogTests
         Assert.Equal(Help_Form.HotKeys, rows.Select(r => r[0]));
         Assert.Equal(Enumerable.Range(1, rows.Length).Select(i => "HotKey_" + i.ToString("00")), rows.Select(r => r[1]));
     }
+
+    [Fact]
+    public void ShowTip_form_measures_the_height_of_its_note_and_shows_it()
+    {
+        int Measure(ShowTip_Form t, string memo)
+        {
+            t.Height = 700;
+            t.text = "〔注1〕\n" + memo;
+            return t.TryShow();
+        }
+
+        using var tip = new ShowTip_Form { Width = 350 };
+        int one = Measure(tip, "x");
+        int three = Measure(tip, "x\ny\nz");
+        int endless = Measure(tip, string.Join("\n", Enumerable.Repeat("x", 200)));
+        Assert.InRange(one, 1, three - 1);
+        Assert.Equal(700, endless);
+
+        Measure(tip, "x\ny\nz");
+        tip.Location = new Point(10, 10);
+        tip.Width = 350;
+        tip.Height = three;
+        tip.ShowTip.Initialize();
+        tip.Show();
+        Application.DoEvents();
+        Assert.Equal("〔注1〕\nx\ny\nz\n", tip.ShowTip.Text.ToString());
+        Assert.Equal(three, tip.Height);
+    }
 }
