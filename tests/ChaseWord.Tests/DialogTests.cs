@@ -327,4 +327,32 @@ public class DialogTests
         Assert.Equal("〔注1〕\nx\ny\nz\n", tip.ShowTip.Text.ToString());
         Assert.Equal(three, tip.Height);
     }
+
+    [Fact]
+    public void Memo_form_edits_the_note_in_the_notes_control_and_puts_in_a_reference()
+    {
+        Memo_Form Open(string text)
+        {
+            var m = new Memo_Form { memo_Text = "^〔注1〕old note\n", currLanguage = "zh-CN", Text = "ChaseWord_00046", text = text, lab_MemoName = "〔注1〕" };
+            m.list.Clear();
+            m.list.Add("Name1，Author1，Press1");
+            return m;
+        }
+
+        using (var f = Open("old note\n"))
+        {
+            string name = null;
+            Assert.Equal(DialogResult.Cancel, Show(f, () => { name = Find<Label>(f, "lab_Name").Text; Find<Button>(f, "btn_Cancel").PerformClick(); }));
+            Assert.Equal("〔注1〕", name);
+            Assert.Equal("old note", f.Text_Memo.Text.ToString().TrimEnd());
+        }
+
+        using var g = Open("\n");
+        Assert.Equal(DialogResult.OK, Show(g, () =>
+        {
+            Find<Button>(g, "btn_InsertRef").PerformClick();
+            Find<Button>(g, "btn_OK").PerformClick();
+        }));
+        Assert.Equal("【《Name1》，Author1，Press1】", g.Text_Memo.Text.ToString().TrimEnd());
+    }
 }
