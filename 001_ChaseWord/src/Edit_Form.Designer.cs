@@ -187,10 +187,11 @@ namespace ChaseWord
             // 
             this.num_Tab.Location = new System.Drawing.Point(528, 172);
             this.num_Tab.Maximum = new decimal(new int[] { 16, 0, 0, 0 });
-            this.num_Tab.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
+            this.num_Tab.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.num_Tab.Name = "num_Tab";
             this.num_Tab.Size = new System.Drawing.Size(80, 23);
             this.num_Tab.TabIndex = 8;
+            this.num_Tab.Value = new decimal(new int[] { 1, 0, 0, 0 });
             // 
             // lab_Top
             // 
@@ -203,7 +204,6 @@ namespace ChaseWord
             // 
             this.num_Top.Location = new System.Drawing.Point(528, 204);
             this.num_Top.Maximum = new decimal(new int[] { 300, 0, 0, 0 });
-            this.num_Top.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.num_Top.Name = "num_Top";
             this.num_Top.Size = new System.Drawing.Size(80, 23);
             this.num_Top.TabIndex = 9;
@@ -219,7 +219,6 @@ namespace ChaseWord
             // 
             this.num_Left.Location = new System.Drawing.Point(528, 236);
             this.num_Left.Maximum = new decimal(new int[] { 300, 0, 0, 0 });
-            this.num_Left.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.num_Left.Name = "num_Left";
             this.num_Left.Size = new System.Drawing.Size(80, 23);
             this.num_Left.TabIndex = 10;
@@ -241,6 +240,7 @@ namespace ChaseWord
             this.num_Line.Name = "num_Line";
             this.num_Line.Size = new System.Drawing.Size(80, 23);
             this.num_Line.TabIndex = 11;
+            this.num_Line.Value = new decimal(new int[] { 1, 0, 0, 0 });
             // 
             // lab_Word
             // 
@@ -259,6 +259,7 @@ namespace ChaseWord
             this.num_Word.Name = "num_Word";
             this.num_Word.Size = new System.Drawing.Size(80, 23);
             this.num_Word.TabIndex = 12;
+            this.num_Word.Value = new decimal(new int[] { 1, 0, 0, 0 });
             // 
             // btn_OK
             // 
