@@ -40,12 +40,12 @@ namespace ChaseWord
             // 
             // col_Key
             // 
-            this.col_Key.Width = 220;
+            this.col_Key.Width = 330;
             resources.ApplyResources(this.col_Key, "col_Key");
             // 
             // col_Info
             // 
-            this.col_Info.Width = 320;
+            this.col_Info.Width = 200;
             resources.ApplyResources(this.col_Info, "col_Info");
             // 
             // btn_OK

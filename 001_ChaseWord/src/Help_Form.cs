@@ -45,12 +45,22 @@ namespace ChaseWord
             InitializeComponent();
         }
 
+        /// <summary>Where each part of the list begins: the texts, the outline, the notes.</summary>
+        private static readonly int[] GroupStarts = { 0, 12, 21 };
+
         private void Help_Form_Load(object sender, EventArgs e)
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(Help_Form));
+            ListViewGroup group = null;
             for (int i = 0; i < HotKeys.Length; i++)
             {
-                lv_HotKey.Items.Add(new ListViewItem(new[] { HotKeys[i], resources.GetString("HotKey_" + (i + 1).ToString("00")) }));
+                int g = Array.IndexOf(GroupStarts, i);
+                if (g >= 0)
+                {
+                    group = new ListViewGroup(resources.GetString("HotKey_Group" + (g + 1)));
+                    lv_HotKey.Groups.Add(group);
+                }
+                lv_HotKey.Items.Add(new ListViewItem(new[] { HotKeys[i], resources.GetString("HotKey_" + (i + 1).ToString("00")) }, group));
             }
         }
     }
