@@ -299,4 +299,60 @@ public class DialogTests
         Assert.Equal(Help_Form.HotKeys, rows.Select(r => r[0]));
         Assert.Equal(Enumerable.Range(1, rows.Length).Select(i => "HotKey_" + i.ToString("00")), rows.Select(r => r[1]));
     }
+
+    [Fact]
+    public void ShowTip_form_measures_the_height_of_its_note_and_shows_it()
+    {
+        int Measure(ShowTip_Form t, string memo)
+        {
+            t.Height = 700;
+            t.text = "〔注1〕\n" + memo;
+            return t.TryShow();
+        }
+
+        using var tip = new ShowTip_Form { Width = 350 };
+        int one = Measure(tip, "x");
+        int three = Measure(tip, "x\ny\nz");
+        int endless = Measure(tip, string.Join("\n", Enumerable.Repeat("x", 200)));
+        Assert.InRange(one, 1, three - 1);
+        Assert.Equal(700, endless);
+
+        Measure(tip, "x\ny\nz");
+        tip.Location = new Point(10, 10);
+        tip.Width = 350;
+        tip.Height = three;
+        tip.ShowTip.Initialize();
+        tip.Show();
+        Application.DoEvents();
+        Assert.Equal("〔注1〕\nx\ny\nz\n", tip.ShowTip.Text.ToString());
+        Assert.Equal(three, tip.Height);
+    }
+
+    [Fact]
+    public void Memo_form_edits_the_note_in_the_notes_control_and_puts_in_a_reference()
+    {
+        Memo_Form Open(string text)
+        {
+            var m = new Memo_Form { memo_Text = "^〔注1〕old note\n", currLanguage = "zh-CN", Text = "ChaseWord_00046", text = text, lab_MemoName = "〔注1〕" };
+            m.list.Clear();
+            m.list.Add("Name1，Author1，Press1");
+            return m;
+        }
+
+        using (var f = Open("old note\n"))
+        {
+            string name = null;
+            Assert.Equal(DialogResult.Cancel, Show(f, () => { name = Find<Label>(f, "lab_Name").Text; Find<Button>(f, "btn_Cancel").PerformClick(); }));
+            Assert.Equal("〔注1〕", name);
+            Assert.Equal("old note", f.Text_Memo.Text.ToString().TrimEnd());
+        }
+
+        using var g = Open("\n");
+        Assert.Equal(DialogResult.OK, Show(g, () =>
+        {
+            Find<Button>(g, "btn_InsertRef").PerformClick();
+            Find<Button>(g, "btn_OK").PerformClick();
+        }));
+        Assert.Equal("【《Name1》，Author1，Press1】", g.Text_Memo.Text.ToString().TrimEnd());
+    }
 }
