@@ -183,7 +183,7 @@ public class TextBaseTests
     public void Find_selects_the_next_match_going_either_way_and_reports_a_missing_one()
     {
         OnForm(
-            box => SendKeys.Send("Alpha beta ALPHA"),
+            box => { box.Text = new System.Text.StringBuilder("Alpha beta ALPHA"); box.CreateText(); },
             box => SendKeys.Send("^{HOME}"),
             box =>
             {
