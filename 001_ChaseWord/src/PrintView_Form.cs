@@ -109,6 +109,8 @@ namespace ChaseWord {
 
         private void Btn_Print_Click(object sender, EventArgs e){
             try{ 
+                // The preview left its own controller on the document (Mono): print through a printer's.
+                if (pd.Document != null) pd.Document.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
                 pd.Document?.Print();
             }catch { pd.Document?.Dispose(); }
         }

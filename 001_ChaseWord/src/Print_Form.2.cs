@@ -432,7 +432,12 @@ public partial class Print_Form : Form
             {
                 myMemo = "";
             }
+            // Mono's preview control lays pages out with its own controller only when the
+            // document holds no status-dialog controller, and keeps its pages until told to
+            // drop them; the print buttons put the printing controller back.
+            pDocument.PrintController = new StandardPrintController();
             printPreview.Document = pDocument;
+            printPreview.InvalidatePreview();
             printPreview.Document.DocumentName = "";
             printPreview.AutoZoom = true;
         }
@@ -485,7 +490,7 @@ public partial class Print_Form : Form
                     if (Convert.ToInt32(strList[i + 1].Substring(strList[i + 1].IndexOf(MainFrm.TitleFlag, StringComparison.Ordinal) + MainFrm.TitleFlag.Length, 1)) > cw_Node.NodeLever)
                     {
                         cw_Node.NodeHasChild = true;
-                        if (Cw.TreeNodeExpand)
+                        if (MainFrm.Cw.TreeNodeExpand)
                         {
                             cw_Node.NodeExpand = true;
                         }
@@ -495,7 +500,7 @@ public partial class Print_Form : Form
                         cw_Node.NodeHasChild = false;
                     }
                 }
-                if (i == Cw.Select_Node)
+                if (i == MainFrm.Cw.Select_Node)
                 {
                     cw_Node.NodeSelect = true;
                 }

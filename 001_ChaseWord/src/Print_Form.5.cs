@@ -1,4 +1,3 @@
-using CnBlog;
 using System.Drawing.Imaging;
 using System.Text.RegularExpressions;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.Windows.Forms;
 
 namespace ChaseWord
@@ -149,7 +150,7 @@ namespace ChaseWord
                                 // The book font's face and style are combined with the user font's
                                 // size. For example, a 14pt bold book font with an 11pt user font
                                 // gives an 11pt bold font in the book face.
-                                UserBook_Fnt = new Font(fd.Font.Name, Cw.Prn_User_Fnt.Size, fd.Font.Style);
+                                UserBook_Fnt = new Font(fd.Font.Name, MainFrm.Cw.Prn_User_Fnt.Size, fd.Font.Style);
                                 if (MainFrm.Cw.Prn_Book_Fnt_Color.ToArgb() != fd.Color.ToArgb())
                                 {
                                     MainFrm.Cw.Prn_Book_Fnt_Color = fd.Color;
@@ -560,6 +561,7 @@ namespace ChaseWord
             pDocument.PrinterSettings.Copies=pd.PrinterSettings.Copies;
             // A new preview window is created each time and disposed after it closes, and all
             // three of its controls share pDocument.
+            pDocument.PrintController = new StandardPrintController();
             pv=new PrintView_Form();
             pv.pC.Document = pDocument;
             pv.psd.Document= pDocument;
@@ -586,6 +588,7 @@ namespace ChaseWord
                 {
                     // Print runs synchronously, so isSample is restored only after the job has
                     // been sent or has failed.
+                    pDocument.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
                     pDocument.Print();
                 }
                 catch                

@@ -1,0 +1,129 @@
+using System.Drawing.Printing;
+using System.Reflection;
+using System.Text.RegularExpressions;
+
+namespace ChaseWord.Tests;
+
+/// <summary>
+/// File > Print: Print_Form gets the text as MainFrm's Print_Set hands it over, its Preview button
+/// lays the document out in PrintView_Form, and that window's Print button prints it.
+/// </summary>
+public class PrintTests
+{
+    private const string Text = "#0Book title\n\nThe first paragraph holds a note〔注1〕.\n\nThe second paragraph.\n";
+    private const string Memo = "^〔注1〕The note.";
+
+    private static object Get(object o, string name) =>
+        o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+
+    private static void Click(object form, string button) =>
+        form.GetType().GetMethod(button, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+
+    /// <summary>
+    /// Opens the print dialog as Print_Set does, with the default settings and notes at the end,
+    /// presses Preview and hands each finished run of the document to <paramref name="onEnd"/>,
+    /// with the text lines of every page. Returns when the dialog has closed.
+    /// </summary>
+    private static void Preview(Action<Print_Form, PrintView_Form, List<List<string>>> onEnd)
+    {
+        var cw = MainFrm.Cw;
+        MainFrm.Fname = "book.ncwd";
+        var form = new Print_Form
+        {
+            UserBook_Fnt = new Font(cw.Prn_Book_Fnt.Name, cw.Prn_User_Fnt.Size, cw.Prn_Book_Fnt.Style),
+            TitleFlag = MainFrm.TitleFlag, MemoFlag = MainFrm.MemoFlag, PicFlag = MainFrm.PicFlag,
+            myText = Text, sourceMyMemo = Memo, firstShow = true
+        };
+        form.psd.PageSettings.PaperSize = new PaperSize(cw.Prn_PaperName, cw.Prn_PaperSize_Width, cw.Prn_PaperSize_Height);
+        form.psd.PageSettings.Margins = new Margins(cw.Prn_PaperSize_Margin_Left, cw.Prn_PaperSize_Margin_Right,
+            cw.Prn_PaperSize_Margin_Top, cw.Prn_PaperSize_Margin_Bootom);
+        form.cb_Title_Middle.Checked = form.cb_PrintPageInfo.Checked = form.cb_ClearLine.Checked = true;
+        form.rb_MemoLast.Checked = form.rb_PrnImg_Left.Checked = form.rb_PageNumber_Footer.Checked = true;
+        form.cmb_New_Page_Lever.SelectedIndex = cw.Prn_New_Page_Lever;
+        form.cmb_PrnLine.SelectedIndex = 2;
+        form.cmb_WordSpcae.SelectedIndex = 1;
+
+        var doc = (PrintDocument)Get(form, "pDocument");
+        var prnStrs = (List<MyString>)Get(form, "prnStrs");
+        var pages = new List<List<string>>();
+        int start = 0;
+        bool pressed = false;
+        doc.BeginPrint += (s, e) => { start = 0; pages.Clear(); };
+        doc.PrintPage += (s, e) =>
+        {
+            // The page handler has run: the page holds prnStrs[start, linesPrinted), one line
+            // up to each line break.
+            int end = (int)Get(form, "linesPrinted");
+            string blank = (string)Get(form, "spaceLineFlag"), soft = (string)Get(form, "softSplitPageFlag");
+            var lines = new List<string> { "" };
+            for (int i = start; i < end; i++)
+            {
+                string run = prnStrs[i].str;
+                if (run == "\r\n" || run == "\n" || run == blank) { if (lines[lines.Count - 1] != "") lines.Add(""); }
+                else if (run != soft) lines[lines.Count - 1] += run;
+            }
+            pages.Add(lines);
+            start = end;
+        };
+        doc.EndPrint += (s, e) =>
+        {
+            // Preview is pressed once the dialog's own sample has been drawn.
+            if ((bool)Get(form, "isSample"))
+            {
+                if (!pressed) form.BeginInvoke(new Action(() => { pressed = true; Click(form, "Btn_Prv_Click"); form.Close(); }));
+            }
+            else onEnd(form, form.pv, pages.Select(p => p.Where(l => l != "").ToList()).ToList());
+        };
+        var guard = new System.Windows.Forms.Timer { Interval = 60000 };
+        guard.Tick += (s, e) => { guard.Stop(); form.pv?.Close(); form.Close(); };
+        form.Shown += (s, e) => guard.Start();
+        form.ShowDialog();
+        guard.Dispose();
+        form.Dispose();
+    }
+
+    [Fact]
+    public void Preview_lays_the_document_out_in_pages()
+    {
+        List<List<string>> pages = null;
+        Preview((form, pv, lines) =>
+        {
+            pages = lines;
+            pv.BeginInvoke(new Action(pv.Close));
+        });
+
+        // The title and both paragraphs fill the first page; the notes follow on a page of their own.
+        Assert.NotNull(pages);
+        Assert.Equal(2, pages.Count);
+        Assert.Equal("Book title", pages[0][0]);
+        Assert.Equal(3, pages[0].Count);
+        Assert.Contains(pages[1], l => l.EndsWith("The note."));
+    }
+
+    [Fact]
+    public void Print_writes_a_pdf_through_the_cups_pdf_printer()
+    {
+        string home = File.ReadAllLines("/etc/passwd").Select(l => l.Split(':')).First(f => f[0] == Environment.UserName)[5];
+        string outDir = Path.Combine(home, "PDF");
+        var before = Directory.Exists(outDir) ? Directory.GetFiles(outDir, "*.pdf") : new string[0];
+        int runs = 0;
+        Preview((form, pv, lines) =>
+        {
+            // The preview run presses the window's Print button; the print run closes it.
+            if (++runs == 1) pv.BeginInvoke(new Action(() => Click(pv, "Btn_Print_Click")));
+            else pv.BeginInvoke(new Action(pv.Close));
+        });
+        Assert.Equal(2, runs);
+
+        // cups-pdf writes the job a moment later: a new PDF of the document's two pages.
+        string made = null;
+        for (int i = 0; i < 60 && made == null; i++)
+        {
+            Thread.Sleep(500);
+            made = (Directory.Exists(outDir) ? Directory.GetFiles(outDir, "*.pdf") : new string[0]).Except(before)
+                .FirstOrDefault(f => Regex.Matches(File.ReadAllText(f), @"/Type ?/Page[^s]").Count == 2);
+        }
+        Assert.NotNull(made);
+        Assert.StartsWith("%PDF", File.ReadAllText(made));
+    }
+}
