@@ -4,6 +4,8 @@ using System.Runtime.InteropServices;
 using System.Text;
 using ChaseWord;
 
+using static ChaseWord.Tests.MainFrmHarness;
+
 namespace ChaseWord.Tests;
 
 /// <summary>
@@ -43,13 +45,6 @@ public class StartTests
         return names;
     }
 
-    static string NewFolder()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "cw_start_" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        return dir;
-    }
-
     [Fact]
     public void Start_writes_Global_ini_makes_the_folders_and_opens_the_main_window()
     {
@@ -84,56 +79,6 @@ public class StartTests
             Directory.Delete(app, true);
             Directory.Delete(home, true);
         }
-    }
-
-    const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
-
-    static object Get(object o, string name) => typeof(MainFrm).GetField(name, Any).GetValue(o);
-    static object Call(MainFrm f, string name, params object[] args) => typeof(MainFrm).GetMethod(name, Any).Invoke(f, args);
-    static string MainText(MainFrm f) => ((TextRich.TextRich)Get(f, "Text_Main")).Text.ToString();
-    static string MemoText(MainFrm f) => ((TextBase.TextBase)Get(f, "Text_Memo")).Text.ToString();
-
-    /// <summary>
-    /// Runs the steps with a shown MainFrm, answering each message box with its first button
-    /// (Yes/OK) and listing the other forms that opened; a password prompt is closed unanswered.
-    /// </summary>
-    static List<string> WithMainFrm(MainFrm f, string docPath, Action<MainFrm> steps)
-    {
-        var opened = new List<string>();
-        var timer = new System.Windows.Forms.Timer { Interval = 200 };
-        timer.Tick += (s, e) =>
-        {
-            foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
-            {
-                if (o == f || !o.Visible) continue;
-                opened.Add(o.GetType().Name);
-                var yes = o.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK)
-                          ?? o.Controls.OfType<Button>().FirstOrDefault();
-                if (o is Input_Form || yes == null) o.Close(); else yes.PerformClick();
-            }
-        };
-        timer.Start();
-        try
-        {
-            f.Show();
-            Application.DoEvents();
-            MainFrm.DocPath = docPath + Path.DirectorySeparatorChar;
-            steps(f);
-            f.Close();
-        }
-        finally
-        {
-            timer.Dispose();
-            f.Dispose();
-        }
-        return opened;
-    }
-
-    static void WriteDocument(string path, string text, string memo)
-    {
-        string plain = "当前光标位置:0\n" + text + "\n<!♂∞§注释数据§∞♀/!>" + memo +
-                       "\n<!♂∞§引用数据§∞♀/!>\n<!♂∞§图片数据§∞♀/!>\n<!♂∞§背景图片数据§∞♀/!>";
-        File.WriteAllText(path, Cw_AesDec.EncryptStringToBytes_Aes(plain, MainFrm.Default_Code), Encoding.UTF8);
     }
 
     [Fact]
