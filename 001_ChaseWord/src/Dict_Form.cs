@@ -559,10 +559,10 @@ namespace ChaseWord
                     // The map is rebuilt from scratch on every load, so entries never carry over
                     // from a previously selected dictionary.
                     dic = new Dictionary<char, string>();
-                    // The file is read from the "Dictionary" folder under the startup path as
-                    // UTF-8 and split on CRLF only; empty lines are dropped.
+                    // The file is read from the "Dictionary" folder beside the program (StartupPath
+                    // has no trailing separator) as UTF-8 and split on CRLF only; empty lines are dropped.
                     string[] contents = File.ReadAllText(
-                        Application.StartupPath + "Dictionary\\" +
+                        Application.StartupPath + "/Dictionary/" +
                         fileName + ".txt", Encoding.UTF8).Split(
                         new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (string strContentValue in contents)
@@ -723,7 +723,7 @@ namespace ChaseWord
         {
             // Dictionaries are the .txt files in the "Dictionary" folder; the displayed name is
             // the file name up to its first dot.
-            DirectoryInfo fatherFolder = new DirectoryInfo(Application.StartupPath + "Dictionary");
+            DirectoryInfo fatherFolder = new DirectoryInfo(Application.StartupPath + "/Dictionary");
             if (!fatherFolder.Exists)
             {
                 // Directory not found. 

@@ -459,13 +459,17 @@ public partial class MainFrm : Form
         string text = Text_Main.Text.ToString();
         string markers = pattern_Memo + "|" + pattern_Picture;
         int words = Count_Words(text, markers);
-        int chapters = G_Matches == null ? 0 : G_Matches.Count;
+        // The headings are matched afresh: while typing, G_Matches waits for the next outline rebuild.
+        var heads = Regex.Matches(text, "^" + Regex.Escape(TitleFlag) + @"\d{1}(.*)$", RegexOptions.Multiline);
+        int chapters = heads.Count;
         int notes = Regex.Matches(Text_Memo.Text.ToString(), "\\^〔" + Regex.Escape(MemoFlag) + @"\d+〕").Count;
         int chapterWords = words;
-        if (chapters > 0 && Cw.CurrNodeIndex >= 0 && Cw.CurrNodeIndex < chapters)
+        // The current chapter is the last heading at or before the caret (the first one above it).
+        int cur = Math.Max(0, heads.Cast<Match>().Count(m => m.Index <= Text_Main.Scr_CurrIdx) - 1);
+        if (chapters > 0)
         {
-            int start = G_Matches[Cw.CurrNodeIndex].Index;
-            int end = Cw.CurrNodeIndex + 1 < chapters ? G_Matches[Cw.CurrNodeIndex + 1].Index : text.Length;
+            int start = heads[cur].Index;
+            int end = cur + 1 < chapters ? heads[cur + 1].Index : text.Length;
             chapterWords = Count_Words(text.Substring(start, end - start), markers);
         }
         Strip_WordCount.Text = _.ChaseWord_00011 + words;

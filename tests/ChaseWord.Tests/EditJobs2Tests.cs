@@ -1,0 +1,210 @@
+using System.Text;
+using ChaseWord;
+
+using static ChaseWord.Tests.MainFrmHarness;
+
+namespace ChaseWord.Tests;
+
+/// <summary>
+/// Issue 11, jobs 6-11: dictionary, outline, layout, look, hot-key help and the status bar counts,
+/// run through MainFrm's own handlers on a document with headings, notes and a picture.
+/// </summary>
+public class EditJobs2Tests
+{
+    const string Body = "#1 第一章 开始\n天地〔注1〕玄黄。〔图1〕\n#2 第一节\n宇宙洪荒。\n#1 第二章 继续\n日月盈昃。";
+
+    /// <summary>Writes the try document (headings, a note and a picture) and runs the steps on it.</summary>
+    static List<string> WithDocument(Action<MainFrm, string> steps, Action<Form> watch = null)
+    {
+        string dir = NewFolder();
+        string doc = Path.Combine(dir, "试.ncwd");
+        using (var bmp = new Bitmap(4, 4))
+        using (var ms = new MemoryStream())
+        {
+            bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+            string plain = "当前光标位置:0\n" + Body + "\n<!♂∞§注释数据§∞♀/!>^〔注1〕第一条注释。" +
+                           "\n<!♂∞§引用数据§∞♀/!>\n<!♂∞§图片数据§∞♀/!>☆1※〔图1〕※" + Convert.ToBase64String(ms.ToArray()) + "\n<!♂∞§背景图片数据§∞♀/!>";
+            File.WriteAllText(doc, Cw_AesDec.EncryptStringToBytes_Aes(plain, MainFrm.Default_Code), Encoding.UTF8);
+        }
+        // A fast watcher sees the dialogs before the harness answers them.
+        var timer = new System.Windows.Forms.Timer { Interval = 20 };
+        if (watch != null)
+        {
+            // Only the topmost dialog is handed on, so a window is read once the box it opened is gone.
+            timer.Tick += (s, e) => { if (Application.OpenForms.Cast<Form>().LastOrDefault(o => !(o is MainFrm) && o.Visible) is Form top) watch(top); };
+            timer.Start();
+        }
+        try
+        {
+            return WithMainFrm(new MainFrm { MyCurrPath = doc, currLanguage = "zh-CN", MenuStatic = "1", ImageTip = "1" }, dir, f => steps(f, doc));
+        }
+        finally
+        {
+            timer.Dispose();
+            Directory.Delete(dir, true);
+        }
+    }
+
+    static void Click(MainFrm f, string item) => ((ToolStripItem)Get(f, item)).PerformClick();
+
+    /// <summary>The text of a message box that Mono shows.</summary>
+    static string BoxText(Form o) => o.GetType().GetField("msgbox_text", Any)?.GetValue(o) as string;
+
+    [Fact]
+    public void Dictionary_looks_up_the_selected_characters()
+    {
+        string dictDir = Path.Combine(Application.StartupPath, "Dictionary");
+        bool made = !Directory.Exists(dictDir);
+        Directory.CreateDirectory(dictDir);
+        string dict = Path.Combine(dictDir, "cw_test_" + Guid.NewGuid().ToString("N") + ".txt");
+        var seen = new List<string>();
+        try
+        {
+            WithDocument((f, doc) =>
+            {
+                var text = (TextRich.TextRich)Get(f, "Text_Main");
+                int at = MainText(f).IndexOf("玄黄");
+                // No dictionary file: the user is told so.
+                text.selectStart = at; text.selectEnd = at + 2; text.SelectString();
+                typeof(MainFrm).GetField("isFocus", Any).SetValue(f, 2);
+                Click(f, "_m_Edit_Dict");
+                File.WriteAllText(dict, "玄 黑色/\\深奥\r\n黄 黄色\r\n", Encoding.UTF8);
+                Click(f, "_m_Edit_Dict");
+                at = MainText(f).IndexOf("日月");
+                text.Clear_SelectString(false);
+                text.selectStart = at; text.selectEnd = at + 2; text.SelectString();
+                Click(f, "_m_Edit_Dict");
+            }, o =>
+            {
+                if (o is Dict_Form d)
+                {
+                    var r = (TextBase.TextBase)typeof(Dict_Form).GetField("rich_Sample", Any).GetValue(d);
+                    seen.Add("Dict:" + r.Text.ToString().TrimEnd('\n'));
+                    d.Close();
+                }
+                else if (BoxText(o) is string t && !seen.Contains("Box:" + t)) seen.Add("Box:" + t);
+            });
+        }
+        finally
+        {
+            File.Delete(dict);
+            if (made) Directory.Delete(dictDir, true);
+        }
+        Assert.Equal(new[] { "Box:ChaseWord_00100", "Dict:玄黑色\n深奥\n=======================\n黄黄色\n=======================", "Dict:" }, seen);
+    }
+
+    static TextRich.TextRich Main(MainFrm f) => (TextRich.TextRich)Get(f, "Text_Main");
+    static int HeadingEnd(MainFrm f, string heading) => MainText(f).IndexOf(heading) + heading.Length;
+
+    [Fact]
+    public void Outline_is_built_from_the_headings_and_moves_the_text()
+    {
+        WithDocument((f, doc) =>
+        {
+            var tree = (Control)Get(f, "Tree_View");
+            void Key(Keys k) => Call(f, "Tree_View_PreviewKeyDown", tree, new PreviewKeyDownEventArgs(k));
+            Assert.Equal(new[] { "第一章 开始", "第一节", "第二章 继续" }, MainFrm.MyNodeList.Select(n => n.NodeText.Trim()).ToArray());
+
+            // Double-click on the first row, then End and Enter: the caret goes to each heading.
+            Call(f, "Tree_View_MouseDoubleClick", tree, new MouseEventArgs(MouseButtons.Left, 2, 30, (int)(MainFrm.Cw.Tree_Margin_Top * (float)Get(f, "scale")) + 2, 0));
+            Assert.Equal(HeadingEnd(f, "#1 第一章 开始"), Main(f).Scr_CurrIdx);
+            Key(Keys.End);
+            Key(Keys.Return);
+            Assert.Equal(HeadingEnd(f, "#1 第二章 继续"), Main(f).Scr_CurrIdx);
+            // Alt+Left in the text: back to the heading before.
+            Call(f, "Text_Main_FindCurrNodeInText", false);
+            Assert.True(MainFrm.MyNodeList[1].NodeSelect);
+            Assert.Equal(MainText(f).IndexOf("#2 第一节") + 2, Main(f).Scr_CurrIdx);
+
+            // Lines and expand toggle; tick boxes on, Home, Ctrl+Space ticks the first chapter's branch.
+            bool line = MainFrm.Cw.IsTreeLineShow, expand = MainFrm.Cw.TreeNodeExpand;
+            Click(f, "_m_View_ListLine");
+            Click(f, "_m_View_ExpandList");
+            Assert.Equal((!line, !expand), (MainFrm.Cw.IsTreeLineShow, MainFrm.Cw.TreeNodeExpand));
+            Click(f, "_m_View_ShowHideListCheck");
+            Assert.True(MainFrm.Cw.ShowCheck);
+            Key(Keys.Home);
+            Key(Keys.Control | Keys.Space);
+            Assert.Equal(new[] { true, true, false }, MainFrm.MyNodeList.Select(n => n.NodeCheck).ToArray());
+
+            // Level down (its question answered Yes) rewrites the heading digits; level up puts them back.
+            Click(f, "_m_Edit_ListDown");
+            Assert.StartsWith("#2 第一章 开始\n天地〔注1〕玄黄。〔图1〕\n#3 第一节\n", MainText(f));
+            Click(f, "_m_Edit_ListUp");
+            Assert.StartsWith("#1 第一章 开始\n天地〔注1〕玄黄。〔图1〕\n#2 第一节\n", MainText(f));
+
+            // Copy, then cut, the section of the selected heading.
+            Key(Keys.End);
+            Key(Keys.Control | Keys.C);
+            Assert.Equal("#1 第二章 继续\n日月盈昃。", Clipboard.GetText().TrimEnd('\n'));
+            Key(Keys.End);
+            Click(f, "m_List_Cut");
+            Assert.DoesNotContain("第二章", MainText(f));
+            Assert.Equal(2, MainFrm.MyNodeList.Count);
+        });
+    }
+
+    [Fact]
+    public void Layout_panes_show_and_hide_and_the_state_stays_in_the_document()
+    {
+        string ini = Path.Combine(Application.StartupPath, "Global.ini");
+        string before = File.Exists(ini) ? File.ReadAllText(ini) : null;
+        try
+        {
+            WithDocument((f, doc) =>
+            {
+                Click(f, "_m_View_ShowHideLIst");
+                Click(f, "_m_View_ShowHideMemo");
+                Click(f, "_m_View_ShowHideTitle");
+                Click(f, "_m_View_ShowHideStatus");
+                Assert.False(((Control)Get(f, "Tree_View")).Visible || ((Control)Get(f, "Text_Memo")).Visible || ((Control)Get(f, "Lab_Title")).Visible || ((Control)Get(f, "StripI_Main")).Visible);
+
+                Click(f, "_m_View_ShowHideMenu");
+                Assert.False(((Control)Get(f, "Main_Menu")).Visible);
+                Assert.Contains("MenuStatic=0\n", File.ReadAllText(ini));
+                Click(f, "_m_View_ShowHideMenu");
+                Assert.Contains("MenuStatic=1\n", File.ReadAllText(ini));
+
+                Click(f, "_m_View_ShowHideMemo");
+                Click(f, "_m_View_Active_Memo");
+                Assert.Equal(3, Get(f, "isFocus"));
+                Click(f, "_m_View_ActiveMainRich");
+                Assert.Equal(2, Get(f, "isFocus"));
+
+                // Saved and opened again: the outline, title and status bar stay hidden, the notes shown.
+                Call(f, "File_Save_New");
+                Call(f, "File_Open", doc);
+                Assert.Equal((false, true, false, false), (((Control)Get(f, "Tree_View")).Visible, ((Control)Get(f, "Text_Memo")).Visible, ((Control)Get(f, "Lab_Title")).Visible, ((Control)Get(f, "StripI_Main")).Visible));
+            });
+        }
+        finally
+        {
+            if (before == null) File.Delete(ini); else File.WriteAllText(ini, before);
+        }
+    }
+
+    [Fact]
+    public void Hot_key_help_opens_its_window()
+    {
+        var opened = WithDocument((f, doc) => Click(f, "_m_Help_HotKey"));
+        Assert.Equal(new[] { nameof(Help_Form) }, opened.Distinct());
+    }
+
+    [Fact]
+    public void Status_bar_counts_words_chapters_notes_and_the_current_chapter()
+    {
+        WithDocument((f, doc) =>
+        {
+            string Counts() => string.Join("|", new[] { "Strip_WordCount", "Strip_Capters", "Strip_Annotations", "Strip_CharOfCurrChapter" }.Select(n => ((ToolStripItem)Get(f, n)).Text));
+            Assert.Equal("ChaseWord_0001134|ChaseWord_000123|ChaseWord_000151|ChaseWord_0001912", Counts());
+
+            // Typing two characters in the first chapter.
+            Main(f).Scr_CurrIdx = MainText(f).IndexOf("玄黄");
+            bool go = true;
+            Main(f).Insert("苍苍", ref go);
+            Call(f, "Text_Main_KeyDown", Main(f), new KeyEventArgs(Keys.A));
+            Call(f, "Text_Main_KeyUp", Main(f), new KeyEventArgs(Keys.A));
+            Assert.Equal("ChaseWord_0001136|ChaseWord_000123|ChaseWord_000151|ChaseWord_0001914", Counts());
+        });
+    }
+}
