@@ -11,7 +11,7 @@ namespace ChaseWord.Tests;
 /// </summary>
 public class EditJobs2Tests
 {
-    const string Body = "#1 第一章 开始\n天地〔注1〕玄黄。〔图1〕\n#2 第一节\n宇宙洪荒。\n#1 第二章 继续\n日月盈昃。";
+    const string Body = "#1 第一章 开始\n天地〔注1〕玄黄。〔图1〕\n#2 第一节\n宇宙洪荒。\n\n\n#1 第二章 继续\n日月盈昃。";
 
     /// <summary>Writes the try document (headings, a note and a picture) and runs the steps on it.</summary>
     static List<string> WithDocument(Action<MainFrm, string> steps, Action<Form> watch = null)
@@ -206,5 +206,86 @@ public class EditJobs2Tests
             Call(f, "Text_Main_KeyUp", Main(f), new KeyEventArgs(Keys.A));
             Assert.Equal("ChaseWord_0001136|ChaseWord_000123|ChaseWord_000151|ChaseWord_0001914", Counts());
         });
+    }
+
+    static object Field(object o, string name) => o.GetType().GetField(name, Any).GetValue(o);
+
+    /// <summary>Answers the next dialogs in turn: each step sets the dialog's values, then its OK is pressed.</summary>
+    static Action<Form> Answer(Queue<Action<Form>> steps)
+    {
+        var done = new HashSet<Form>();
+        return o =>
+        {
+            if (steps.Count == 0 || !done.Add(o)) return;
+            steps.Dequeue()(o);
+            if (!o.Visible || o.DialogResult != DialogResult.None) return;
+            var ok = o.AcceptButton ?? o.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "OK" || b.DialogResult == DialogResult.OK);
+            ok.PerformClick();
+        };
+    }
+
+    /// <summary>A colour or font picked in the dialog that the system shows for ColorDialog/FontDialog.</summary>
+    static Action<Form> Pick(Color c, float size = 0) => o =>
+    {
+        var d = Field(o, "owner");
+        if (d is ColorDialog cd) cd.Color = c;
+        if (d is FontDialog fd) { fd.Font = new Font(FontFamily.GenericSerif, size); fd.Color = c; }
+    };
+    static Action<Form> Margins(int top, int left) => o => { ((NumericUpDown)Field(o, "num_Top")).Value = top; ((NumericUpDown)Field(o, "num_Left")).Value = left; };
+    static Action<Form> Type(string value) => o => ((Input_Form)o).txt_Code.Text = value;
+
+    [Fact]
+    public void Look_settings_apply_and_survive_save_and_reopen()
+    {
+        var q = new Queue<Action<Form>>();
+        float scale = 0;
+        WithDocument((f, doc) =>
+        {
+            scale = (float)Get(f, "scale");
+            void Do(string item, params Action<Form>[] answers)
+            {
+                foreach (var a in answers) q.Enqueue(a);
+                Click(f, item);
+                Assert.Empty(q);
+            }
+            Do("_m_Env_TitleFont", Pick(Color.Blue, 20));
+            Do("_m_Env_TitleFontColor", Pick(Color.Red));
+
+            Click(f, "_m_View_ActiveList");
+            Do("_m_Env_ListFont", Pick(Color.Blue, 24));
+            Do("_m_Env_ListFontColor", Pick(Color.Green));
+            Do("_m_Env_ListWord", Margins(7, 9));
+            Do("_m_Env_ListWidth", Type("222"));
+            // Not an image (the question closed unanswered): a colour.
+            Do("_m_Env_ListBackImg", o => o.Close(), Pick(Color.Yellow));
+
+            Click(f, "_m_View_Active_Memo");
+            Do("_m_Env_MemoFont", Pick(Color.Blue, 22));
+            Do("_m_Env_MemoFontColor", Pick(Color.Olive));
+            Do("_m_Env_MemoWord", Margins(5, 6));
+            Do("_m_Env_MemoWidth", Type("333"));
+
+            // The main text through Edit_Form: a colour, and the note marker 注 changed to 批.
+            Do("_m_Env_MainRichFont", o => { ((Edit_Form)o).EditColor = Color.Maroon; ((TextBox)Field(o, "txt_Memo")).Text = "批"; });
+            Assert.Contains("天地〔批1〕玄黄", MainText(f));
+            Assert.StartsWith("^〔批1〕第一条注释。", MemoText(f));
+            Click(f, "_m_View_ActiveMainRich");
+            Do("_m_Env_MainRichWord", Margins(11, 13));
+            Do("_m_Env_MainRichBackImg", Pick(Color.Pink));
+            Do("_m_Env_SplitLine", o => ((ComboBox)Field(o, "cmb_Line_Height")).SelectedIndex = 3);
+            Click(f, "_m_Env_MainRichClearSpaceLine");
+            Assert.DoesNotContain("\n\n", MainText(f));
+
+            Call(f, "File_Save_New");
+            Call(f, "File_Open", doc);
+            var cw = MainFrm.Cw;
+            Assert.Equal((20f, Color.Red.ToArgb()), (cw.Fnt_Title.Size, cw.Clr_Title.ToArgb()));
+            Assert.Equal((24f, Color.Green.ToArgb(), 7, 9, 222), (cw.TreeFont.Size, cw.TreeFontColor.ToArgb(), (int)cw.Tree_Margin_Top, (int)cw.Tree_Margin_Left, cw.Tree_Width));
+            Assert.Equal((false, Color.Yellow.ToArgb()), (cw.IsTreeBackimg, ((Control)Get(f, "Tree_View")).BackColor.ToArgb()));
+            Assert.Equal((22f, Color.Olive.ToArgb(), 5, 6, 333), (cw.Fnt_Memo.Size, cw.Clr_Memo.ToArgb(), (int)cw.Memo_MarginTop, (int)cw.Memo_MarginLeft, cw.Memo_Width));
+            Assert.Equal((Color.Maroon.ToArgb(), 11, 13, Color.Pink.ToArgb(), 3), (cw.Clr_Edit.ToArgb(), (int)cw.Text_MarginTop, (int)cw.Text_MarginLeft, cw.Clr_Edit_BackColor.ToArgb(), cw.Line_Height));
+            Assert.Equal(("批", (int)(222 * scale), (int)(333 * scale)), (MainFrm.MemoFlag, ((Control)Get(f, "Tree_View")).Width, ((Control)Get(f, "Panel_Memo")).Width));
+            Assert.Contains("天地〔批1〕玄黄", MainText(f));
+        }, Answer(q));
     }
 }
