@@ -625,9 +625,10 @@ namespace ChaseWord
                     Cw.Scr_Show_Memo = true;
                     Cw.Scr_Show_Status = true;
                     Cw.Scr_Show_Title = true;
+                    // The background pictures come first: the settings show the outline's one.
+                    BackImage_Add(wd_BackData);
                     this.Environment_SetDefEnv();
                     Picture_Add(wd_ImgData);
-                    BackImage_Add(wd_BackData);
                     Text_Main_Show();
                     TreeView_TreeNode_Format();
                     Show_CurrNode();

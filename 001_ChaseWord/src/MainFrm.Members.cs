@@ -241,6 +241,12 @@ public partial class MainFrm : Form
             Tree_View.BackgroundImage = null;
             Tree_View.BackColor = Cw_ColorTrans.StringToColor(Cw.TreeBackImg);
         }
+        else
+        {
+            // The picked image is kept among the background pictures under this name (Tree_View_BackImgSet).
+            var img = MyBackPictureList.Find(p => p.Pic_Name == "目录背景图像数据");
+            Tree_View.BackgroundImage = img == null ? null : Image.FromStream(new MemoryStream(Convert.FromBase64String(img.Pic_Stream)));
+        }
         Tree_View.Visible = Cw.Scr_Show_List;
         Lab_Split_Left.Visible = Cw.Scr_Show_List;
         Panel_Memo.Visible = Cw.Scr_Show_Memo;

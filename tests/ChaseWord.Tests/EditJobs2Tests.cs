@@ -14,7 +14,7 @@ public class EditJobs2Tests
     const string Body = "#1 第一章 开始\n天地〔注1〕玄黄。〔图1〕\n#2 第一节\n宇宙洪荒。\n\n\n#1 第二章 继续\n日月盈昃。";
 
     /// <summary>Writes the try document (headings, a note and a picture) and runs the steps on it.</summary>
-    static List<string> WithDocument(Action<MainFrm, string> steps, Action<Form> watch = null)
+    static List<string> WithDocument(Action<MainFrm, string> steps, Action<Form> watch = null, string env = "", string back = "")
     {
         string dir = NewFolder();
         string doc = Path.Combine(dir, "试.ncwd");
@@ -22,8 +22,8 @@ public class EditJobs2Tests
         using (var ms = new MemoryStream())
         {
             bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-            string plain = "当前光标位置:0\n" + Body + "\n<!♂∞§注释数据§∞♀/!>^〔注1〕第一条注释。" +
-                           "\n<!♂∞§引用数据§∞♀/!>\n<!♂∞§图片数据§∞♀/!>☆1※〔图1〕※" + Convert.ToBase64String(ms.ToArray()) + "\n<!♂∞§背景图片数据§∞♀/!>";
+            string plain = "当前光标位置:0\n" + Body + "\n<!♂∞§注释数据§∞♀/!>^〔注1〕第一条注释。" + env +
+                           "\n<!♂∞§引用数据§∞♀/!>\n<!♂∞§图片数据§∞♀/!>☆1※〔图1〕※" + Convert.ToBase64String(ms.ToArray()) + "\n<!♂∞§背景图片数据§∞♀/!>" + back;
             File.WriteAllText(doc, Cw_AesDec.EncryptStringToBytes_Aes(plain, MainFrm.Default_Code), Encoding.UTF8);
         }
         // A fast watcher sees the dialogs before the harness answers them.
@@ -219,7 +219,7 @@ public class EditJobs2Tests
             if (steps.Count == 0 || !done.Add(o)) return;
             steps.Dequeue()(o);
             if (!o.Visible || o.DialogResult != DialogResult.None) return;
-            var ok = o.AcceptButton ?? o.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "OK" || b.DialogResult == DialogResult.OK);
+            var ok = o.AcceptButton ?? o.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "OK" || b.DialogResult == DialogResult.OK || b.DialogResult == DialogResult.Yes);
             ok.PerformClick();
         };
     }
@@ -287,5 +287,23 @@ public class EditJobs2Tests
             Assert.Equal(("批", (int)(222 * scale), (int)(333 * scale)), (MainFrm.MemoFlag, ((Control)Get(f, "Tree_View")).Width, ((Control)Get(f, "Panel_Memo")).Width));
             Assert.Contains("天地〔批1〕玄黄", MainText(f));
         }, Answer(q));
+    }
+
+    [Fact]
+    public void Outline_background_image_kept_in_the_document_is_shown_on_opening()
+    {
+        string jpg;
+        using (var bmp = new Bitmap(8, 8))
+        using (var ms = new MemoryStream())
+        {
+            bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+            jpg = Convert.ToBase64String(ms.ToArray());
+        }
+        // As Tree_View_BackImgSet stores a picked image: the flag in the settings, the picture by name.
+        WithDocument((f, doc) =>
+        {
+            Assert.True(MainFrm.Cw.IsTreeBackimg);
+            Assert.Equal(new Size(8, 8), ((Control)Get(f, "Tree_View")).BackgroundImage?.Size);
+        }, env: "\n<!♂∞§文件环境变量设置§∞♀/!>\n目录背景是否是图像=True\n目录背景数据流=", back: "☆1※目录背景图像数据※" + jpg);
     }
 }
