@@ -827,7 +827,9 @@ public partial class MainFrm : Form
         Cw.TreeIsFocus = false;
         if (!Text_Main.EditKeyWown && text_Refresh)
         {
+            // The rebuilt outline marks the caret's heading again, which Alt+Left/Right start from.
             TreeView_TreeNode_Format();
+            Show_CurrNode();
             text_Refresh = false;
         }
         // After undo or redo the tree is rebuilt only when the text flagged that the outline

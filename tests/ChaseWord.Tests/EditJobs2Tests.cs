@@ -70,6 +70,7 @@ public class EditJobs2Tests
                 Click(f, "_m_Edit_Dict");
                 File.WriteAllText(dict, "玄 黑色/\\深奥\r\n黄 黄色\r\n", Encoding.UTF8);
                 Click(f, "_m_Edit_Dict");
+                // Characters with no entry: the window opens empty (the code has no message for it).
                 at = MainText(f).IndexOf("日月");
                 text.Clear_SelectString(false);
                 text.selectStart = at; text.selectEnd = at + 2; text.SelectString();
@@ -93,6 +94,24 @@ public class EditJobs2Tests
         Assert.Equal(new[] { "Box:ChaseWord_00100", "Dict:玄黑色\n深奥\n=======================\n黄黄色\n=======================", "Dict:" }, seen);
     }
 
+    /// <summary>A key pressed in the main text with Alt held (Mono's own record of the keyboard says Alt is down).</summary>
+    static void AltKey(MainFrm f, Keys key)
+    {
+        var driver = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetField("driver", Any).GetValue(null);
+        var keyboard = driver.GetType().GetField("Keyboard", Any).GetValue(driver);
+        var state = (byte[])keyboard.GetType().GetField("key_state_table", Any).GetValue(keyboard);
+        state[0x12] = 0x80;
+        try
+        {
+            Call(f, "Text_Main_KeyDown", Main(f), new KeyEventArgs(key | Keys.Alt));
+            Call(f, "Text_Main_KeyUp", Main(f), new KeyEventArgs(key | Keys.Alt));
+        }
+        finally
+        {
+            state[0x12] = 0;
+        }
+    }
+
     static TextRich.TextRich Main(MainFrm f) => (TextRich.TextRich)Get(f, "Text_Main");
     static int HeadingEnd(MainFrm f, string heading) => MainText(f).IndexOf(heading) + heading.Length;
 
@@ -105,16 +124,23 @@ public class EditJobs2Tests
             void Key(Keys k) => Call(f, "Tree_View_PreviewKeyDown", tree, new PreviewKeyDownEventArgs(k));
             Assert.Equal(new[] { "第一章 开始", "第一节", "第二章 继续" }, MainFrm.MyNodeList.Select(n => n.NodeText.Trim()).ToArray());
 
-            // Double-click on the first row, then End and Enter: the caret goes to each heading.
-            Call(f, "Tree_View_MouseDoubleClick", tree, new MouseEventArgs(MouseButtons.Left, 2, 30, (int)(MainFrm.Cw.Tree_Margin_Top * (float)Get(f, "scale")) + 2, 0));
+            // A click on the second row (the first chapter folded: 第二章) selects it; a double-click
+            // on the first row, then End and Enter, put the caret at each heading.
+            int top = (int)(MainFrm.Cw.Tree_Margin_Top * (float)Get(f, "scale")) + 2;
+            int row = (int)Math.Ceiling(TextRenderer.MeasureText("字", MainFrm.Cw.TreeFont, new Size(9999, 9999), TextFormatFlags.NoPadding).Height * MainFrm.Cw.Tree_LineSpace) - 1;
+            Call(f, "Tree_View_MouseClick", tree, new MouseEventArgs(MouseButtons.Left, 1, 30, top + row, 0));
+            Assert.Equal(new[] { false, false, true }, MainFrm.MyNodeList.Select(n => n.NodeSelect).ToArray());
+            Call(f, "Tree_View_MouseDoubleClick", tree, new MouseEventArgs(MouseButtons.Left, 2, 30, top, 0));
             Assert.Equal(HeadingEnd(f, "#1 第一章 开始"), Main(f).Scr_CurrIdx);
             Key(Keys.End);
             Key(Keys.Return);
             Assert.Equal(HeadingEnd(f, "#1 第二章 继续"), Main(f).Scr_CurrIdx);
-            // Alt+Left in the text: back to the heading before.
-            Call(f, "Text_Main_FindCurrNodeInText", false);
+            // Alt+Left, then Alt+Right, in the text: back to the heading before, and on again.
+            AltKey(f, Keys.Left);
             Assert.True(MainFrm.MyNodeList[1].NodeSelect);
             Assert.Equal(MainText(f).IndexOf("#2 第一节") + 2, Main(f).Scr_CurrIdx);
+            AltKey(f, Keys.Right);
+            Assert.Equal(MainText(f).IndexOf("#1 第二章 继续") + 2, Main(f).Scr_CurrIdx);
 
             // Lines and expand toggle; tick boxes on, Home, Ctrl+Space ticks the first chapter's branch.
             bool line = MainFrm.Cw.IsTreeLineShow, expand = MainFrm.Cw.TreeNodeExpand;
