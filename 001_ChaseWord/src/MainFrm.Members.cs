@@ -177,7 +177,6 @@ public partial class MainFrm : Form
         CheckNodeList.Clear();
         prnNodeList.Clear();
         G_Matches = null;
-        TextSrc = "";
         MemoText = "";
         MemoCount = 0;
         Envinfo = "";

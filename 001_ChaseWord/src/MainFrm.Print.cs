@@ -501,7 +501,10 @@ namespace ChaseWord
         private void System_Exit_Click(object sender, EventArgs e)
         {
             ExitSytstem = true;
-            Application.Exit();
+            // Closing the main window ends Application.Run; Mono's Application.Exit raises
+            // FormClosing inside its own loop over the forms, where File_Exit's wait for
+            // finalizers never returns.
+            Close();
         }
 
         private void Edit_FindRep_Click(object sender, EventArgs e)
