@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Text;
 using ChaseWord;
 
@@ -34,9 +33,9 @@ public class DocumentJobsTests
     };
 
     /// <summary>
-    /// Runs the steps with a shown MainFrm over the folder, answering
-    /// each dialog that shows with the next answer, and returns what showed: a message box's text,
-    /// else the form's type. A dialog with no answer left is cancelled and listed with "!".
+    /// Runs the steps with a shown MainFrm over the folder, answering each dialog that shows with
+    /// the next answer, and returns what showed: a message box's text, else the form's type. A
+    /// dialog with no answer left is closed and listed with "!".
     /// </summary>
     static List<string> Run(MainFrm f, string dir, Action<MainFrm> steps, params Action<Form>[] answers)
     {
@@ -50,7 +49,8 @@ public class DocumentJobsTests
         {
             Form o = Application.OpenForms.Cast<Form>().LastOrDefault(x => x != f && x.Visible && !answered.Contains(x));
             if (o == null) return;
-            if (answered.Add(o)) o.VisibleChanged += (_, _) => { if (!o.Visible) answered.Remove(o); };
+            answered.Add(o);
+            o.VisibleChanged += (_, _) => { if (!o.Visible) answered.Remove(o); };
             string what = o.GetType().GetField("msgbox_text", Any)?.GetValue(o) as string ?? o.GetType().Name;
             if (queue.Count == 0)
             {
