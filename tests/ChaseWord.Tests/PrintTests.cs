@@ -24,7 +24,7 @@ public class PrintTests
     /// presses Preview and hands each finished run of the document to <paramref name="onEnd"/>,
     /// with the text lines of every page. Returns when the dialog has closed.
     /// </summary>
-    private static void Preview(Action<Print_Form, PrintView_Form, List<List<string>>> onEnd)
+    private static void Preview(Action<Print_Form, PrintView_Form, List<List<string>>> onEnd, string text = Text, bool contents = false)
     {
         var cw = MainFrm.Cw;
         MainFrm.Fname = "book.ncwd";
@@ -32,7 +32,7 @@ public class PrintTests
         {
             UserBook_Fnt = new Font(cw.Prn_Book_Fnt.Name, cw.Prn_User_Fnt.Size, cw.Prn_Book_Fnt.Style),
             TitleFlag = MainFrm.TitleFlag, MemoFlag = MainFrm.MemoFlag, PicFlag = MainFrm.PicFlag,
-            myText = Text, sourceMyMemo = Memo, firstShow = true
+            myText = text, sourceMyMemo = Memo, firstShow = true
         };
         form.psd.PageSettings.PaperSize = new PaperSize(cw.Prn_PaperName, cw.Prn_PaperSize_Width, cw.Prn_PaperSize_Height);
         form.psd.PageSettings.Margins = new Margins(cw.Prn_PaperSize_Margin_Left, cw.Prn_PaperSize_Margin_Right,
@@ -42,6 +42,9 @@ public class PrintTests
         form.cmb_New_Page_Lever.SelectedIndex = cw.Prn_New_Page_Lever;
         form.cmb_PrnLine.SelectedIndex = 2;
         form.cmb_WordSpcae.SelectedIndex = 1;
+        form.cb_PrintList.Checked = form.rb_Menu_Single.Checked = contents;
+        form.txt_MenuFlag.Text = cw.Prn_Menu_Flag;
+        form.txt_MenuList_String.Text = cw.Prn_MenuList_String;
 
         var doc = (PrintDocument)Get(form, "pDocument");
         var prnStrs = (List<MyString>)Get(form, "prnStrs");
@@ -86,9 +89,11 @@ public class PrintTests
     public void Preview_lays_the_document_out_in_pages()
     {
         List<List<string>> pages = null;
+        string count = null;
         Preview((form, pv, lines) =>
         {
             pages = lines;
+            count = pv.lab_PageCount.Text;
             pv.BeginInvoke(new Action(pv.Close));
         });
 
@@ -98,6 +103,28 @@ public class PrintTests
         Assert.Equal("Book title", pages[0][0]);
         Assert.Equal(3, pages[0].Count);
         Assert.Contains(pages[1], l => l.EndsWith("The note."));
+        Assert.Equal("2", count);
+    }
+
+    [Fact]
+    public void Contents_follow_the_face_page_and_point_at_the_numbered_pages()
+    {
+        List<List<string>> pages = null;
+        string count = null;
+        Preview((form, pv, lines) =>
+        {
+            pages = lines;
+            count = pv.lab_PageCount.Text;
+            pv.BeginInvoke(new Action(pv.Close));
+        }, "#0Book title\n#1Chapter one\nThe first paragraph.\n#1Chapter two\nThe second paragraph.\n", true);
+
+        // Face page, contents, the text from page 1, the notes: the unnumbered pages count too.
+        Assert.NotNull(pages);
+        Assert.Equal(4, pages.Count);
+        Assert.Equal("Book title", pages[0][0]);
+        Assert.Matches("91Chapter one\\.1-.*91Chapter two\\.1-", pages[1][0]);
+        Assert.Equal("Chapter one", pages[2][0]);
+        Assert.Equal("4", count);
     }
 
     [Fact]
