@@ -123,7 +123,7 @@ namespace ChaseWord
             }
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                BackupPath1 = dialog.SelectedPath + "\\";
+                BackupPath1 = dialog.SelectedPath + Path.DirectorySeparatorChar;
                 Txt_Path1.Text = BackupPath1;
             }
         }
@@ -141,7 +141,7 @@ namespace ChaseWord
             }
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                BackupPath2 = dialog.SelectedPath + "\\";
+                BackupPath2 = dialog.SelectedPath + Path.DirectorySeparatorChar;
                 Txt_Path2.Text = BackupPath2;
             }
         }
