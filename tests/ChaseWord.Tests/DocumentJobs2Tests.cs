@@ -327,6 +327,21 @@ public class DocumentJobs2Tests
                     string lang = Cw_Global.GetLanguage(File.ReadAllText(Path.Combine(dir, "Global.ini"), Encoding.UTF8));
                     Assert.Equal(item.Replace('_', '-'), new CultureInfo(lang.Replace('_', '-')).Name);
                 }
+
+                // The next start reads Global.ini and runs in that culture (its window closed here).
+                var ui = Thread.CurrentThread.CurrentUICulture;
+                using var closer = new System.Windows.Forms.Timer { Interval = 300 };
+                closer.Tick += (s, e) => Application.OpenForms.OfType<MainFrm>().FirstOrDefault(m => m != f && m.Visible)?.Close();
+                closer.Start();
+                try
+                {
+                    typeof(MainFrm).Assembly.GetType("ChaseWord.Program").GetMethod("Staring_Func", Any).Invoke(null, new object[] { new string[0] });
+                    Assert.Equal("zh-Hant", Thread.CurrentThread.CurrentUICulture.Name);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentUICulture = ui;
+                }
             }, Answers());
         }
         finally
