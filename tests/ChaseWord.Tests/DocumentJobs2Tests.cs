@@ -115,13 +115,14 @@ public class DocumentJobs2Tests
         string out1 = Path.Combine(dir, "Export", "全部.txt"), out2 = Path.Combine(dir, "Export", "勾选.txt");
         try
         {
+            // The first save dialog gets a bare name: it opens on Export, so the file lands there.
             Run(dir, doc, f =>
             {
                 Click(f, "_m_File_Export");
-                MainFrm.Cw.ShowCheck = true;
+                Call(f, "Tree_View_ShowCheck"); // the outline shows its check boxes; the second chapter is ticked
                 MainFrm.MyNodeList[2].NodeCheck = true;
                 Click(f, "_m_File_Export");
-            }, Answers(DialogResult.OK, DialogResult.OK, out1, DialogResult.Yes, DialogResult.OK,
+            }, Answers(DialogResult.OK, DialogResult.OK, "全部.txt", DialogResult.Yes, DialogResult.OK,
                        DialogResult.OK, DialogResult.OK, out2, DialogResult.OK));
 
             string all = File.ReadAllText(out1);
