@@ -885,8 +885,8 @@ namespace ChaseWord
                 int j = backfile.LastIndexOf(Path.DirectorySeparatorChar);
                 backfile = backstr.Substring(j, backstr.Length - j);
                 // Adds a local timestamp without zero padding. At 9:05:07 on 3 March 2024,
-                // "\a.ncwd" becomes "\a-2024.3.3-9.5.7.ncwd". The leading backslash is kept here
-                // and removed at line 817.
+                // "/a.ncwd" becomes "/a-2024.3.3-9.5.7.ncwd". The leading separator is kept here
+                // and removed below.
                 backfile = backfile.Substring(0, backfile.LastIndexOf('.')) + "-" + DateTime.Now.Year + "." +
                            DateTime.Now.Month + "." + DateTime.Now.Day + "-" + DateTime.Now.Hour + "." +
                            DateTime.Now.Minute + "." + DateTime.Now.Second + ".ncwd";
@@ -896,7 +896,7 @@ namespace ChaseWord
                 {
                     backfile = info + backfile.Replace(" ", "");//去掉字符串中的空格
                 }
-                backfile = backfile.Replace("\\", "");//去掉字符串中的路径符号
+                backfile = backfile.Replace(Path.DirectorySeparatorChar.ToString(), "");//去掉字符串中的路径符号
                 // The file on disk is copied before File_Save_Core rewrites it, so the backup
                 // holds the version from before the change.
                 File.Copy(Fname, DocPath + "Backup/" + backfile, true);
