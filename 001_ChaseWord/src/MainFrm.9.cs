@@ -164,7 +164,7 @@ public partial class MainFrm : Form
                     if (MessageBox.Show(
                             TextSource.ChaseWord_00048,
                             TextSource.ChaseWord_00018, MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
-                        DialogResult.OK)
+                        DialogResult.Yes)
                         Text_Memo_ShortSub(matches, memoArrStr);
                     else
                         MessageBox.Show(

@@ -208,7 +208,7 @@ public class EditJobsTests
 
             // A note inserted before note 1 takes number 4; Sort numbers them in order again.
             CaretAt(f, At(f, "正文一", 1));
-            Item(f, "_m_Edit_Memo");
+            Call(f, "Text_Main_MouseDoubleClick", t, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
             Assert.Contains("正〔注4〕文一〔注1〕", MainText(f));
             Item(f, "_m_Edit_Sort");
             Assert.Single(Directory.GetFiles(MainFrm.DocPath + "Backup", "ChaseWord_00021试用-*.ncwd"));
@@ -358,5 +358,17 @@ public class EditJobsTests
         });
         Assert.Equal(new[] { "ChaseWord_00009", "ChaseWord_00009", "ChaseWord_00009", "ChaseWord_00122", "ChaseWord_00141" },
             seen.Take(5).Select(s => s.Substring(s.IndexOf(": ") + 2)).ToArray());
+    }
+
+    [Fact]
+    public void Sort_drops_a_note_whose_marker_is_gone_once_asked()
+    {
+        var seen = Run(f =>
+        {
+            Item(f, "_m_Edit_Sort");
+            Assert.Contains("正文一〔注1〕，插图〔图1〕。", MainText(f));
+            Assert.Equal("^〔注1〕第一条注释。\n", MemoText(f));
+        }, memo: Notes + "\n^〔注3〕没有标记的注释。", text: Body.Replace("〔注2〕", ""));
+        Assert.Contains("MessageBoxForm: ChaseWord_00048", seen);
     }
 }
