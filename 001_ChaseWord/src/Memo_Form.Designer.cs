@@ -22,6 +22,7 @@ namespace ChaseWord
             this.Text_Memo = new ChaseWord.TextBase.TextBase();
             this.cmb_Ref = new System.Windows.Forms.ComboBox();
             this.btn_InsertRef = new System.Windows.Forms.Button();
+            this.btn_Quote = new System.Windows.Forms.Button();
             this.btn_OK = new System.Windows.Forms.Button();
             this.btn_Cancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -61,6 +62,14 @@ namespace ChaseWord
             this.btn_InsertRef.UseVisualStyleBackColor = true;
             this.btn_InsertRef.Click += new System.EventHandler(this.Btn_InsertRef_Click);
             resources.ApplyResources(this.btn_InsertRef, "btn_InsertRef");
+            this.btn_Quote.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.btn_Quote.Location = new System.Drawing.Point(344, 352);
+            this.btn_Quote.Name = "btn_Quote";
+            this.btn_Quote.Size = new System.Drawing.Size(66, 27);
+            this.btn_Quote.TabIndex = 5;
+            this.btn_Quote.UseVisualStyleBackColor = true;
+            this.btn_Quote.Click += new System.EventHandler(this.Btn_Quote_Click);
+            resources.ApplyResources(this.btn_Quote, "btn_Quote");
             // 
             // btn_OK
             // 
@@ -90,6 +99,7 @@ namespace ChaseWord
             this.Controls.Add(this.btn_Cancel);
             this.Controls.Add(this.btn_OK);
             this.Controls.Add(this.btn_InsertRef);
+            this.Controls.Add(this.btn_Quote);
             this.Controls.Add(this.cmb_Ref);
             this.Controls.Add(this.Text_Memo);
             this.Controls.Add(this.lab_Name);
@@ -110,6 +120,7 @@ namespace ChaseWord
         public ChaseWord.TextBase.TextBase Text_Memo;
         private System.Windows.Forms.ComboBox cmb_Ref;
         private System.Windows.Forms.Button btn_InsertRef;
+        private System.Windows.Forms.Button btn_Quote;
         private System.Windows.Forms.Button btn_OK;
         private System.Windows.Forms.Button btn_Cancel;
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace ChaseWord
@@ -8,8 +9,8 @@ namespace ChaseWord
     /// <summary>
     /// Writes or edits one note in the notes control Text_Memo. The caller sets the note's name
     /// (lab_MemoName), its text, the document's references (list, "title，author，publication")
-    /// with the program's language for inserting one, and the whole notes text (memo_Text); after
-    /// OK it reads the note from Text_Memo.
+    /// with the program's language for inserting one, and the whole notes text (memo_Text), whose
+    /// notes QuoteList_Form offers to cite; after OK it reads the note from Text_Memo.
     /// </summary>
     public partial class Memo_Form : Form
     {
@@ -86,6 +87,31 @@ namespace ChaseWord
                 Text_Memo.Focus();
                 Text_Memo.MyCaret_Updata();
             }
+        }
+    
+        /// <summary>Cites another note: QuoteList_Form lists the notes of memo_Text with a preview and puts the chosen marker in at the caret.</summary>
+        private void Btn_Quote_Click(object sender, EventArgs e)
+        {
+            using QuoteList_Form quoteForm = new QuoteList_Form { memo = memo_Text };
+            foreach (Match m in Regex.Matches(memo_Text, @"^\^(〔" + Regex.Escape(MainFrm.MemoFlag) + @"\d+〕)", RegexOptions.Multiline))
+            {
+                quoteForm.list_RefMemo.Items.Add(m.Groups[1].Value);
+            }
+            if (quoteForm.list_RefMemo.Items.Count > 0)
+            {
+                quoteForm.list_RefMemo.SelectedIndex = 0;
+            }
+            if (quoteForm.ShowDialog() == DialogResult.OK && !string.IsNullOrEmpty(quoteForm.info))
+            {
+                bool lineCreate = false;
+                Text_Memo.Insert(quoteForm.info, ref lineCreate);
+                if (lineCreate)
+                {
+                    Text_Memo.Line_Updata(false, true);
+                }
+            }
+            Text_Memo.Focus();
+            Text_Memo.MyCaret_Updata();
         }
     }
 }

@@ -55,10 +55,10 @@ public class EditJobsTests
         {
             foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (o == f || !o.Visible || o is ShowTip_Form) continue;
+                if (o == f || !o.Visible || o is ShowTip_Form || o.Tag as string == "wait") continue;
                 seen.Add(o.GetType().Name + ": " + Said(o));
                 answer?.Invoke(o);
-                if (o.Visible && !o.IsDisposed && o.GetType().Name != "DialogForm")
+                if (o.Visible && !o.IsDisposed && o.Tag as string != "wait" && o.GetType().Name != "DialogForm")
                 {
                     var yes = o.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK)
                               ?? o.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Yes");
@@ -173,6 +173,7 @@ public class EditJobsTests
     [Fact]
     public void Job3_notes_insert_edit_show_jump_back_and_sort()
     {
+        string preview = null;
         Run(f =>
         {
             var t = Main(f);
@@ -181,7 +182,8 @@ public class EditJobsTests
             CaretAt(f, At(f, "正文三。", 3));
             Item(f, "_m_Edit_Memo");
             Assert.Contains("正文三〔注3〕。", MainText(f));
-            Assert.Contains("^〔注3〕第三条注释", MemoText(f));
+            Assert.Contains("^〔注3〕〔注2〕第三条注释", MemoText(f));
+            Assert.Equal("〔注2〕\n第二条注释。", preview);
 
             // The existing note 1 edited.
             CaretAt(f, At(f, "〔注1〕", 1));
@@ -215,14 +217,28 @@ public class EditJobsTests
             Assert.Contains("正〔注1〕文一〔注2〕", MainText(f));
             Assert.Contains("正文二〔注3〕", MainText(f));
             Assert.Contains("正文三〔注4〕", MainText(f));
-            Assert.StartsWith("^〔注1〕第四条注释\n^〔注2〕改过的注释\n^〔注3〕第二条注释。\n^〔注4〕第三条注释", MemoText(f));
+            Assert.StartsWith("^〔注1〕第四条注释\n^〔注2〕改过的注释\n^〔注3〕第二条注释。\n^〔注4〕〔注3〕第三条注释", MemoText(f));
         }, o =>
         {
+            // Note 3 cites note 2, picked in QuoteList_Form from Memo_Form's quote button.
+            if (o is QuoteList_Form q)
+            {
+                q.list_RefMemo.SelectedIndex = 1;
+                preview = Field<TextBase.TextBase>(q, "ToolTip").Text.ToString().TrimEnd('\n');
+                q.GetType().GetMethod("List_RefMemo_KeyDown", Any).Invoke(q, new object[] { q.list_RefMemo, new KeyEventArgs(Keys.Enter) });
+                Application.OpenForms.OfType<Memo_Form>().Single().Tag = null;
+            }
             if (o is Memo_Form m)
             {
                 string name = Field<string>(m, "lab_MemoName");
+                if (name == "〔注3〕" && preview != null) return;
                 m.Text_Memo.Text = new StringBuilder(name == "〔注3〕" ? "第三条注释" : name == "〔注4〕" ? "第四条注释" : "改过的注释");
                 m.Text_Memo.CreateText();
+                if (name == "〔注3〕")
+                {
+                    m.Tag = "wait";
+                    m.BeginInvoke(new Action(Field<Button>(m, "btn_Quote").PerformClick));
+                }
             }
         });
     }
