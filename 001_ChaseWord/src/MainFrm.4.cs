@@ -885,7 +885,7 @@ namespace ChaseWord
                 int j = backfile.LastIndexOf(Path.DirectorySeparatorChar);
                 backfile = backstr.Substring(j, backstr.Length - j);
                 // Adds a local timestamp without zero padding. At 9:05:07 on 3 March 2024,
-                // "/a.ncwd" becomes "/a-2024.3.3-9.5.7.ncwd". The leading separator is kept here
+                // "\a.ncwd" becomes "\a-2024.3.3-9.5.7.ncwd". The leading separator is kept here
                 // and removed below.
                 backfile = backfile.Substring(0, backfile.LastIndexOf('.')) + "-" + DateTime.Now.Year + "." +
                            DateTime.Now.Month + "." + DateTime.Now.Day + "-" + DateTime.Now.Hour + "." +
