@@ -142,6 +142,9 @@ public class EditJobsTests
             Item(f, "m_Memo_SelectAll");
             Item(f, "m_Memo_Copy");
             Assert.Equal(Notes, Clipboard.GetText().TrimEnd('\n'));
+            MemoPane(f).Clear_SelectString(true);
+            Key(MemoPane(f), Keys.Control | Keys.A);
+            Assert.Equal(Notes, MemoPane(f).selectString.TrimEnd('\n'));
         });
     }
 
