@@ -15,8 +15,6 @@ namespace ChaseWord.Tests;
 /// </summary>
 public class DocumentJobs2Tests
 {
-    [DllImport("__Internal")] static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
     const string Doc = "#0 测试文档\n#1 第一章\n第一章正文〔注1〕〔图1〕。\n#1 第二章\n第二章正文〔注2〕。";
     const string Memo = "^〔注1〕第一条注释。\n^〔注2〕第二条注释。";
 
@@ -29,8 +27,7 @@ public class DocumentJobs2Tests
     {
         var opened = new List<string>();
         var done = new HashSet<Form>();
-        string[] args = Environment.GetCommandLineArgs();
-        mono_runtime_set_main_args(1, new[] { Path.Combine(dir, "ChaseWord.exe") });
+        var startup = StartupPathIn(dir, removeAfter: false);
         var f = new MainFrm { MyCurrPath = doc, currLanguage = "zh-CN", MenuStatic = "1", ImageTip = "1" };
         var timer = new System.Windows.Forms.Timer { Interval = 200 };
         timer.Tick += (s, e) =>
@@ -80,7 +77,7 @@ public class DocumentJobs2Tests
         {
             timer.Dispose();
             f.Dispose();
-            mono_runtime_set_main_args(args.Length, args);
+            startup.Dispose();
         }
         return opened;
     }

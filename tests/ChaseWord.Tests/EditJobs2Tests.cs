@@ -53,6 +53,7 @@ public class EditJobs2Tests
     [Fact]
     public void Dictionary_looks_up_the_selected_characters()
     {
+        using var startup = StartupPathIn(NewFolder());
         string dictDir = Path.Combine(Application.StartupPath, "Dictionary");
         bool made = !Directory.Exists(dictDir);
         Directory.CreateDirectory(dictDir);
@@ -173,6 +174,7 @@ public class EditJobs2Tests
     [Fact]
     public void Layout_panes_show_and_hide_and_the_state_stays_in_the_document()
     {
+        using var startup = StartupPathIn(NewFolder());
         string ini = Path.Combine(Application.StartupPath, "Global.ini");
         string before = File.Exists(ini) ? File.ReadAllText(ini) : null;
         try

@@ -275,6 +275,7 @@ public class EditJobsTests
     {
         bool chosen = false;
         var shown = new List<string>();
+        using var startup = StartupPathIn(NewFolder());
         string ini = Path.Combine(Application.StartupPath, "Global.ini");
         string iniBefore = File.Exists(ini) ? File.ReadAllText(ini) : null;
         try

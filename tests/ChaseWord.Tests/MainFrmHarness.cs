@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using ChaseWord;
 
@@ -10,6 +11,26 @@ namespace ChaseWord.Tests;
 /// </summary>
 internal static class MainFrmHarness
 {
+    [DllImport("__Internal")] static extern int mono_runtime_set_main_args(int argc, string[] argv);
+
+    sealed class Undo : IDisposable
+    {
+        internal Action Run;
+        public void Dispose() => Run();
+    }
+
+    /// <summary>
+    /// Points Application.StartupPath (Mono takes it from the runtime's main arguments) at dir until
+    /// disposed, so Global.ini and the folders the program keeps beside itself land there and not
+    /// beside the test host; the folder is removed afterwards unless the caller keeps it.
+    /// </summary>
+    internal static IDisposable StartupPathIn(string dir, bool removeAfter = true)
+    {
+        string[] args = Environment.GetCommandLineArgs();
+        mono_runtime_set_main_args(1, new[] { Path.Combine(dir, "ChaseWord.exe") });
+        return new Undo { Run = () => { mono_runtime_set_main_args(args.Length, args); if (removeAfter) Directory.Delete(dir, true); } };
+    }
+
     internal static string NewFolder()
     {
         string dir = Path.Combine(Path.GetTempPath(), "cw_start_" + Guid.NewGuid().ToString("N"));
