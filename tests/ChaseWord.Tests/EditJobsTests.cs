@@ -273,7 +273,7 @@ public class EditJobsTests
     [Fact]
     public void Job4_pictures_insert_show_and_tip_off()
     {
-        bool chosen = false;
+        DateTime chosen = DateTime.MinValue;
         var shown = new List<string>();
         using var startup = StartupPathIn(NewFolder());
         string ini = Path.Combine(Application.StartupPath, "Global.ini");
@@ -306,11 +306,14 @@ public class EditJobsTests
                 if (!lp.IsInsert) Field<CheckBox>(lp, "chk_Tip").Checked = true;
                 Field<Button>(lp, "btn_OK").PerformClick();
             }
-            if (o.GetType().Name == "DialogForm" && !chosen)
+            // Mono's file dialog is answered again if it is still open two seconds later.
+            if (o.GetType().Name == "DialogForm" && (DateTime.Now - chosen).TotalSeconds > 2)
             {
-                chosen = true;
-                o.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text != "ChaseWord_00020").Text = "图.png";
-                var open = o.Controls.OfType<Button>().First(b => b.Text == "Open");
+                var name = o.Controls.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.Text != "ChaseWord_00020");
+                var open = o.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Open");
+                if (name == null || open == null) return;
+                chosen = DateTime.Now;
+                name.Text = "图.png";
                 o.BeginInvoke(new Action(open.PerformClick));
             }
         });
