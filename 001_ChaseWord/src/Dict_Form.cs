@@ -276,7 +276,7 @@ namespace ChaseWord
             }
 
             if (MainFrm.DictIndex < 0 ||
-                MainFrm.DictIndex > cmb_Dict.SelectedIndex)
+                MainFrm.DictIndex >= cmb_Dict.Items.Count)
             {
                 MainFrm.DictIndex = 0;
             }
@@ -499,6 +499,7 @@ namespace ChaseWord
         /// <param name="e">event.</param>
         private void Cmb_Dict_SelectedIndexChanged(object sender, EventArgs e)
         {
+            MainFrm.DictIndex = cmb_Dict.SelectedIndex;
             string fileName = cmb_Dict.SelectedItem.ToString();
             // A different dictionary is loaded and the same text looked up again; a failed load
             // leaves the old result shown.

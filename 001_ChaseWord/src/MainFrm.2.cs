@@ -866,7 +866,7 @@ namespace ChaseWord
                         MyNodeList[currNode].NodeShow = true;
                         int i = MyNodeList[currNode].NodeLever;
                         //当前节点的上级节点，将需要显示和展开的目录节点添加进去
-                        for (int j = currNode - 1; j > 0; j--)
+                        for (int j = currNode - 1; j >= 0; j--)
                         {
                             if (MyNodeList[j].NodeIsRoot)
                             {

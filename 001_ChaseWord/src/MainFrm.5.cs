@@ -98,7 +98,7 @@ namespace ChaseWord
             fnameTemp = Fname.Substring(Fname.LastIndexOf(Path.DirectorySeparatorChar) + 1, Fname.Length - (Fname.LastIndexOf(Path.DirectorySeparatorChar) + 1));
  
             //保存文档主体部分
-            string save_content = Text_Main.Text.Replace("\n", "\r\n").ToString();
+            string save_content = Text_Main.Text.ToString().Replace("\n", "\r\n");
             MatchCollection mc;
             // Picture markers are counted in the body alone, before the notes are appended, so
             // markers that appear only in the notes do not trigger the export question.
@@ -119,7 +119,7 @@ namespace ChaseWord
             // Notes that are empty or only whitespace add nothing, so no separator is written
             // after the body.
             if (Text_Memo.Text.ToString().Trim().Length > 0)
-                save_content += ChaseWord.@_.ChaseWord_00086 + Text_Memo.Text.Replace("\n", "\r\n")?.ToString();
+                save_content += ChaseWord.@_.ChaseWord_00086 + Text_Memo.Text.ToString().Replace("\n", "\r\n");
             try
             {
                 //保存文件
@@ -177,10 +177,11 @@ namespace ChaseWord
                     }
                 }
  
-                // Only TextChange is cleared on this path. The editor flags Text_Main.TextChange
-                // and Text_Memo.TextChange keep their values.
+                // All three change flags are cleared, as on the own format's path.
                 MessageBox.Show(ChaseWord.@_.ChaseWord_00085, ChaseWord.@_.ChaseWord_00018, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 TextChange = false;
+                Text_Main.TextChange = false;
+                Text_Memo.TextChange = false;
             }
             catch (Exception e)
             {

@@ -344,7 +344,7 @@ namespace ChaseWord
             //判断如果查找和替换中有环境标志符则禁止替换
             if (Regex.IsMatch(str, "〔" + MemoFlag + @"\d+〕") ||
                 Regex.IsMatch(str, "〔" + PicFlag + @"\d+〕") ||
-                (string.Compare(txt_Find.Text, txt_Replace.Text, chkMatchCase.Checked) == 0))
+                (string.Compare(txt_Find.Text, txt_Replace.Text, !chkMatchCase.Checked) == 0))
             {
                 return;
             }

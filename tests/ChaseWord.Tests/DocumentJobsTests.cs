@@ -98,6 +98,7 @@ public class DocumentJobsTests
         main.Text.Clear();
         main.Text.Append(text);
         main.CreateText();
+        main.TextChange = true;
         MainFrm.TextChange = true;
     }
 
@@ -204,6 +205,9 @@ public class DocumentJobsTests
             memo.Text.Clear();
             memo.Text.Append("^〔注1〕注释。");
             Menu(f, "_m_File_Save");
+            // The editor keeps its text, and closing right after the save asks nothing.
+            Assert.Equal("#1 第一章\n改过的中文。", MainText(f).TrimEnd('\n'));
+            Menu(f, "_m_File_Close");
         }, Choose(txt), Click("No"), Click("Yes"), Click("No"), Click("OK"));
         Assert.Equal(new[] { "DialogForm", "ChaseWord_00063", "ChaseWord_00084", "ChaseWord_00083", "ChaseWord_00085" }, shown);
         Assert.Equal("#1 第一章\r\n改过的中文。\r\n" + _.ChaseWord_00086 + "^〔注1〕注释。", File.ReadAllText(txt, gb));

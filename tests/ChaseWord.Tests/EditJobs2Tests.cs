@@ -95,6 +95,56 @@ public class EditJobs2Tests
         Assert.Equal(new[] { "Box:ChaseWord_00100", "Dict:玄黑色\n深奥\n=======================\n黄黄色\n=======================", "Dict:" }, seen);
     }
 
+    [Fact]
+    public void Dictionary_window_opens_on_the_dictionary_last_chosen()
+    {
+        using var startup = StartupPathIn(NewFolder());
+        string dictDir = Path.Combine(Application.StartupPath, "Dictionary");
+        Directory.CreateDirectory(dictDir);
+        File.WriteAllText(Path.Combine(dictDir, "甲.txt"), "玄 黑色\r\n", Encoding.UTF8);
+        File.WriteAllText(Path.Combine(dictDir, "乙.txt"), "玄 深奥\r\n", Encoding.UTF8);
+        var opened = new List<string>();
+        string chosen = null;
+        try
+        {
+            WithDocument((f, doc) =>
+            {
+                void LookUp()
+                {
+                    var text = Main(f);
+                    int at = MainText(f).IndexOf("玄");
+                    text.Clear_SelectString(false);
+                    text.selectStart = at; text.selectEnd = at + 1; text.SelectString();
+                    typeof(MainFrm).GetField("isFocus", Any).SetValue(f, 2);
+                    Click(f, "_m_Edit_Dict");
+                }
+                LookUp();
+                LookUp();
+                // The chosen dictionary removed: its index is past the list, so the first one opens.
+                File.Delete(Path.Combine(dictDir, chosen + ".txt"));
+                LookUp();
+            }, o =>
+            {
+                if (o is Dict_Form d)
+                {
+                    opened.Add(d.cmb_Dict.SelectedIndex + ":" + d.cmb_Dict.SelectedItem);
+                    if (chosen == null)
+                    {
+                        d.cmb_Dict.SelectedIndex = 1;
+                        chosen = d.cmb_Dict.SelectedItem.ToString();
+                    }
+                    d.Close();
+                }
+            });
+        }
+        finally
+        {
+            MainFrm.DictIndex = -1;
+        }
+        string other = chosen == "甲" ? "乙" : "甲";
+        Assert.Equal(new[] { "0:" + other, "1:" + chosen, "0:" + other }, opened);
+    }
+
     /// <summary>A key pressed in the main text with Alt held (Mono's own record of the keyboard says Alt is down).</summary>
     static void AltKey(MainFrm f, Keys key)
     {
@@ -168,6 +218,17 @@ public class EditJobs2Tests
             Click(f, "m_List_Cut");
             Assert.DoesNotContain("第二章", MainText(f));
             Assert.Equal(2, MainFrm.MyNodeList.Count);
+        });
+    }
+
+    [Fact]
+    public void Outline_shows_the_headings_before_the_current_one_down_to_the_first()
+    {
+        WithDocument((f, doc) =>
+        {
+            Main(f).Scr_CurrIdx = MainText(f).IndexOf("日月");
+            Call(f, "Text_Main_MouseUp", Main(f), new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            Assert.Equal(new[] { "第一章 开始", "第二章 继续" }, MainFrm.ShowNodeList.Select(n => n.NodeText.Trim()).ToArray());
         });
     }
 

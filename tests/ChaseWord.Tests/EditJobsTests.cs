@@ -170,6 +170,16 @@ public class EditJobsTests
             Assert.Contains("正文二〔注2〕，pear Apple apple。", MainText(f));
             ((Button)Get(f, "btn_ReplaceAll")).PerformClick();
             Assert.Contains("正文二〔注2〕，pear pear pear。", MainText(f));
+
+            // Match case: pear and PEAR differ, so they can be found and replaced; pear and pear can't.
+            ((CheckBox)Get(f, "chkMatchCase")).Checked = true;
+            ((TextBox)Get(f, "txt_Find")).Text = "pear";
+            ((TextBox)Get(f, "txt_Replace")).Text = "pear";
+            Assert.False(((Button)Get(f, "btn_Next")).Enabled);
+            ((TextBox)Get(f, "txt_Replace")).Text = "PEAR";
+            Assert.True(((Button)Get(f, "btn_Replace")).Enabled);
+            ((Button)Get(f, "btn_ReplaceAll")).PerformClick();
+            Assert.Contains("正文二〔注2〕，PEAR PEAR PEAR。", MainText(f));
         });
     }
 

@@ -52,12 +52,16 @@ internal static class MainFrmHarness
     internal static List<string> WithMainFrm(MainFrm f, string docPath, Action<MainFrm> steps)
     {
         var opened = new List<string>();
+        // A form is answered on the tick after the one that first sees it, so that a test's own
+        // faster watcher always gets to it first.
+        var seen = new HashSet<Form>();
         var timer = new System.Windows.Forms.Timer { Interval = 200 };
         timer.Tick += (s, e) =>
         {
             foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (o == f || !o.Visible) continue;
+                if (o == f || !o.Visible || seen.Add(o)) continue;
+                seen.Remove(o);
                 opened.Add(o.GetType().Name);
                 var yes = o.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK)
                           ?? o.Controls.OfType<Button>().FirstOrDefault();
