@@ -19,6 +19,15 @@ namespace ChaseWord
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Each show, also of the same form again, starts with typing in the text box.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible) ActiveControl = txt_Code;
+        }
+
         private void Input_Form_FormClosing(object sender, FormClosingEventArgs e)
         {
             TextBoxValue = DialogResult == DialogResult.OK ? txt_Code.Text : "";

@@ -18,6 +18,7 @@ namespace ChaseWord
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Load_Picture));
+            this.pic_View = new System.Windows.Forms.PictureBox();
             this.pnl_Tip = new System.Windows.Forms.FlowLayoutPanel();
             this.lab_Tip = new System.Windows.Forms.Label();
             this.chk_Tip = new System.Windows.Forms.CheckBox();
@@ -27,7 +28,14 @@ namespace ChaseWord
             this.btn_Rotate = new System.Windows.Forms.Button();
             this.pnl_Tip.SuspendLayout();
             this.pnl_Button.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.pic_View)).BeginInit();
             this.SuspendLayout();
+            // 
+            // pic_View
+            // 
+            this.pic_View.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.pic_View.Name = "pic_View";
+            this.pic_View.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
             // 
             // pnl_Tip
             // 
@@ -64,6 +72,7 @@ namespace ChaseWord
             this.pnl_Button.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnl_Button.FlowDirection = System.Windows.Forms.FlowDirection.RightToLeft;
             this.pnl_Button.Name = "pnl_Button";
+            this.pnl_Button.WrapContents = false;
             // 
             // btn_Cancel
             // 
@@ -98,6 +107,7 @@ namespace ChaseWord
             this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
             this.CancelButton = this.btn_Cancel;
             this.ClientSize = new System.Drawing.Size(400, 300);
+            this.Controls.Add(this.pic_View);
             this.Controls.Add(this.pnl_Button);
             this.Controls.Add(this.pnl_Tip);
             this.DoubleBuffered = true;
@@ -109,6 +119,7 @@ namespace ChaseWord
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             resources.ApplyResources(this, "$this");
             this.Load += new System.EventHandler(this.Load_Picture_Load);
+            ((System.ComponentModel.ISupportInitialize)(this.pic_View)).EndInit();
             this.pnl_Tip.ResumeLayout(false);
             this.pnl_Tip.PerformLayout();
             this.pnl_Button.ResumeLayout(false);
@@ -119,6 +130,7 @@ namespace ChaseWord
 
         #endregion
 
+        private System.Windows.Forms.PictureBox pic_View;
         private System.Windows.Forms.FlowLayoutPanel pnl_Tip;
         private System.Windows.Forms.Label lab_Tip;
         private System.Windows.Forms.CheckBox chk_Tip;

@@ -40,6 +40,12 @@ namespace ChaseWord
                 picFormat = BackgroundImage.RawFormat;
             }
             pnl_Tip.Visible = imageTip == "1";
+            // The caller sizes the form to the picture: the picture keeps that room, and the tip and
+            // the row of buttons are added above and below it.
+            pic_View.Image = BackgroundImage;
+            int width = Math.Max(Width, pnl_Button.PreferredSize.Width);
+            int tip = imageTip == "1" ? pnl_Tip.GetPreferredSize(new Size(width, 0)).Height : 0;
+            ClientSize = new Size(width, Height + tip + pnl_Button.PreferredSize.Height);
         }
 
         private void Chk_Tip_CheckedChanged(object sender, EventArgs e)
@@ -51,9 +57,12 @@ namespace ChaseWord
         {
             if (BackgroundImage != null)
             {
-                BackgroundImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
+                // A copy is turned: libgdiplus fails turning a JPEG decoded from a stream in place.
+                Bitmap turned = new Bitmap(BackgroundImage);
+                turned.RotateFlip(RotateFlipType.Rotate90FlipNone);
+                BackgroundImage = turned;
+                pic_View.Image = turned;
                 isChange = true;
-                Invalidate();
             }
         }
 

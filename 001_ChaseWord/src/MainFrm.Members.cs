@@ -47,6 +47,8 @@ public partial class MainFrm : Form
         scale = Cw_PrimaryScreen.DpiX / 96f;
         Text_Main.MouseWheel += Text_Main_MouseWheel;
         Text_Memo.MouseWheel += Text_Memo_MouseWheel;
+        // The notes are written through the note dialog (Memo_Form); keys in the pane only move, select, copy and jump.
+        Text_Memo.ReadOnly = true;
         Tree_View.MouseWheel += Tree_View_MouseWheel;
         if (MenuStatic == "0")
         {

@@ -48,12 +48,23 @@ public class DialogTests
         f.txt_Code.MaxLength = 3;
         f.txt_Code.Text = "250";
 
-        Assert.Equal(DialogResult.OK, Show(f, () => { f.txt_Code.Text = "300"; Find<Button>(f, "btn_OK").PerformClick(); }));
+        // Return in the box presses OK, as the user does.
+        Assert.Equal(DialogResult.OK, Show(f, () =>
+        {
+            f.txt_Code.Text = "300";
+            typeof(Form).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { Keys.Return });
+        }));
         Assert.Equal("300", f.TextBoxValue);
 
-        // Shown again as the password change does: a cancel must not hand back the first entry.
+        // Shown again as the password change does: typing goes into the box again, and a cancel
+        // must not hand back the first entry.
         f.txt_Code.Text = "";
-        Assert.Equal(DialogResult.Cancel, Show(f, () => { f.txt_Code.Text = "300"; Find<Button>(f, "btn_Cancel").PerformClick(); }));
+        Assert.Equal(DialogResult.Cancel, Show(f, () =>
+        {
+            Assert.Same(f.txt_Code, f.ActiveControl);
+            f.txt_Code.Text = "300";
+            Find<Button>(f, "btn_Cancel").PerformClick();
+        }));
         Assert.Equal("", f.TextBoxValue);
     }
 
@@ -159,16 +170,21 @@ public class DialogTests
     public void Load_picture_gives_a_new_picture_its_file_data_and_a_turned_one_its_new_data()
     {
         string file = Path.Combine(Path.GetTempPath(), "dialogtests_pic.png");
-        using (var bmp = new Bitmap(4, 2))
+        using (var bmp = new Bitmap(200, 120))
         {
             bmp.SetPixel(0, 0, Color.Red);
             bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
         }
 
-        // Inserting, as MainFrm.Print.cs does; the tip is turned off on the way.
-        var insert = new Load_Picture { Size = new Size(400, 300), IsInsert = true, Pic_Data = "", isChange = false, imageTip = "1", File_Name = file };
+        // Inserting, as MainFrm.Print.cs does (the form sized to the picture); the tip is turned off on the way.
+        var insert = new Load_Picture { Size = new Size(200, 120), IsInsert = true, Pic_Data = "", isChange = false, imageTip = "1", File_Name = file };
         Assert.Equal(DialogResult.OK, Show(insert, () =>
         {
+            // The picture keeps its room between the tip and the one row of buttons.
+            var tip = Find<FlowLayoutPanel>(insert, "pnl_Tip");
+            var buttons = Find<FlowLayoutPanel>(insert, "pnl_Button");
+            Assert.True(insert.ClientSize.Width >= 200 && buttons.Top - tip.Bottom >= 120, insert.ClientSize + " " + tip.Bounds + " " + buttons.Bounds);
+            Assert.Single(buttons.Controls.Cast<Control>().Select(b => b.Top).Distinct());
             Find<CheckBox>(insert, "chk_Tip").Checked = true;
             Find<Button>(insert, "btn_OK").PerformClick();
         }));
@@ -186,9 +202,13 @@ public class DialogTests
             Assert.False(view.isChange);
         }
 
-        using var turn = new Load_Picture { IsInsert = false, BackgroundImage = Picture(), Pic_Data = "", isChange = false, File_Name = "", imageTip = "0" };
+        // A JPEG, as a photo is, turned.
+        using var jpeg = new MemoryStream();
+        using (var bmp = new Bitmap(4, 2)) bmp.Save(jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+        using var turn = new Load_Picture { IsInsert = false, BackgroundImage = Image.FromStream(new MemoryStream(jpeg.ToArray())), Pic_Data = "", isChange = false, File_Name = "", imageTip = "0" };
         Assert.Equal(DialogResult.OK, Show(turn, () =>
         {
+            turn.Refresh();  // drawn first, as on screen
             Find<Button>(turn, "btn_Rotate").PerformClick();
             Find<Button>(turn, "btn_OK").PerformClick();
         }));

@@ -217,6 +217,10 @@ public class EditJobsTests
             Call(f, "Text_Memo_KeyUp", memo, new KeyEventArgs(Keys.Enter));
             Assert.Equal("〔注1〕", t.selectString);
             Assert.Equal(At(f, "〔注1〕"), t.selectStart);
+            // Return, Space and letters typed in the pane leave the notes as they are.
+            string notes = MemoText(f);
+            foreach (char c in "\r Q") memo.GetType().GetMethod("OnKeyPress", Any).Invoke(memo, new object[] { new KeyPressEventArgs(c) });
+            Assert.Equal(notes, MemoText(f));
             memo.Scr_CurrIdx = MemoText(f).IndexOf("^〔注3〕") + 3;
             Call(f, "Text_Memo_MouseDoubleClick", memo, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
             Assert.Equal("〔注3〕", t.selectString);

@@ -144,6 +144,42 @@ public class VertFormTests
     }
 
     [Fact]
+    public void A_cancelled_print_to_file_leaves_the_view_going_and_its_background_picture_is_picked_in_Backimage()
+    {
+        using Vert_Form vert = Open(new Cw_Globar_Var(), VertText);
+        MainFrm.DocPath = Path.GetTempPath();
+        var seen = new List<string>();
+        var timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += (s, e) =>
+        {
+            Form o = Application.OpenForms.Cast<Form>().LastOrDefault(x => x != vert && x.Visible);
+            if (o?.GetType().GetField("owner", MainFrmHarness.Any)?.GetValue(o) is not CommonDialog d || seen.Contains(d.GetType().Name)) return;
+            seen.Add(d.GetType().Name);
+            IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+            if (d is PrintDialog)
+            {
+                // Print to file, then the file name prompt cancelled.
+                All(o).OfType<CheckBox>().First(b => b.Text.Replace("&", "").EndsWith("file")).Checked = true;
+                All(o).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                return;
+            }
+            if (d is OpenFileDialog open) seen.Add(open.InitialDirectory);
+            ((Button)typeof(FileDialog).GetField("cancelButton", MainFrmHarness.Any).GetValue(d)).PerformClick();
+        };
+        timer.Start();
+        try
+        {
+            ((Button)vert.Controls.Find("btn_Print", true)[0]).PerformClick();
+            ((Button)vert.Controls.Find("btn_BackImg", true)[0]).PerformClick();
+        }
+        finally
+        {
+            timer.Dispose();
+        }
+        Assert.Equal(new[] { "PrintDialog", "SaveFileDialog", "OpenFileDialog", MainFrm.DocPath + "Backimage/" }, seen);
+    }
+
+    [Fact]
     public void The_contents_pages_print_only_when_asked()
     {
         using Vert_Form vert = Open(new Cw_Globar_Var(), VertText);

@@ -702,6 +702,9 @@ namespace ChaseWord.TextRich
                     this.Text_Refresh();
                 }
                 this.Line_Updata(false, true);
+                // Every visible line is drawn again, since a paint of the whole control (the context
+                // menu closing over it) would skip the lines that Line_Updata took as unchanged.
+                this.ReCreat_SHow_Line();
                 this.Caret_Line = this.Lst_CharInfo_Text[this.scr_CurrIdx].line;
                 this.Caret_Old_X = this.Lst_CharInfo_Text[this.scr_CurrIdx].idx_PosX;
                 this.MyCaret_Updata();
