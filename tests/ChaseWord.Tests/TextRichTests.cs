@@ -275,4 +275,23 @@ public class TextRichTests : IDisposable
         ed.Press(Keys.Delete);
         Assert.Equal("keep\n", Content);
     }
+
+    [Fact]
+    public void Ctrl_End_puts_the_caret_after_the_last_character_whatever_the_pane_height()
+    {
+        // A heading at the top of the last screen and a wrapped plain line at its bottom: at some pane heights
+        // the end was laid out one line short, and the caret stood before the last word (279-283 here).
+        const string text = "#1 Alpha\nbANANa ANd AN Pear\n#1 Beta\ndog Pear egg\n#1 Gamma\ncherry pie\n#2 Sub\nsub body\n"
+            + "#1 Delta\nlast line here\nAn ANT ANd BANANacherrycherrycherrysub bodysub body sub body sub body\n";
+        var wrong = new List<int>();
+        for (int height = 270; height <= 300; height++)
+        {
+            form.ClientSize = new Size(640, height);
+            Load(text);
+            ed.Press(Keys.Control | Keys.End);
+            ed.Type("R");
+            if (Content != text.Insert(text.Length - 1, "R")) wrong.Add(height);
+        }
+        Assert.Empty(wrong);
+    }
 }

@@ -285,6 +285,12 @@ namespace ChaseWord.TextRich
                 this.scr_CurrIdx = this.Lst_CharInfo_Text.Count - 1;
                 this.Caret_IsEnd = true;
                 this.Creat_Show_Line();
+                while ((this.Scr_End + 1) < Text.Length && this.Lst_LineInfo.Count > 1)
+                {//上面按行高估算的首行排版后末行仍未显示时，下移一行重排
+                    this.Line_Info_Clear(this.Scr_Start, this.Scr_End);
+                    this.Scr_Start = this.Lst_LineInfo[1].firstCharIdx;
+                    this.Creat_Show_Line();
+                }
                 if (this.Lst_CharInfo_Text.Count > 0)
                 {
                     this.scr_CurrIdx = this.Lst_CharInfo_Text.Count - 1;
