@@ -457,15 +457,7 @@ namespace ChaseWord
                             Text_Memo.Fnt_Edit = fontDlg.Font;
                             Cw.Clr_Memo = fontDlg.Color;
                             Cw.Fnt_Memo = fontDlg.Font;
-                            // Every derived note font takes the new size and keeps its own face
-                            // and style, so the runs stay aligned.
-                            Text_Memo.Fnt_Book = new Font(Cw.Fnt_Book.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Book.Style);
-                            Text_Memo.Fnt_Ref = new Font(Cw.Fnt_Ref.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Ref.Style);
-                            Text_Memo.Fnt_MemoFlag = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_MemoFlag.Style);
-                            Text_Memo.Fnt_Italic = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Italic.Style);
-                            Text_Memo.Fnt_Bold = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Bold.Style);
-                            Text_Memo.Fnt_ItalicBold = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_ItalicBold.Style);
-                            Text_Memo.Fnt_Edit_Sec = new Font(Cw.Fnt_Edit_Sec.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Edit_Sec.Style);
+                            Env_MemoDerivedFontSet();
                             // The text is taken out, the control is reset, and the text is put
                             // back with CreateText so that it is laid out again with the new
                             // fonts. The scroll start is restored as the current index.

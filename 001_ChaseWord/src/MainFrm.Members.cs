@@ -342,13 +342,7 @@ public partial class MainFrm : Form
         Text_Memo.scale = scale;
         Text_Memo.Font = Cw.Fnt_Memo;
         Text_Memo.Fnt_Edit = Cw.Fnt_Memo;
-        Text_Memo.Fnt_Book = new Font(Cw.Fnt_Book.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Book.Style);
-        Text_Memo.Fnt_Ref = new Font(Cw.Fnt_Ref.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Ref.Style);
-        Text_Memo.Fnt_MemoFlag = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_MemoFlag.Style);
-        Text_Memo.Fnt_Italic = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Italic.Style);
-        Text_Memo.Fnt_Bold = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Bold.Style);
-        Text_Memo.Fnt_ItalicBold = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_ItalicBold.Style);
-        Text_Memo.Fnt_Edit_Sec = new Font(Cw.Fnt_Edit_Sec.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Edit_Sec.Style);
+        Env_MemoDerivedFontSet();
         Text_Memo.ForeColor = Cw.Clr_Memo;
         Text_Memo.Clr_Edit = Cw.Clr_Memo;
         Text_Memo.Clr_Edit_Sec = Cw.Clr_Edit_Sec;
@@ -366,6 +360,21 @@ public partial class MainFrm : Form
         Text_Memo.BackColor = Cw.Clr_Edit_BackColor;
         Panel_Memo.BackColor = Cw.Clr_Edit_BackColor;
         Panel_Memo.Width = (int)(Cw.Memo_Width * scale);
+    }
+
+    /// <summary>
+    /// Every derived note font takes the size of Cw.Fnt_Memo and keeps its own face and style, so
+    /// the runs stay aligned.
+    /// </summary>
+    private void Env_MemoDerivedFontSet()
+    {
+        Text_Memo.Fnt_Book = new Font(Cw.Fnt_Book.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Book.Style);
+        Text_Memo.Fnt_Ref = new Font(Cw.Fnt_Ref.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Ref.Style);
+        Text_Memo.Fnt_MemoFlag = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_MemoFlag.Style);
+        Text_Memo.Fnt_Italic = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Italic.Style);
+        Text_Memo.Fnt_Bold = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Bold.Style);
+        Text_Memo.Fnt_ItalicBold = new Font(Cw.Fnt_Memo_Edit.Name, Cw.Fnt_Memo.Size, Cw.Fnt_ItalicBold.Style);
+        Text_Memo.Fnt_Edit_Sec = new Font(Cw.Fnt_Edit_Sec.Name, Cw.Fnt_Memo.Size, Cw.Fnt_Edit_Sec.Style);
     }
 
     /// <summary>

@@ -78,14 +78,20 @@ namespace ChaseWord
         {
             if (cmb_Ref.SelectedIndex >= 0)
             {
-                bool lineCreate = false;
-                Text_Memo.Insert(InsertRef_Form.RefText(cmb_Ref.SelectedItem.ToString(), currLanguage), ref lineCreate);
-                if (lineCreate)
-                {
-                    Text_Memo.Line_Updata(false, true);
-                }
+                Text_Memo_InsertAtCaret(InsertRef_Form.RefText(cmb_Ref.SelectedItem.ToString(), currLanguage));
                 Text_Memo.Focus();
                 Text_Memo.MyCaret_Updata();
+            }
+        }
+
+        /// <summary>Puts text in at the caret and lays out again the lines that it adds.</summary>
+        private void Text_Memo_InsertAtCaret(string text)
+        {
+            bool lineCreate = false;
+            Text_Memo.Insert(text, ref lineCreate);
+            if (lineCreate)
+            {
+                Text_Memo.Line_Updata(false, true);
             }
         }
     
@@ -103,12 +109,7 @@ namespace ChaseWord
             }
             if (quoteForm.ShowDialog() == DialogResult.OK && !string.IsNullOrEmpty(quoteForm.info))
             {
-                bool lineCreate = false;
-                Text_Memo.Insert(quoteForm.info, ref lineCreate);
-                if (lineCreate)
-                {
-                    Text_Memo.Line_Updata(false, true);
-                }
+                Text_Memo_InsertAtCaret(quoteForm.info);
             }
             Text_Memo.Focus();
             Text_Memo.MyCaret_Updata();
