@@ -85,8 +85,8 @@ public class PrintTests
         form.Dispose();
     }
 
-    [Fact]
-    public void Preview_lays_the_document_out_in_pages()
+    /// <summary>Runs Preview and closes the view: the text lines of every page and the page count it shows.</summary>
+    private static (List<List<string>> pages, string count) PreviewPages(string text = Text, bool contents = false)
     {
         List<List<string>> pages = null;
         string count = null;
@@ -95,7 +95,14 @@ public class PrintTests
             pages = lines;
             count = pv.lab_PageCount.Text;
             pv.BeginInvoke(new Action(pv.Close));
-        });
+        }, text, contents);
+        return (pages, count);
+    }
+
+    [Fact]
+    public void Preview_lays_the_document_out_in_pages()
+    {
+        var (pages, count) = PreviewPages();
 
         // The title and both paragraphs fill the first page; the notes follow on a page of their own.
         Assert.NotNull(pages);
@@ -109,14 +116,7 @@ public class PrintTests
     [Fact]
     public void Contents_follow_the_face_page_and_point_at_the_numbered_pages()
     {
-        List<List<string>> pages = null;
-        string count = null;
-        Preview((form, pv, lines) =>
-        {
-            pages = lines;
-            count = pv.lab_PageCount.Text;
-            pv.BeginInvoke(new Action(pv.Close));
-        }, "#0Book title\n#1Chapter one\nThe first paragraph.\n#1Chapter two\nThe second paragraph.\n", true);
+        var (pages, count) = PreviewPages("#0Book title\n#1Chapter one\nThe first paragraph.\n#1Chapter two\nThe second paragraph.\n", true);
 
         // Face page, contents, the text from page 1, the notes: the unnumbered pages count too.
         Assert.NotNull(pages);
