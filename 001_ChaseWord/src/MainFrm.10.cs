@@ -730,7 +730,7 @@ namespace ChaseWord
                 string memo_Text = Text_Memo.Text.ToString().TrimEnd();
 
                 // A note runs from its "^name" header to just past the "\n" that ends before the
-                // next header. The last note runs to the end of the text, minus one character.
+                // next header. The last note runs to the end of the text.
                 int lastStart = memo_Text.IndexOf("^" + memoName, StringComparison.Ordinal), lastEnd = memo_Text.IndexOf("\n^〔" + MemoFlag, lastStart + memoName.Length, StringComparison.Ordinal);
                 if (lastEnd != -1)
                 {
@@ -739,7 +739,7 @@ namespace ChaseWord
                 }
                 else
                 {
-                    lastEnd = Text_Memo.Text.Length - 1;
+                    lastEnd = Text_Memo.Text.Length;
                     memoForm.text = string.Concat(Text_Memo.Text.ToString().Substring(lastStart + "^".Length + memoName.Length, lastEnd - lastStart - "^".Length - memoName.Length), "\n").Replace("\n\n", "\n");
                 }
                 string memoContent = memoForm.text;
