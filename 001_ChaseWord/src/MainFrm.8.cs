@@ -211,6 +211,10 @@ namespace ChaseWord
 				LockWindowUpdate(IntPtr.Zero);//解除锁定
 				TextChange = true;
 			}
+			else
+			{
+				TextChange = envOldState;
+			}
 			envForm.Close();
 			isFocus = 2;
 			Text_Main.Focus();
