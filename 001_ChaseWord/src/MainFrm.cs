@@ -451,7 +451,7 @@ public partial class MainFrm : Form
                         MyNodeList[ShowNodeList[ShowNodeList.Count - 1].NodeIndex].NodeSelect = true;
                         Cw.CurrNodeIndex = ShowNodeList[ShowNodeList.Count - 1].NodeIndex;
                         Cw.Select_Node = ShowNodeList.Count - 1;
-                        Cw.ShowNode_Offset = ShowNodeList.Count - Cw.ShowNode_Max;
+                        Cw.ShowNode_Offset = Math.Max(0, ShowNodeList.Count - Cw.ShowNode_Max);
                         break;
                     }
                 }
@@ -715,7 +715,7 @@ public partial class MainFrm : Form
                                     Cw.CurrNodeIndex = i;
                                     break;
                                 }
-                                if (MyNodeList[i].NodeShow)
+                                if (MyNodeList[i].NodeShow && Cw.ShowNode_Offset > 0)
                                 {
                                     Cw.ShowNode_Offset--;
                                 }
