@@ -35,15 +35,12 @@ namespace ChaseWord {
         void PC_MouseWheel(object sender, MouseEventArgs e){
             if (e.Delta > 0){
                 if (num_PageNumber.Value > num_PageNumber.Minimum) {
+                    // The page box change moves StartPage through its ValueChanged handler.
                     num_PageNumber.Value = num_PageNumber.Value - 1;
-                    // The page box change above already moves StartPage through its ValueChanged
-                    // handler; this extra step is applied on top of it.
-                    if (pC.StartPage > 0) pC.StartPage--;
                 } 
             }else{
                 if (num_PageNumber.Value < num_PageNumber.Maximum) {
                     num_PageNumber.Value = num_PageNumber.Value + 1;
-                    pC.StartPage++;
                 }
             }
         }
