@@ -493,6 +493,14 @@ namespace ChaseWord
                                 lines.Add(spaceLineFlag);
                             }
                         }
+                        else if (softTail & hasSoftInfo)
+                        {
+                            lines.Add(softSplitPageFlag);
+                        }
+                        else if (hasHardInfo & hasSoftInfo)
+                        {
+                            lines.Add(hardSplitPageFlag);
+                        }
 
                         // The flags are per section and are reset before the next heading.
                         hasSoftInfo = false;
