@@ -330,6 +330,9 @@ namespace ChaseWord
                 //*比较
                 if (preMemoHeight >= prn_Height || (preMemoHeight + memoSplitHeight + nextLiineHeight + lineSpace) >= prn_Height)
                 {
+                    int memoCountBefore = prnLessMemoStrs.Count;
+                    int pageBefore = pageNumber;
+                    float countBefore = countHeight;
                     memoHeight = preMemoHeight;
                     countHeight = 0;
                     // firstIsMemo makes CalcMemoHeight skip the separator, because the annotations
@@ -337,6 +340,11 @@ namespace ChaseWord
                     firstIsMemo = true;
                     CalcMemoHeight(memoSplitHeight, ref countHeight, ref lineHeight, nextLiineHeight, ref memoHeight, ref i);
                     firstIsMemo = false;
+                    if (prnLessMemoStrs.Count == memoCountBefore)
+                    {
+                        if (pageNumber == pageBefore) { countHeight = countBefore; }
+                        break;
+                    }
                 }
                 else
                 {
