@@ -54,15 +54,12 @@ internal static class Program
                 info.WorkingDirectory = Environment.CurrentDirectory;
                 info.FileName = Application.ExecutablePath;
                 info.Verb = "runas";
+                info.Arguments = string.Join(" ", args);
 
                 try
                 {
-                    // Throws if the elevation prompt is declined or the launch fails; the catch
-                    // then returns, so startup never continues.
-                    Process.Start(info);
-
-                    // This registration still runs in the unelevated process after the elevated
-                    // copy has started.
+                    // Where this process may write the file type (Mono keeps the registry in the
+                    // user's files), it registers it and opens the main form itself.
                     FileTypeRegister.RegisterFileType(new FileTypeRegInfo(".ncwd")
                     {
                         Description = _.ChaseWord_00001,
@@ -70,12 +67,16 @@ internal static class Program
                         ExtendName = ".ncwd",
                         IconPath = Application.ExecutablePath
                     });
-                    Staring_Func(args);
                 }
                 catch
                 {
+                    // Otherwise the elevated copy registers the file type and opens the main form,
+                    // so this process stops here. Process.Start throws if the elevation prompt is
+                    // declined, and startup ends too.
+                    try { Process.Start(info); } catch { }
                     return;
                 }
+                Staring_Func(args);
 
                 // Reached after Staring_Func returns, meaning once the main form has closed.
                 Application.Exit();
