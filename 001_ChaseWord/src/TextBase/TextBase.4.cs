@@ -965,7 +965,7 @@ namespace ChaseWord.TextBase
                     // The walk back over hidden characters finds the glyph before the selection
                     // end. When the caret is drawn after it, that glyph's line is the caret's
                     // line.
-                    while (Lst_CharInfo_Text[tmp - 1].hide == true)
+                    while (tmp > 0 && Lst_CharInfo_Text[tmp - 1].hide == true)
                     {
                         tmp--;
                     }
