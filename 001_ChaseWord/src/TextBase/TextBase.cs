@@ -496,7 +496,7 @@ namespace ChaseWord.TextBase
                     fnt_Clr = IndexToFontAndColor(Lst_CharInfo_Text[i].idx_Fnt);
                     FontStyle fStyle = ClearStyleLine(fnt_Clr.Item1);
                     #region
-                    Font f = new Font(fnt_Clr.Item1.Name, fnt_Clr.Item1.Size, fStyle);
+                    using Font f = new Font(fnt_Clr.Item1.Name, fnt_Clr.Item1.Size, fStyle);
 
                     #endregion
 
