@@ -817,8 +817,9 @@ public partial class TextBase : Control
         if (matchCollection.Count > 0)
         {
             var num3 = Line_Find_SpecifiedLineStart(matchCollection[0].Index);
-            // The end uses the original match length, measured in the text after replacement.
-            var num4 = Line_Find_SpecifiedLineEnd(matchCollection[^1].Index + matchCollection[^1].Value.Length);
+            // The end is the last match shifted by the earlier length changes, plus the new text length.
+            var num4 = Line_Find_SpecifiedLineEnd(matchCollection[^1].Index +
+                (matchCollection.Count - 1) * (new_Str.Length - matchCollection[^1].Length) + new_Str.Length);
             if (num4 == -1) num4 = Text.Length - 1;
 
             Line_FormatAreaString(num3, num4);

@@ -42,7 +42,8 @@ namespace ChaseWord.TextRich {
             int lineEnd;
             if (matchCollection.Count > 0) {
                 lineStart = Line_Find_SpecifiedLineStart(matchCollection[0].Index);
-                lineEnd = Line_Find_SpecifiedLineEnd(matchCollection[matchCollection.Count - 1].Index + matchCollection[matchCollection.Count - 1].Value.Length);
+                lineEnd = Line_Find_SpecifiedLineEnd(matchCollection[matchCollection.Count - 1].Index +
+                    (matchCollection.Count - 1) * (new_Str.Length - matchCollection[matchCollection.Count - 1].Length) + new_Str.Length);
                 if (lineEnd == -1) {
                     lineEnd = Text.Length - 1;
                 }
