@@ -760,7 +760,7 @@ namespace ChaseWord.TextRich
                     FontStyle fontStyle = ClearStyleLine(fac.Item1);
                     // A new Font is built from the style returned by ClearStyleLine, so the font
                     // used for drawing does not carry the style that ClearStyleLine removes.
-                    System.Drawing.Font font = new System.Drawing.Font(fac.Item1.Name, fac.Item1.Size, fontStyle);
+                    using System.Drawing.Font font = new System.Drawing.Font(fac.Item1.Name, fac.Item1.Size, fontStyle);
                     #region 判断是否放大绘画，然后进行绘画
                     //判断标签是否为折叠起来的标签，如果当前为折叠起来的标签，且下一绘制字符和当前字符不是换行符，
                     if (Lst_CharInfo_Text[i].hide)
