@@ -24,7 +24,7 @@ public class PrintTests
     /// presses Preview and hands each finished run of the document to <paramref name="onEnd"/>,
     /// with the text lines of every page. Returns when the dialog has closed.
     /// </summary>
-    private static void Preview(Action<Print_Form, PrintView_Form, List<List<string>>> onEnd, string text = Text, bool contents = false)
+    private static void Preview(Action<Print_Form, PrintView_Form, List<List<string>>> onEnd, string text = Text, bool contents = false, string notes = "rb_MemoLast", string memo = Memo)
     {
         var cw = MainFrm.Cw;
         MainFrm.Fname = "book.ncwd";
@@ -32,13 +32,14 @@ public class PrintTests
         {
             UserBook_Fnt = new Font(cw.Prn_Book_Fnt.Name, cw.Prn_User_Fnt.Size, cw.Prn_Book_Fnt.Style),
             TitleFlag = MainFrm.TitleFlag, MemoFlag = MainFrm.MemoFlag, PicFlag = MainFrm.PicFlag,
-            myText = text, sourceMyMemo = Memo, firstShow = true
+            myText = text, sourceMyMemo = memo, firstShow = true
         };
         form.psd.PageSettings.PaperSize = new PaperSize(cw.Prn_PaperName, cw.Prn_PaperSize_Width, cw.Prn_PaperSize_Height);
         form.psd.PageSettings.Margins = new Margins(cw.Prn_PaperSize_Margin_Left, cw.Prn_PaperSize_Margin_Right,
             cw.Prn_PaperSize_Margin_Top, cw.Prn_PaperSize_Margin_Bootom);
         form.cb_Title_Middle.Checked = form.cb_PrintPageInfo.Checked = form.cb_ClearLine.Checked = true;
-        form.rb_MemoLast.Checked = form.rb_PrnImg_Left.Checked = form.rb_PageNumber_Footer.Checked = true;
+        form.rb_PrnImg_Left.Checked = form.rb_PageNumber_Footer.Checked = true;
+        ((RadioButton)Get(form, notes)).Checked = true;
         form.cmb_New_Page_Lever.SelectedIndex = cw.Prn_New_Page_Lever;
         form.cmb_PrnLine.SelectedIndex = 2;
         form.cmb_WordSpcae.SelectedIndex = 1;
@@ -86,7 +87,7 @@ public class PrintTests
     }
 
     /// <summary>Runs Preview and closes the view: the text lines of every page and the page count it shows.</summary>
-    private static (List<List<string>> pages, string count) PreviewPages(string text = Text, bool contents = false)
+    private static (List<List<string>> pages, string count) PreviewPages(string text = Text, bool contents = false, string notes = "rb_MemoLast", string memo = Memo)
     {
         List<List<string>> pages = null;
         string count = null;
@@ -95,7 +96,7 @@ public class PrintTests
             pages = lines;
             count = pv.lab_PageCount.Text;
             pv.BeginInvoke(new Action(pv.Close));
-        }, text, contents);
+        }, text, contents, notes, memo);
         return (pages, count);
     }
 
@@ -111,6 +112,29 @@ public class PrintTests
         Assert.Equal(3, pages[0].Count);
         Assert.Contains(pages[1], l => l.EndsWith("The note."));
         Assert.Equal("2", count);
+
+        // Notes in the text: a page break line that ends a section without notes still breaks the page.
+        (pages, count) = PreviewPages("#1One\nFirst part.\nP\n#1Two\nSecond part.\n", notes: "rb_MemoInText");
+        Assert.Equal(new[] { "One", "First part." }, pages[0]);
+        Assert.Equal("2", count);
+
+        // Notes at the page bottom: a waiting note that, with the next line, comes within one line
+        // space of the page height (a 0.86 in bottom margin) is laid out.
+        var cw = MainFrm.Cw;
+        int bottom = cw.Prn_PaperSize_Margin_Bootom;
+        cw.Prn_PaperSize_Margin_Bootom = 86;
+        try
+        {
+            string note = "^〔注1〕" + string.Join("\n", Enumerable.Range(1, 40).Select(n => "Line " + n + " of the note."));
+            string text = "#0Book title\n\nThe first paragraph holds a note〔注1〕.\n" + string.Concat(Enumerable.Range(1, 12).Select(n => "\nParagraph " + n + ".\n"));
+            (pages, count) = PreviewPages(text, notes: "rb_MemoCurr", memo: note);
+            Assert.Contains("Paragraph 12.", pages[0]);
+            Assert.Contains("〔注1〕Line 1 of the note.", pages[0]);
+        }
+        finally
+        {
+            cw.Prn_PaperSize_Margin_Bootom = bottom;
+        }
     }
 
     [Fact]
@@ -125,6 +149,20 @@ public class PrintTests
         Assert.Matches("91Chapter one\\.1-.*91Chapter two\\.1-", pages[1][0]);
         Assert.Equal("Chapter one", pages[2][0]);
         Assert.Equal("4", count);
+
+        // The mouse wheel in the view turns one page, as the page box shows.
+        var pageShown = new List<(decimal, int)>();
+        Preview((form, pv, lines) =>
+        {
+            var wheel = pv.GetType().GetMethod("PC_MouseWheel", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (int delta in new[] { -120, -120, 120 })
+            {
+                wheel.Invoke(pv, new object[] { pv.pC, new MouseEventArgs(MouseButtons.None, 0, 0, 0, delta) });
+                pageShown.Add((pv.num_PageNumber.Value, pv.pC.StartPage));
+            }
+            pv.BeginInvoke(new Action(pv.Close));
+        }, "#0Book title\n#1Chapter one\nThe first paragraph.\n#1Chapter two\nThe second paragraph.\n", true);
+        Assert.Equal(new[] { (2m, 1), (3m, 2), (2m, 1) }, pageShown);
     }
 
     [Fact]
