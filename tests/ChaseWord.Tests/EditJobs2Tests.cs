@@ -354,6 +354,11 @@ public class EditJobs2Tests
             Do("_m_Env_MemoWord", Margins(5, 6));
             Do("_m_Env_MemoWidth", Type("333"));
 
+            // Edit_Form cancelled leaves the unsaved change marked.
+            Assert.True(MainFrm.TextChange);
+            Do("_m_Env_MainRichFont", o => o.Close());
+            Assert.True(MainFrm.TextChange);
+
             // The main text through Edit_Form: a colour, and the note marker 注 changed to 批.
             Do("_m_Env_MainRichFont", o => { ((Edit_Form)o).EditColor = Color.Maroon; ((TextBox)Field(o, "txt_Memo")).Text = "批"; });
             Assert.Contains("天地〔批1〕玄黄", MainText(f));

@@ -235,6 +235,12 @@ public class EditJobsTests
             Assert.Contains("正文二〔注3〕", MainText(f));
             Assert.Contains("正文三〔注4〕", MainText(f));
             Assert.StartsWith("^〔注1〕第四条注释\n^〔注2〕改过的注释\n^〔注3〕第二条注释。\n^〔注4〕〔注3〕第三条注释", MemoText(f));
+
+            // The last note edited ends the notes with one line break.
+            CaretAt(f, At(f, "〔注4〕", 1));
+            Item(f, "_m_Edit_Memo");
+            Assert.EndsWith("^〔注4〕第四条注释\n", MemoText(f));
+            Assert.DoesNotContain("\n\n", MemoText(f));
         }, o =>
         {
             // Note 3 cites note 2, picked in QuoteList_Form from Memo_Form's quote button.

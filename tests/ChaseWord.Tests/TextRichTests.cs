@@ -216,6 +216,12 @@ public class TextRichTests : IDisposable
         Assert.Equal("cat and cat and Cat\n", Content);
         ed.Redo();
         Assert.Equal("horse and horse and Cat\n", Content);
+
+        // A longer text on several lines: the last line is laid out as the first.
+        Load("cat\ncat\ncat\n");
+        ClosingMessageBox(() => ed.ReplaceAll("cat", "horse", false));
+        var chars = (List<CharInfo>)typeof(TextRich.TextRich).GetField("Lst_CharInfo_Text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ed);
+        Assert.Equal(chars.GetRange(0, 5).Select(c => c.width), chars.GetRange(12, 5).Select(c => c.width));
     }
 
     [Fact]
