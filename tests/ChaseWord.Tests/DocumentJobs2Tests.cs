@@ -8,7 +8,7 @@ using static ChaseWord.Tests.MainFrmHarness;
 namespace ChaseWord.Tests;
 
 /// <summary>
-/// Issue 10, jobs 6-11: export, screenshot, settings profiles, backup settings, language and
+/// Export, screenshot, settings profiles, backup settings, language and
 /// read-only mode, run from MainFrm's menus as a user runs them. Application.StartupPath is
 /// pointed at the test's folder (the runtime's main arguments), so Global.ini and
 /// DefaultSystemEnv.ini land there and nowhere near the test host.

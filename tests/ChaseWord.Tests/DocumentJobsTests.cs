@@ -6,7 +6,7 @@ using static ChaseWord.Tests.MainFrmHarness;
 namespace ChaseWord.Tests;
 
 /// <summary>
-/// The document jobs of the File menu (issue 10, jobs 1-5) run through MainFrm as a user runs them,
+/// The document jobs of the File menu run through MainFrm as a user runs them,
 /// each dialog answered in turn as it shows.
 /// </summary>
 public class DocumentJobsTests

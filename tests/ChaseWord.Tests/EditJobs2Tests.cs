@@ -6,7 +6,7 @@ using static ChaseWord.Tests.MainFrmHarness;
 namespace ChaseWord.Tests;
 
 /// <summary>
-/// Issue 11, jobs 6-11: dictionary, outline, layout, look, hot-key help and the status bar counts,
+/// Dictionary, outline, layout, look, hot-key help and the status bar counts,
 /// run through MainFrm's own handlers on a document with headings, notes and a picture.
 /// </summary>
 public class EditJobs2Tests

@@ -7,7 +7,7 @@ using static ChaseWord.Tests.MainFrmHarness;
 namespace ChaseWord.Tests;
 
 /// <summary>
-/// Issue 11, jobs 1-5: clipboard, find and replace, notes, pictures and references, run on MainFrm
+/// Clipboard, find and replace, notes, pictures and references, run on MainFrm
 /// as Program hands it a document that holds headings, notes, a reference and a picture.
 /// </summary>
 public class EditJobsTests
@@ -105,7 +105,7 @@ public class EditJobsTests
     }
 
     [Fact]
-    public void Job1_clipboard_undo_and_select_all_from_the_menus_and_keys()
+    public void Clipboard_undo_and_select_all_from_the_menus_and_keys()
     {
         Run(f =>
         {
@@ -153,7 +153,7 @@ public class EditJobsTests
     static int At(MainFrm f, string s, int offset = 0) => MainText(f).IndexOf(s) + offset;
 
     [Fact]
-    public void Job2_find_next_replace_and_replace_all()
+    public void Find_next_replace_and_replace_all()
     {
         Run(f =>
         {
@@ -184,7 +184,7 @@ public class EditJobsTests
     }
 
     [Fact]
-    public void Job3_notes_insert_edit_show_jump_back_and_sort()
+    public void Notes_insert_edit_show_jump_back_and_sort()
     {
         string preview = null;
         Run(f =>
@@ -267,7 +267,7 @@ public class EditJobsTests
     }
 
     [Fact]
-    public void Job3_remark_settings_change_the_tooltip_fonts_and_colours()
+    public void Remark_settings_change_the_tooltip_fonts_and_colours()
     {
         Run(f =>
         {
@@ -291,7 +291,7 @@ public class EditJobsTests
     }
 
     [Fact]
-    public void Job4_pictures_insert_show_and_tip_off()
+    public void Pictures_insert_show_and_tip_off()
     {
         DateTime chosen = DateTime.MinValue;
         var shown = new List<string>();
@@ -346,7 +346,7 @@ public class EditJobsTests
     }
 
     [Fact]
-    public void Job5_references_edit_the_list_and_insert_one()
+    public void References_edit_the_list_and_insert_one()
     {
         Run(f =>
         {
