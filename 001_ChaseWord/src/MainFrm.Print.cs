@@ -671,9 +671,9 @@ namespace ChaseWord
                             {
                                 if (isNewPicture)
                                 {
-                                    // New pictures are numbered by list count plus one, so after a
-                                    // picture has been removed this number can match an existing
-                                    // one.
+                                    // New pictures are numbered by list count plus one. Loading and
+                                    // the picture check number the list from 1 without gaps, so this
+                                    // number is one above the highest.
                                     Cw_Picture picture = new Cw_Picture
                                     {
                                         Pic_Index = MyPictureList.Count + 1,
