@@ -176,7 +176,7 @@ public class DialogTests
             bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
         }
 
-        // Inserting, as MainFrm.Print.cs does (the form sized to the picture); the tip is turned off on the way.
+        // Inserting, as MainFrm.MenuHandlers.cs does (the form sized to the picture); the tip is turned off on the way.
         var insert = new Load_Picture { Size = new Size(200, 120), IsInsert = true, Pic_Data = "", isChange = false, imageTip = "1", File_Name = file };
         Assert.Equal(DialogResult.OK, Show(insert, () =>
         {
@@ -194,7 +194,7 @@ public class DialogTests
         insert.Dispose();
         File.Delete(file);
 
-        // Viewing, as MainFrm.9.cs does: OK without a change hands nothing back.
+        // Viewing, as MainFrm.Renumber.cs does: OK without a change hands nothing back.
         Image Picture() => Image.FromStream(new MemoryStream(Convert.FromBase64String(insert.Pic_Data)));
         using (var view = new Load_Picture { IsInsert = false, BackgroundImage = Picture(), Pic_Data = "", isChange = false, File_Name = "", imageTip = "0" })
         {
