@@ -13,7 +13,7 @@ namespace ChaseWord.Tests;
 /// pointed at the test's folder (the runtime's main arguments), so Global.ini and
 /// DefaultSystemEnv.ini land there and nowhere near the test host.
 /// </summary>
-public class DocumentJobs2Tests
+public class ExportSettingsAndLanguageTests
 {
     const string Doc = "#0 测试文档\n#1 第一章\n第一章正文〔注1〕〔图1〕。\n#1 第二章\n第二章正文〔注2〕。";
     const string Memo = "^〔注1〕第一条注释。\n^〔注2〕第二条注释。";

@@ -9,7 +9,7 @@ namespace ChaseWord.Tests;
 /// Dictionary, outline, layout, look, hot-key help and the status bar counts,
 /// run through MainFrm's own handlers on a document with headings, notes and a picture.
 /// </summary>
-public class EditJobs2Tests
+public class OutlineDictionaryAndLookTests
 {
     const string Body = "#1 第一章 开始\n天地〔注1〕玄黄。〔图1〕\n#2 第一节\n宇宙洪荒。\n\n\n#1 第二章 继续\n日月盈昃。";
 
