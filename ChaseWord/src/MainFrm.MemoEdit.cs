@@ -243,12 +243,12 @@ namespace ChaseWord
                 }
                 Cw.Vert_Text.Replace("\r", "");
                 {
-                    int num = 0;
+                    int lastLength = 0;
                     // Doubled breaks are collapsed until none remain, or until a pass no longer
                     // shortens the text. This guard keeps the loop from running forever.
-                    while (Cw.Vert_Text.ToString().IndexOf("\n\n") != -1 && Cw.Vert_Text.Length != num)
+                    while (Cw.Vert_Text.ToString().IndexOf("\n\n") != -1 && Cw.Vert_Text.Length != lastLength)
                     {
-                        num = Cw.Vert_Text.Length;
+                        lastLength = Cw.Vert_Text.Length;
                         Cw.Vert_Text.Replace("\n\n", "\n");
                     }
                 }
@@ -587,8 +587,8 @@ namespace ChaseWord
             memoFrm.Text = _.ChaseWord_00045;
             memoFrm.text = "\n";
             m = Regex.Matches(Text_Memo.Text.ToString(), escapeChar, RegexOptions.Multiline);
-            int num = m.Count + 1;
-            memoFrm.lab_MemoName = "〔" + MemoFlag + num.ToString() + "〕";
+            int memoNumber = m.Count + 1;
+            memoFrm.lab_MemoName = "〔" + MemoFlag + memoNumber.ToString() + "〕";
             memoFrm.ShowDialog();
             if (memoFrm.DialogResult == DialogResult.OK)
             {
@@ -598,7 +598,7 @@ namespace ChaseWord
                 {
                     memoInfo = memoInfo.Replace("\r\n", "\n");
                     {
-                        for (int num3 = 0; memoInfo.IndexOf("\n\n") != -1 && memoInfo.Length != num3; num3 = memoInfo.Length, memoInfo = memoInfo.Replace("\n\n", "\n")) { }
+                        for (int lastLength = 0; memoInfo.IndexOf("\n\n") != -1 && memoInfo.Length != lastLength; lastLength = memoInfo.Length, memoInfo = memoInfo.Replace("\n\n", "\n")) { }
                     }
                     if (memoInfo.StartsWith("\n"))
                     {
@@ -755,7 +755,7 @@ namespace ChaseWord
                         // breaks are collapsed.
                         memoInfo = Regex.Replace(memoInfo, @"\n*\s*\n", "\n\n");
                         {
-                            for (int num = 0; memoInfo.IndexOf("\n\n") != -1 && memoInfo.Length != num; num = memoInfo.Length, memoInfo = memoInfo.Replace("\n\n", "\n")) { }
+                            for (int lastLength = 0; memoInfo.IndexOf("\n\n") != -1 && memoInfo.Length != lastLength; lastLength = memoInfo.Length, memoInfo = memoInfo.Replace("\n\n", "\n")) { }
                         }
 
                         if (memoInfo.StartsWith("\n"))

@@ -966,12 +966,12 @@ namespace ChaseWord
         /// </summary>
         private static void TreeView_SameLeverEndNodeSet()
         {
-            int maxlvel = 0;
+            int maxLever = 0;
             for (int i = 0; i < MyNodeList.Count; i++)
             {
-                if (maxlvel < MyNodeList[i].NodeLever)
+                if (maxLever < MyNodeList[i].NodeLever)
                 {
-                    maxlvel = MyNodeList[i].NodeLever;
+                    maxLever = MyNodeList[i].NodeLever;
                 }
             }
 
@@ -982,7 +982,7 @@ namespace ChaseWord
                 // level seen after a shallower node (or at the end) is marked LeverEndNode. A
                 // shallower node resets the flag, so each run of siblings gets exactly one end
                 // node.
-                for (int i = maxlvel; i >= 0; i--)
+                for (int i = maxLever; i >= 0; i--)
                 {
                     for (int j = MyNodeList.Count - 1; j >= 0; j--)
                     {

@@ -238,82 +238,82 @@ public partial class MainFrm : Form
 
 				// Only 0, 1 and 2 are valid alignments; any other stored value reuses the index
 				// from the previous field, starting from 0.
-				var num = 0;
+				var alignmentIndex = 0;
 				switch (Cw.Prn_Summary_01_Aligment)
 
 				{
 					case 0:
-						num = 0;
+						alignmentIndex = 0;
 						break;
 					case 1:
-						num = 1;
+						alignmentIndex = 1;
 						break;
 					case 2:
-						num = 2;
+						alignmentIndex = 2;
 						break;
 				}
 
-				printSetForm.cmb_Summary_01_Aligment.SelectedIndex = num;
+				printSetForm.cmb_Summary_01_Aligment.SelectedIndex = alignmentIndex;
 				switch (Cw.Prn_Summary_02_Aligment)
 
 				{
 					case 0:
-						num = 0;
+						alignmentIndex = 0;
 						break;
 					case 1:
-						num = 1;
+						alignmentIndex = 1;
 						break;
 					case 2:
-						num = 2;
+						alignmentIndex = 2;
 						break;
 				}
 
-				printSetForm.cmb_Summary_02_Aligment.SelectedIndex = num;
+				printSetForm.cmb_Summary_02_Aligment.SelectedIndex = alignmentIndex;
 				switch (Cw.Prn_Summary_03_Aligment)
 
 				{
 					case 0:
-						num = 0;
+						alignmentIndex = 0;
 						break;
 					case 1:
-						num = 1;
+						alignmentIndex = 1;
 						break;
 					case 2:
-						num = 2;
+						alignmentIndex = 2;
 						break;
 				}
 
-				printSetForm.cmb_Summary_03_Aligment.SelectedIndex = num;
+				printSetForm.cmb_Summary_03_Aligment.SelectedIndex = alignmentIndex;
 				switch (Cw.Prn_Summary_04_Aligment)
 
 				{
 					case 0:
-						num = 0;
+						alignmentIndex = 0;
 						break;
 					case 1:
-						num = 1;
+						alignmentIndex = 1;
 						break;
 					case 2:
-						num = 2;
+						alignmentIndex = 2;
 						break;
 				}
 
-				printSetForm.cmb_Summary_04_Aligment.SelectedIndex = num;
+				printSetForm.cmb_Summary_04_Aligment.SelectedIndex = alignmentIndex;
 				switch (Cw.Prn_Summary_05_Aligment)
 
 				{
 					case 0:
-						num = 0;
+						alignmentIndex = 0;
 						break;
 					case 1:
-						num = 1;
+						alignmentIndex = 1;
 						break;
 					case 2:
-						num = 2;
+						alignmentIndex = 2;
 						break;
 				}
 
-				printSetForm.cmb_Summary_05_Aligment.SelectedIndex = num;
+				printSetForm.cmb_Summary_05_Aligment.SelectedIndex = alignmentIndex;
 				if (Cw.Prn_Text_Middle == 0)
 
 				{
@@ -500,7 +500,7 @@ public partial class MainFrm : Form
 		var myAll = true;
 		myText = "";
 		myMemo = "";
-		string[] array = null;
+		string[] memoEntries = null;
 		MemoText = Text_Memo.Text.ToString();
 		var text = MemoText;
 		text = text.Replace("\r\n", "\n");
@@ -518,9 +518,9 @@ public partial class MainFrm : Form
 		// A marker is put in front of every line that starts a note entry, so the split below
 		// yields one array element per note, each starting with "^〔" and the note flag.
 		text = text.Replace("\n^〔" + MemoFlag, "\n‽><‽^〔" + MemoFlag);
-		if (text.Trim().Length > 0) array = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+		if (text.Trim().Length > 0) memoEntries = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
 
-		var num2 = 0;
+		var checkedCount = 0;
 		// Partial printing applies only when check boxes are shown and at least one node is
 		// checked and the search yields headings; in every other case the whole text and all notes
 		// are printed.
@@ -532,10 +532,10 @@ public partial class MainFrm : Form
 			{
 				if (MyNodeList[i].NodeCheck == true)
 
-					num2++;
+					checkedCount++;
 			}
 
-			if (num2 > 0)
+			if (checkedCount > 0)
 
 			{
 				CheckNodeList.Clear();
@@ -576,8 +576,8 @@ public partial class MainFrm : Form
 				if (CheckNodeList[i] + 1 < G_Matches.Count)
 
 				{
-					var num3 = G_Matches[CheckNodeList[i] + 1].Index - 1;
-					value = Text_Main.Text.ToString().Substring(index, num3 - index);
+					var sectionEnd = G_Matches[CheckNodeList[i] + 1].Index - 1;
+					value = Text_Main.Text.ToString().Substring(index, sectionEnd - index);
 				}
 
 				else
@@ -587,23 +587,23 @@ public partial class MainFrm : Form
 				}
 
 				myText = myText + "\n" + value;
-				if (array != null)
+				if (memoEntries != null)
 
 				{
 					var matchCollection = Regex.Matches(value, pattern_Memo);
 					for (var j = 0; j < matchCollection.Count; j++)
 
 					{
-						for (var k = 0; k < array.Length; k++)
+						for (var k = 0; k < memoEntries.Length; k++)
 
 						{
 							// Each note reference found in the chosen text is matched to the first
 							// note entry whose text starts with "^" and the reference; later
 							// entries with the same start are skipped.
-							if (array[k].StartsWith("^" + matchCollection[j].Value))
+							if (memoEntries[k].StartsWith("^" + matchCollection[j].Value))
 
 							{
-								myMemo = myMemo + array[k] + "\n";
+								myMemo = myMemo + memoEntries[k] + "\n";
 								break;
 							}
 						}

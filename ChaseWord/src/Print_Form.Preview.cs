@@ -422,11 +422,11 @@ public partial class Print_Form : Form
             tmpText = tmpText.Replace("\t", "    ").Replace("\u3000", "  ");
             // Everything after the dashed separator line is taken as the memo part and is cut from
             // the body text.
-            int num = tmpText.IndexOf("-------------------");
-            if (num != -1)
+            int splitIdx = tmpText.IndexOf("-------------------");
+            if (splitIdx != -1)
             {
-                myMemo = tmpText.Substring(num + "-------------------".Length);
-                tmpText = tmpText.Substring(0, num);
+                myMemo = tmpText.Substring(splitIdx + "-------------------".Length);
+                tmpText = tmpText.Substring(0, splitIdx);
             }
             else
             {
@@ -525,32 +525,32 @@ public partial class Print_Form : Form
     /// </summary>
     private static void TreeView_SameLeverEndNodeSet()
     {
-        int num = 0;
+        int maxLever = 0;
         for (int i = 0; i < prnNodeList.Count; i++)
         {
-            if (num < prnNodeList[i].NodeLever)
+            if (maxLever < prnNodeList[i].NodeLever)
             {
-                num = prnNodeList[i].NodeLever;
+                maxLever = prnNodeList[i].NodeLever;
             }
         }
         if (prnNodeList.Count > 1)
         {
-            bool flag = false;
-            for (int num2 = num; num2 >= 0; num2--)
+            bool hasendnode = false;
+            for (int i = maxLever; i >= 0; i--)
             {
-                for (int num3 = prnNodeList.Count - 1; num3 >= 0; num3--)
+                for (int j = prnNodeList.Count - 1; j >= 0; j--)
                 {
-                    if (prnNodeList[num3].NodeLever == num2)
+                    if (prnNodeList[j].NodeLever == i)
                     {
-                        if (!flag)
+                        if (!hasendnode)
                         {
-                            prnNodeList[num3].LeverEndNode = true;
-                            flag = true;
+                            prnNodeList[j].LeverEndNode = true;
+                            hasendnode = true;
                         }
                     }
-                    else if (prnNodeList[num3].NodeLever <= num2)
+                    else if (prnNodeList[j].NodeLever <= i)
                     {
-                        flag = false;
+                        hasendnode = false;
                     }
                 }
             }
