@@ -241,20 +241,20 @@ namespace ChaseWord.TextBase
             else
             {
                 var splitStrs = new List<string>();
-                // numxxx is only an upper bound on the chunk count. The loop stops early once the
+                // chunkCount is only an upper bound on the chunk count. The loop stops early once the
                 // remaining text fits or no further line break exists.
-                var numxxx = (int)Math.Ceiling((double)Text.Length / (double)thredTextLenght);
-                int szie = thredTextLenght;
+                var chunkCount = (int)Math.Ceiling((double)Text.Length / (double)thredTextLenght);
+                int chunkSize = thredTextLenght;
                 int startIndex = 0;
-                for (var numxx = 0; numxx < numxxx; numxx++)
+                for (var chunk = 0; chunk < chunkCount; chunk++)
                 {
                     int lastIndex;
-                    if (startIndex + szie < Text.Length)
+                    if (startIndex + chunkSize < Text.Length)
                     {
                         // Each chunk is extended to the next line break at or after startIndex +
-                        // szie, so no line is split between two chunks. With szie 1000, the first
+                        // chunkSize, so no line is split between two chunks. With chunkSize 1000, the first
                         // chunk runs from 0 through the first '\n' at index 1000 or later.
-                        lastIndex = Text.ToString().IndexOf("\n", startIndex + szie);
+                        lastIndex = Text.ToString().IndexOf("\n", startIndex + chunkSize);
                         if (lastIndex != -1)
                         {
                             splitStrs.Add(SubString(startIndex, lastIndex + 1 - startIndex));

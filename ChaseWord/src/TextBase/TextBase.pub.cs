@@ -13,10 +13,10 @@ public partial class TextBase : Control
         // sIdx points at the last applied entry; it moves down by one per undo.
         if (CanUndo && Lst_EditStack.Count > 0)
         {
-            int i;
             int start;
-            int i2 = 0;
-            var num = 0;
+            int end;
+            int count = 0;
+            var first = 0;
             Caret_IsEnd = false;
             editCount++;
             if (sIdx >= 0)
@@ -28,9 +28,9 @@ public partial class TextBase : Control
                     Text.Remove(Lst_EditStack[sIdx].idx, Lst_EditStack[sIdx].str.Length);
                     Lst_CharInfo_Text.RemoveRange(Lst_EditStack[sIdx].idx, Lst_EditStack[sIdx].str.Length);
                     scr_CurrIdx = Lst_EditStack[sIdx].idx;
-                    i = Line_Find_SpecifiedLineStart(scr_CurrIdx);
-                    start = Line_Find_SpecifiedLineEnd(scr_CurrIdx);
-                    Line_FormatAreaString(i, start);
+                    start = Line_Find_SpecifiedLineStart(scr_CurrIdx);
+                    end = Line_Find_SpecifiedLineEnd(scr_CurrIdx);
+                    Line_FormatAreaString(start, end);
                     sIdx--;
                     CanRedo = true;
                 }
@@ -40,67 +40,67 @@ public partial class TextBase : Control
                     // matching placeholder entries at scr_CurrIdx and moves scr_CurrIdx past them.
                     Text.Insert(Lst_EditStack[sIdx].idx, Lst_EditStack[sIdx].str);
                     scr_CurrIdx = Lst_EditStack[sIdx].idx;
-                    i = Line_Find_SpecifiedLineStart(scr_CurrIdx);
+                    start = Line_Find_SpecifiedLineStart(scr_CurrIdx);
                     Task_Updata_ListInfo(ref Lst_EditStack[sIdx].str);
-                    start = Line_Find_SpecifiedLineEnd(scr_CurrIdx);
-                    Line_FormatAreaString(i, start);
+                    end = Line_Find_SpecifiedLineEnd(scr_CurrIdx);
+                    Line_FormatAreaString(start, end);
                     sIdx--;
                     CanRedo = true;
                 }
                 else if (Lst_EditStack[sIdx].actionModel == 2)
                 {
                     Cursor = Cursors.WaitCursor;
-                    int i3;
+                    int i;
                     // First position in Lst_ReplaceStack belonging to this replacement; with the
                     // count below it bounds the range to reformat.
-                    for (i3 = 0; i3 < Lst_ReplaceStack.Count; i3++)
-                        if (Lst_ReplaceStack[i3].rIdx == sIdx)
+                    for (i = 0; i < Lst_ReplaceStack.Count; i++)
+                        if (Lst_ReplaceStack[i].rIdx == sIdx)
                         {
-                            num = i3;
+                            first = i;
                             break;
                         }
 
                     // Every replaced position also adds to editCount, so a large replace-all
                     // brings the Text_Refresh threshold nearer.
-                    for (i3 = 0; i3 < Lst_ReplaceStack.Count; i3++)
-                        if (Lst_ReplaceStack[i3].rIdx == sIdx)
+                    for (i = 0; i < Lst_ReplaceStack.Count; i++)
+                        if (Lst_ReplaceStack[i].rIdx == sIdx)
                         {
-                            i2++;
+                            count++;
                             editCount++;
                         }
 
                     // Entries are stored in ascending idx order and each swap keeps its own idx,
                     // but any length difference between str and new_Str shifts later positions.
-                    for (i3 = 0; i3 < Lst_ReplaceStack.Count; i3++)
-                        if (Lst_ReplaceStack[i3].rIdx == sIdx)
+                    for (i = 0; i < Lst_ReplaceStack.Count; i++)
+                        if (Lst_ReplaceStack[i].rIdx == sIdx)
                         {
-                            Text.Remove(Lst_ReplaceStack[i3].idx, Lst_EditStack[sIdx].new_Str.Length);
-                            Lst_CharInfo_Text.RemoveRange(Lst_ReplaceStack[i3].idx,
+                            Text.Remove(Lst_ReplaceStack[i].idx, Lst_EditStack[sIdx].new_Str.Length);
+                            Lst_CharInfo_Text.RemoveRange(Lst_ReplaceStack[i].idx,
                                 Lst_EditStack[sIdx].new_Str.Length);
-                            Text.Insert(Lst_ReplaceStack[i3].idx, Lst_EditStack[sIdx].str);
-                            scr_CurrIdx = Lst_ReplaceStack[i3].idx + Lst_EditStack[sIdx].str.Length;
-                            i = Lst_ReplaceStack[i3].idx;
+                            Text.Insert(Lst_ReplaceStack[i].idx, Lst_EditStack[sIdx].str);
+                            scr_CurrIdx = Lst_ReplaceStack[i].idx + Lst_EditStack[sIdx].str.Length;
+                            start = Lst_ReplaceStack[i].idx;
                             for (var j = 0; j < Lst_EditStack[sIdx].str.Length; j++)
                             {
                                 // Placeholder entries stand in for the restored characters until
                                 // the reformat below lays them out.
-                                Lst_CharInfo_Text.Insert(i,
+                                Lst_CharInfo_Text.Insert(start,
                                     new CharInfo(0, 0, -1, 7, 0, false, 0, 0, 0, 0, 0, -1,
                                         false, 0, false));
-                                i++;
+                                start++;
                             }
                         }
 
                     // Reformats from the line of the first replaced position through the line
                     // ending after the last one; -1 from the end search means to the end of the
                     // text.
-                    if (Lst_ReplaceStack.Count >= num + i2)
+                    if (Lst_ReplaceStack.Count >= first + count)
                     {
-                        i = Line_Find_SpecifiedLineStart(Lst_ReplaceStack[num].idx);
-                        start = Line_Find_SpecifiedLineEnd(
-                            Lst_ReplaceStack[num + i2 - 1].idx + Lst_EditStack[sIdx].str.Length);
-                        if (start == -1) start = Text.Length - 1;
-                        Line_FormatAreaString(i, start);
+                        start = Line_Find_SpecifiedLineStart(Lst_ReplaceStack[first].idx);
+                        end = Line_Find_SpecifiedLineEnd(
+                            Lst_ReplaceStack[first + count - 1].idx + Lst_EditStack[sIdx].str.Length);
+                        if (end == -1) end = Text.Length - 1;
+                        Line_FormatAreaString(start, end);
                     }
 
                     sIdx--;
@@ -129,10 +129,10 @@ public partial class TextBase : Control
     {
         if (CanRedo && sIdx + 1 < Lst_EditStack.Count)
         {
-            int i;
             int start;
-            var num = 0;
-            var num2 = 0;
+            int end;
+            var first = 0;
+            var count = 0;
             Caret_IsEnd = false;
             editCount++;
             // sIdx is advanced before reading, so it points at the entry being reapplied.
@@ -141,10 +141,10 @@ public partial class TextBase : Control
             {
                 Text.Insert(Lst_EditStack[sIdx].idx, Lst_EditStack[sIdx].str);
                 scr_CurrIdx = Lst_EditStack[sIdx].idx;
-                i = Line_Find_SpecifiedLineStart(scr_CurrIdx);
+                start = Line_Find_SpecifiedLineStart(scr_CurrIdx);
                 Task_Updata_ListInfo(ref Lst_EditStack[sIdx].str);
-                start = Line_Find_SpecifiedLineEnd(scr_CurrIdx);
-                Line_FormatAreaString(i, start);
+                end = Line_Find_SpecifiedLineEnd(scr_CurrIdx);
+                Line_FormatAreaString(start, end);
                 CanUndo = true;
             }
             else if (Lst_EditStack[sIdx].actionModel == 1)
@@ -152,55 +152,55 @@ public partial class TextBase : Control
                 Text.Remove(Lst_EditStack[sIdx].idx, Lst_EditStack[sIdx].str.Length);
                 Lst_CharInfo_Text.RemoveRange(Lst_EditStack[sIdx].idx, Lst_EditStack[sIdx].str.Length);
                 scr_CurrIdx = Lst_EditStack[sIdx].idx;
-                i = Line_Find_SpecifiedLineStart(scr_CurrIdx);
-                start = Line_Find_SpecifiedLineEnd(scr_CurrIdx);
-                Line_FormatAreaString(i, start);
+                start = Line_Find_SpecifiedLineStart(scr_CurrIdx);
+                end = Line_Find_SpecifiedLineEnd(scr_CurrIdx);
+                Line_FormatAreaString(start, end);
                 CanUndo = true;
             }
             else if (Lst_EditStack[sIdx].actionModel == 2)
             {
                 Cursor = Cursors.WaitCursor;
-                int i2;
-                for (i2 = 0; i2 < Lst_ReplaceStack.Count; i2++)
-                    if (Lst_ReplaceStack[i2].rIdx == sIdx)
+                int i;
+                for (i = 0; i < Lst_ReplaceStack.Count; i++)
+                    if (Lst_ReplaceStack[i].rIdx == sIdx)
                     {
-                        num = i2;
+                        first = i;
                         break;
                     }
 
-                for (i2 = 0; i2 < Lst_ReplaceStack.Count; i2++)
-                    if (Lst_ReplaceStack[i2].rIdx == sIdx)
+                for (i = 0; i < Lst_ReplaceStack.Count; i++)
+                    if (Lst_ReplaceStack[i].rIdx == sIdx)
                     {
-                        num2++;
+                        count++;
                         editCount++;
                     }
 
                 // Positions are walked from the last to the first so that swapping lengths does
                 // not shift positions still to be processed.
-                for (i2 = Lst_ReplaceStack.Count - 1; i2 >= 0; i2--)
-                    if (Lst_ReplaceStack[i2].rIdx == sIdx)
+                for (i = Lst_ReplaceStack.Count - 1; i >= 0; i--)
+                    if (Lst_ReplaceStack[i].rIdx == sIdx)
                     {
-                        Text.Remove(Lst_ReplaceStack[i2].idx, Lst_EditStack[sIdx].str.Length);
-                        Lst_CharInfo_Text.RemoveRange(Lst_ReplaceStack[i2].idx, Lst_EditStack[sIdx].str.Length);
-                        Text.Insert(Lst_ReplaceStack[i2].idx, Lst_EditStack[sIdx].new_Str);
-                        scr_CurrIdx = Lst_ReplaceStack[i2].idx + Lst_EditStack[sIdx].new_Str.Length;
-                        i = Lst_ReplaceStack[i2].idx;
+                        Text.Remove(Lst_ReplaceStack[i].idx, Lst_EditStack[sIdx].str.Length);
+                        Lst_CharInfo_Text.RemoveRange(Lst_ReplaceStack[i].idx, Lst_EditStack[sIdx].str.Length);
+                        Text.Insert(Lst_ReplaceStack[i].idx, Lst_EditStack[sIdx].new_Str);
+                        scr_CurrIdx = Lst_ReplaceStack[i].idx + Lst_EditStack[sIdx].new_Str.Length;
+                        start = Lst_ReplaceStack[i].idx;
                         for (var j = 0; j < Lst_EditStack[sIdx].new_Str.Length; j++)
                         {
-                            Lst_CharInfo_Text.Insert(i,
+                            Lst_CharInfo_Text.Insert(start,
                                 new CharInfo(0, 0, -1, 7, 0, false, 0, 0, 0, 0, 0, -1, false,
                                     0, false));
-                            i++;
+                            start++;
                         }
                     }
 
-                if (Lst_ReplaceStack.Count >= num + num2)
+                if (Lst_ReplaceStack.Count >= first + count)
                 {
-                    i = Line_Find_SpecifiedLineStart(Lst_ReplaceStack[num].idx);
-                    start = Line_Find_SpecifiedLineEnd(
-                        Lst_ReplaceStack[num + num2 - 1].idx + Lst_EditStack[sIdx].new_Str.Length);
-                    if (start == -1) start = Text.Length - 1;
-                    Line_FormatAreaString(i, start);
+                    start = Line_Find_SpecifiedLineStart(Lst_ReplaceStack[first].idx);
+                    end = Line_Find_SpecifiedLineEnd(
+                        Lst_ReplaceStack[first + count - 1].idx + Lst_EditStack[sIdx].new_Str.Length);
+                    if (end == -1) end = Text.Length - 1;
+                    Line_FormatAreaString(start, end);
                 }
 
                 CanUndo = true;
@@ -231,12 +231,12 @@ public partial class TextBase : Control
         {
             var len_ChunkArr = new List<int>();
             var maxLen = 3000;
-            var num = (int)Math.Ceiling(str.Length / (float)maxLen);
-            for (var j = 0; j < num; j++)
-                if (j + 1 < num)
+            var chunkCount = (int)Math.Ceiling(str.Length / (float)maxLen);
+            for (var j = 0; j < chunkCount; j++)
+                if (j + 1 < chunkCount)
                     len_ChunkArr.Add(maxLen);
                 else
-                    len_ChunkArr.Add(str.Length - (num - 1) * maxLen);
+                    len_ChunkArr.Add(str.Length - (chunkCount - 1) * maxLen);
 
             var array_TempInfo = new Task<List<CharInfo>>[len_ChunkArr.Count];
             for (var i = 0; i < len_ChunkArr.Count; i++)
@@ -288,10 +288,10 @@ public partial class TextBase : Control
     /// </summary>
     private void Line_Updata_Calc(bool key, bool isEdit)
     {
-        // clientRectangle ends up as the top of the area to repaint and val as its bottom; val
+        // top ends up as the top of the area to repaint and bottom as its bottom; bottom
         // left at 0 means a full repaint.
-        var clientRectangle = ClientRectangle.Height;
-        var val = 0;
+        var top = ClientRectangle.Height;
+        var bottom = 0;
         var start = 0;
         var end = 0;
         for (var i = Scr_Start; i <= Scr_End; i++) Lst_CharInfo_Text[i].needUpdata = false;
@@ -304,15 +304,15 @@ public partial class TextBase : Control
                 {
                     if (Lst_LineInfo[j].y != Lst_LineInfo_Back[j].y)
                     {
-                        if (clientRectangle <= Lst_LineInfo[j].y) continue;
-                        clientRectangle = Lst_LineInfo[j].y;
+                        if (top <= Lst_LineInfo[j].y) continue;
+                        top = Lst_LineInfo[j].y;
                         start = j;
                         break;
                     }
 
-                    if (Lst_LineInfo[j].str != Lst_LineInfo_Back[j].str && clientRectangle > Lst_LineInfo[j].y)
+                    if (Lst_LineInfo[j].str != Lst_LineInfo_Back[j].str && top > Lst_LineInfo[j].y)
                     {
-                        clientRectangle = Lst_LineInfo[j].y;
+                        top = Lst_LineInfo[j].y;
                         start = j;
                         break;
                     }
@@ -322,7 +322,7 @@ public partial class TextBase : Control
             // must be repainted.
             if (Lst_LineInfo.Count != Lst_LineInfo_Back.Count)
             {
-                val = ClientRectangle.Height;
+                bottom = ClientRectangle.Height;
                 end = Lst_LineInfo.Count - 1;
             }
             else
@@ -335,12 +335,12 @@ public partial class TextBase : Control
                         // rather than to the next line's top.
                         if (k < Lst_LineInfo.Count - 2)
                         {
-                            val = Lst_LineInfo_Back[k + 1].y - 1;
+                            bottom = Lst_LineInfo_Back[k + 1].y - 1;
                             end = k;
                             break;
                         }
 
-                        val = ClientRectangle.Height;
+                        bottom = ClientRectangle.Height;
                         end = Lst_LineInfo.Count - 1;
                         break;
                     }
@@ -349,12 +349,12 @@ public partial class TextBase : Control
                     {
                         if (k < Lst_LineInfo.Count - 2)
                         {
-                            val = Lst_LineInfo_Back[k + 1].y - 1;
+                            bottom = Lst_LineInfo_Back[k + 1].y - 1;
                             end = k;
                             break;
                         }
 
-                        val = ClientRectangle.Height;
+                        bottom = ClientRectangle.Height;
                         end = Lst_LineInfo.Count - 1;
                         break;
                     }
@@ -363,72 +363,72 @@ public partial class TextBase : Control
 
             // Compares visible characters with the saved snapshot by position; a change in font,
             // style, hidden or selected state moves the start line up.
-            var num = 0;
+            var srcIdx = 0;
             for (var l = Scr_Start; l <= Scr_End; l++)
             {
-                if (num >= Lst_CharInfo_Src.Count) break;
+                if (srcIdx >= Lst_CharInfo_Src.Count) break;
 
-                if (Lst_CharInfo_Text[l].idx_Fnt != Lst_CharInfo_Src[num].idx_Fnt ||
-                    Lst_CharInfo_Text[l].idx_Style != Lst_CharInfo_Src[num].idx_Style ||
-                    Lst_CharInfo_Text[l].hide != Lst_CharInfo_Src[num].hide ||
-                    Lst_CharInfo_Text[l].isSelect != Lst_CharInfo_Src[num].isSelect)
-                    if (clientRectangle > Lst_LineInfo[Lst_CharInfo_Text[l].line].y)
+                if (Lst_CharInfo_Text[l].idx_Fnt != Lst_CharInfo_Src[srcIdx].idx_Fnt ||
+                    Lst_CharInfo_Text[l].idx_Style != Lst_CharInfo_Src[srcIdx].idx_Style ||
+                    Lst_CharInfo_Text[l].hide != Lst_CharInfo_Src[srcIdx].hide ||
+                    Lst_CharInfo_Text[l].isSelect != Lst_CharInfo_Src[srcIdx].isSelect)
+                    if (top > Lst_LineInfo[Lst_CharInfo_Text[l].line].y)
                     {
                         start = Lst_CharInfo_Text[l].line;
                         break;
                     }
 
-                num++;
+                srcIdx++;
             }
 
             // Turns the start line into a pixel top, just below the line before it.
             if (start == 0)
-                clientRectangle = 0;
+                top = 0;
             else
-                clientRectangle = Lst_LineInfo[start - 1].y + Lst_LineInfo[start - 1].maxheight + 1;
-            num = Lst_CharInfo_Src.Count - 1;
+                top = Lst_LineInfo[start - 1].y + Lst_LineInfo[start - 1].maxheight + 1;
+            srcIdx = Lst_CharInfo_Src.Count - 1;
             for (var m = Scr_End; m >= Scr_Start; m--)
             {
-                if (num < 0) break;
+                if (srcIdx < 0) break;
 
-                if (Lst_CharInfo_Text[m].idx_Fnt != Lst_CharInfo_Src[num].idx_Fnt ||
-                    Lst_CharInfo_Text[m].idx_Style != Lst_CharInfo_Src[num].idx_Style ||
-                    Lst_CharInfo_Text[m].hide != Lst_CharInfo_Src[num].hide ||
-                    Lst_CharInfo_Text[m].isSelect != Lst_CharInfo_Src[num].isSelect)
-                    if (val < Lst_LineInfo[Lst_CharInfo_Text[m].line].y + Lst_LineInfo[Lst_CharInfo_Text[m].line]
+                if (Lst_CharInfo_Text[m].idx_Fnt != Lst_CharInfo_Src[srcIdx].idx_Fnt ||
+                    Lst_CharInfo_Text[m].idx_Style != Lst_CharInfo_Src[srcIdx].idx_Style ||
+                    Lst_CharInfo_Text[m].hide != Lst_CharInfo_Src[srcIdx].hide ||
+                    Lst_CharInfo_Text[m].isSelect != Lst_CharInfo_Src[srcIdx].isSelect)
+                    if (bottom < Lst_LineInfo[Lst_CharInfo_Text[m].line].y + Lst_LineInfo[Lst_CharInfo_Text[m].line]
                         .maxheight +
                         (short)(Lst_LineInfo[Lst_CharInfo_Text[m].line].maxheight * (LineSpace - 1f) / 2f))
                     {
                         if (Lst_CharInfo_Text[m].line < Lst_LineInfo.Count - 1)
                         {
-                            val = Lst_LineInfo[Lst_CharInfo_Text[m].line + 1].y - 1;
+                            bottom = Lst_LineInfo[Lst_CharInfo_Text[m].line + 1].y - 1;
                             end = Lst_CharInfo_Text[m].line;
                             break;
                         }
 
-                        val = ClientRectangle.Height;
+                        bottom = ClientRectangle.Height;
                         end = Lst_LineInfo.Count - 1;
                         break;
                     }
 
-                num--;
+                srcIdx--;
             }
         }
 
         if (Lst_LineInfo.Count != Lst_LineInfo_Back.Count)
         {
-            val = ClientRectangle.Height;
+            bottom = ClientRectangle.Height;
             end = Lst_LineInfo.Count - 1;
         }
 
         // Marks every character on the lines in the repaint range.
         for (var n = start; n <= end; n++)
-        for (var num2 = Lst_LineInfo[n].firstCharIdx; num2 <= Lst_LineInfo[n].lastCharIdx; num2++)
-            Lst_CharInfo_Text[num2].needUpdata = true;
+        for (var c = Lst_LineInfo[n].firstCharIdx; c <= Lst_LineInfo[n].lastCharIdx; c++)
+            Lst_CharInfo_Text[c].needUpdata = true;
 
-        if (val == 0)
+        if (bottom == 0)
         {
-            for (var num3 = Scr_Start; num3 <= Scr_End; num3++) Lst_CharInfo_Text[num3].needUpdata = true;
+            for (var i = Scr_Start; i <= Scr_End; i++) Lst_CharInfo_Text[i].needUpdata = true;
 
             Refresh();
             Caret_Line = Lst_CharInfo_Text[scr_CurrIdx].line;
@@ -437,7 +437,7 @@ public partial class TextBase : Control
         {
             // Repaints only the changed band; Update paints it immediately unless the call came
             // from key handling.
-            Invalidate(new Rectangle(0, clientRectangle, ClientRectangle.Width, val - clientRectangle));
+            Invalidate(new Rectangle(0, top, ClientRectangle.Width, bottom - top));
             Caret_Line = Lst_CharInfo_Text[scr_CurrIdx].line;
             if (!key) Update();
             // Remembers the caret's horizontal position for later vertical moves.
@@ -587,9 +587,9 @@ public partial class TextBase : Control
     /// </summary>
     private void Line_FormatCurrLine()
     {
-        var item = Line_GetCurrLine();
-        Line_Edit_Updata(item.Item1, item.Item2);
-        if (Scr_Start >= Text.Length) Scr_Start = item.Item2;
+        var currLine = Line_GetCurrLine();
+        Line_Edit_Updata(currLine.Item1, currLine.Item2);
+        if (Scr_Start >= Text.Length) Scr_Start = currLine.Item2;
     }
 
     /// <summary>
@@ -611,14 +611,14 @@ public partial class TextBase : Control
         CanRedo = false;
         // Removes redo entries from the top down; replacement entries also drop their positions
         // from Lst_ReplaceStack.
-        for (var num = Lst_EditStack.Count - 1; num > sIdx; num--)
+        for (var i = Lst_EditStack.Count - 1; i > sIdx; i--)
         {
-            if (Lst_EditStack[num].actionModel == 2)
-                for (var num2 = Lst_ReplaceStack.Count - 1; num2 >= 0; num2--)
-                    if (Lst_ReplaceStack[num2].rIdx == num)
-                        Lst_ReplaceStack.RemoveAt(num2);
+            if (Lst_EditStack[i].actionModel == 2)
+                for (var j = Lst_ReplaceStack.Count - 1; j >= 0; j--)
+                    if (Lst_ReplaceStack[j].rIdx == i)
+                        Lst_ReplaceStack.RemoveAt(j);
 
-            Lst_EditStack.RemoveAt(num);
+            Lst_EditStack.RemoveAt(i);
         }
     }
 
@@ -645,20 +645,20 @@ public partial class TextBase : Control
     {
         // Clears the previous highlight before searching.
         SelectString_ClearProperty();
-        int num;
+        int idx;
         if (bReverse)
         {
             // A backward search looks from the caret towards the start; a hit puts the caret at
             // the match start, a forward hit at the match end.
             if (!bMatchCase)
-                num = Text.ToString().LastIndexOf(findStr, scr_CurrIdx, StringComparison.OrdinalIgnoreCase);
+                idx = Text.ToString().LastIndexOf(findStr, scr_CurrIdx, StringComparison.OrdinalIgnoreCase);
             else
-                num = Text.ToString().LastIndexOf(findStr, scr_CurrIdx);
+                idx = Text.ToString().LastIndexOf(findStr, scr_CurrIdx);
 
-            if (num != -1)
+            if (idx != -1)
             {
-                selectStart = num;
-                selectEnd = num + findStr.Length;
+                selectStart = idx;
+                selectEnd = idx + findStr.Length;
                 for (var i = selectStart; i < selectEnd; i++) Lst_CharInfo_Text[i].isSelect = true;
 
                 scr_CurrIdx = selectStart;
@@ -668,14 +668,14 @@ public partial class TextBase : Control
         else
         {
             if (!bMatchCase)
-                num = Text.ToString().IndexOf(findStr, scr_CurrIdx, StringComparison.OrdinalIgnoreCase);
+                idx = Text.ToString().IndexOf(findStr, scr_CurrIdx, StringComparison.OrdinalIgnoreCase);
             else
-                num = Text.ToString().IndexOf(findStr, scr_CurrIdx);
+                idx = Text.ToString().IndexOf(findStr, scr_CurrIdx);
 
-            if (num != -1)
+            if (idx != -1)
             {
-                selectStart = num;
-                selectEnd = num + findStr.Length;
+                selectStart = idx;
+                selectEnd = idx + findStr.Length;
                 for (var j = selectStart; j < selectEnd; j++) Lst_CharInfo_Text[j].isSelect = true;
 
                 scr_CurrIdx = selectEnd;
@@ -683,7 +683,7 @@ public partial class TextBase : Control
             }
         }
 
-        if (num != -1)
+        if (idx != -1)
         {
             if (scr_CurrIdx < Scr_Start || scr_CurrIdx > Scr_End) Line_MoveTo_Idx(scr_CurrIdx);
             Refresh();
@@ -723,19 +723,19 @@ public partial class TextBase : Control
         // Find.
         if (selectString == old_Str)
         {
-            int num;
+            int idx;
             if (selectStart < selectEnd)
-                num = selectStart;
+                idx = selectStart;
             else
-                num = selectEnd;
+                idx = selectEnd;
             EditStack_ClearSurplus();
-            Lst_EditStack.Add(new EditStack(2, num, old_Str, new_Str));
+            Lst_EditStack.Add(new EditStack(2, idx, old_Str, new_Str));
             sIdx++;
             // The new position goes to the front of Lst_ReplaceStack.
-            Lst_ReplaceStack.Insert(0, new ReplaceStack(Lst_EditStack.Count - 1, num));
-            Text.Remove(num, selectString.Length);
-            Lst_CharInfo_Text.RemoveRange(num, selectString.Length);
-            scr_CurrIdx = num;
+            Lst_ReplaceStack.Insert(0, new ReplaceStack(Lst_EditStack.Count - 1, idx));
+            Text.Remove(idx, selectString.Length);
+            Lst_CharInfo_Text.RemoveRange(idx, selectString.Length);
+            scr_CurrIdx = idx;
             Text.Insert(scr_CurrIdx, new_Str);
             // Each new character gets a placeholder entry and the caret ends right after the new
             // text.
@@ -775,7 +775,7 @@ public partial class TextBase : Control
     public int ReplaceAll(string old_Str, string new_Str, bool bMatchCase)
     {
         var result = 0;
-        var num = -1;
+        var replaceStack = -1;
         Cursor = Cursors.WaitCursor;
         MatchCollection matchCollection;
         // old_Str is escaped so it matches literally; without case matching the comparison ignores
@@ -795,34 +795,34 @@ public partial class TextBase : Control
             else
                 Lst_EditStack.Add(new EditStack(2, matchCollection[0].Index, old_Str, new_Str));
 
-            num = Lst_EditStack.Count - 1;
-            sIdx = num;
+            replaceStack = Lst_EditStack.Count - 1;
+            sIdx = replaceStack;
             editCount += matchCollection.Count;
         }
 
         // Matches are replaced from last to first so earlier indexes stay valid; inserting at the
         // front keeps positions in ascending order.
-        for (var num2 = matchCollection.Count - 1; num2 >= 0; num2--)
+        for (var i = matchCollection.Count - 1; i >= 0; i--)
         {
-            Lst_ReplaceStack.Insert(0, new ReplaceStack(num, matchCollection[num2].Index));
-            Text.Remove(matchCollection[num2].Index, matchCollection[num2].Length);
-            Lst_CharInfo_Text.RemoveRange(matchCollection[num2].Index, matchCollection[num2].Length);
-            Text.Insert(matchCollection[num2].Index, new_Str);
-            for (var i = matchCollection[num2].Index; i < matchCollection[num2].Index + new_Str.Length; i++)
-                Lst_CharInfo_Text.Insert(i,
+            Lst_ReplaceStack.Insert(0, new ReplaceStack(replaceStack, matchCollection[i].Index));
+            Text.Remove(matchCollection[i].Index, matchCollection[i].Length);
+            Lst_CharInfo_Text.RemoveRange(matchCollection[i].Index, matchCollection[i].Length);
+            Text.Insert(matchCollection[i].Index, new_Str);
+            for (var j = matchCollection[i].Index; j < matchCollection[i].Index + new_Str.Length; j++)
+                Lst_CharInfo_Text.Insert(j,
                     new CharInfo(0, 0, -1, 7, 0, false, 0, 0, 0, 0, 0, -1, false, 0,
                         false));
         }
 
         if (matchCollection.Count > 0)
         {
-            var num3 = Line_Find_SpecifiedLineStart(matchCollection[0].Index);
+            var lineStart = Line_Find_SpecifiedLineStart(matchCollection[0].Index);
             // The end is the last match shifted by the earlier length changes, plus the new text length.
-            var num4 = Line_Find_SpecifiedLineEnd(matchCollection[^1].Index +
+            var lineEnd = Line_Find_SpecifiedLineEnd(matchCollection[^1].Index +
                 (matchCollection.Count - 1) * (new_Str.Length - matchCollection[^1].Length) + new_Str.Length);
-            if (num4 == -1) num4 = Text.Length - 1;
+            if (lineEnd == -1) lineEnd = Text.Length - 1;
 
-            Line_FormatAreaString(num3, num4);
+            Line_FormatAreaString(lineStart, lineEnd);
         }
 
         if (matchCollection.Count > 0)
@@ -990,10 +990,10 @@ public partial class TextBase : Control
     {
         var result = -1;
         // Searches backwards from idx inclusive; -1 when not found.
-        for (var num = idx; num >= 0; num--)
-            if (Text[num] == c)
+        for (var i = idx; i >= 0; i--)
+            if (Text[i] == c)
             {
-                result = num;
+                result = i;
                 break;
             }
 
@@ -1022,15 +1022,15 @@ public partial class TextBase : Control
     public string SubString(int start, int len)
     {
         // Copies len characters starting at start; start plus len must not pass Text.Length.
-        var array = new char[len];
-        var num = 0;
+        var chars = new char[len];
+        var pos = 0;
         for (var i = start; i < start + len; i++)
         {
-            array[num] = Text[i];
-            num++;
+            chars[pos] = Text[i];
+            pos++;
         }
 
-        return new string(array);
+        return new string(chars);
     }
 
     /// <summary>
