@@ -21,7 +21,7 @@ namespace ChaseWord.TextBase
             idx_Fnt = Get_FontStyleModel(this.Fnt_Edit);
             for (int i = 0; i < text.Length; i++)
             {
-                result.Add(new CharInfo(0, 0, -1, 7, idx_Fnt, false, 0, 0, 0, (short)sz.Height, 0, -1, false, 0, false));
+                result.Add(new CharInfo(0, 0, -1, (int)Utils.CharType.ASCII字符, idx_Fnt, false, 0, 0, 0, (short)sz.Height, 0, -1, false, 0, false));
 
                 if (char.IsHighSurrogate(text[i]))
                 {
@@ -593,7 +593,7 @@ namespace ChaseWord.TextBase
         {
             var r = new List<CharInfo>();
             for (int i = 0; i < length; i++)
-                r.Add(new CharInfo(0, 0, -1, 7, 0, false, 0, 0, 0, 0, 0, -1, false, 0, false));//与-1比较
+                r.Add(new CharInfo(0, 0, -1, (int)Utils.CharType.ASCII字符, 0, false, 0, 0, 0, 0, 0, -1, false, 0, false));//与-1比较
             return r;
         }
 

@@ -28,53 +28,53 @@ namespace ChaseWord.TextBase
             if (keyData == (Keys.Control | Keys.Home) || keyData == (Keys.Control | Keys.Shift | Keys.Home) ||
                 ReadOnly && (keyData == (Keys.Control | Keys.Left) || keyData == (Keys.Control | Keys.Shift | Keys.Left)))
             {
-                KeyEventPress(10);
+                KeyEventPress((int)EnumGetString.Ctrl_Home);
                 return true;
             }
             else if (keyData == (Keys.Control | Keys.End) || keyData == (Keys.Control | Keys.Shift | Keys.End) ||
                 ReadOnly && (keyData == (Keys.Control | Keys.Right) || keyData == (Keys.Control | Keys.Shift | Keys.Right)))
             {
-                KeyEventPress(11);
+                KeyEventPress((int)EnumGetString.Ctrl_End);
                 return true;
             }
             else if ((int)keyData == (int)Keys.Home + (int)Keys.Shift || keyData == Keys.Home)
             {
-                KeyEventPress(0);
+                KeyEventPress((int)EnumGetString.Home);
                 return true;
             }
             else if ((int)keyData == (int)Keys.End + (int)Keys.Shift || keyData == Keys.End)
             {
-                KeyEventPress(1);
+                KeyEventPress((int)EnumGetString.End);
                 return true;
             }
             else if ((int)keyData == (int)Keys.Left + (int)Keys.Shift || keyData == Keys.Left)
             {
-                KeyEventPress(2);
+                KeyEventPress((int)EnumGetString.Left);
                 return true;
             }
             else if ((int)keyData == (int)Keys.Right + (int)Keys.Shift || keyData == Keys.Right)
             {
-                KeyEventPress(3);
+                KeyEventPress((int)EnumGetString.Right);
                 return true;
             }
             else if ((int)keyData == (int)Keys.Up + (int)Keys.Shift || keyData == Keys.Up)
             {
-                KeyEventPress(4);
+                KeyEventPress((int)EnumGetString.Up);
                 return true;
             }
             else if ((int)keyData == (int)Keys.Down + (int)Keys.Shift || keyData == Keys.Down)
             {
-                KeyEventPress(5);
+                KeyEventPress((int)EnumGetString.Down);
                 return true;
             }
             else if ((int)keyData == (int)Keys.PageUp + (int)Keys.Shift || keyData == Keys.PageUp)
             {
-                KeyEventPress(8);
+                KeyEventPress((int)EnumGetString.PageUp);
                 return true;
             }
             else if ((int)keyData == (int)Keys.PageDown + (int)Keys.Shift || keyData == Keys.PageDown)
             {
-                KeyEventPress(9);
+                KeyEventPress((int)EnumGetString.PageDown);
                 return true;
             }
             else if ((int)keyData == (int)Keys.A + (int)Keys.Control)

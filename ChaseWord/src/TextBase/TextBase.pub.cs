@@ -85,7 +85,7 @@ public partial class TextBase : Control
                                 // Placeholder entries stand in for the restored characters until
                                 // the reformat below lays them out.
                                 Lst_CharInfo_Text.Insert(start,
-                                    new CharInfo(0, 0, -1, 7, 0, false, 0, 0, 0, 0, 0, -1,
+                                    new CharInfo(0, 0, -1, (int)Utils.CharType.ASCII字符, 0, false, 0, 0, 0, 0, 0, -1,
                                         false, 0, false));
                                 start++;
                             }
@@ -188,7 +188,7 @@ public partial class TextBase : Control
                         for (var j = 0; j < Lst_EditStack[sIdx].new_Str.Length; j++)
                         {
                             Lst_CharInfo_Text.Insert(start,
-                                new CharInfo(0, 0, -1, 7, 0, false, 0, 0, 0, 0, 0, -1, false,
+                                new CharInfo(0, 0, -1, (int)Utils.CharType.ASCII字符, 0, false, 0, 0, 0, 0, 0, -1, false,
                                     0, false));
                             start++;
                         }
@@ -496,13 +496,13 @@ public partial class TextBase : Control
             Scr_Start = 0;
             Scr_End = 0;
             Lst_CharInfo_Text.Clear();
-            Lst_CharInfo_Text.Add(new CharInfo(0, 0, 0, 7, 0, false, MarginLeft, MarginTop, 0, 0, 0,
+            Lst_CharInfo_Text.Add(new CharInfo(0, 0, 0, (int)Utils.CharType.ASCII字符, 0, false, MarginLeft, MarginTop, 0, 0, 0,
                 -1, false, 0, false));
         }
         else if (scr_CurrIdx >= Text.Length - 1 && Text[Text.Length - 1] != '\n')
         {
             Text.Append('\n');
-            Lst_CharInfo_Text.Add(new CharInfo(0, 0, 0, 7, 0, false, MarginLeft, MarginTop, 0, 0, 0,
+            Lst_CharInfo_Text.Add(new CharInfo(0, 0, 0, (int)Utils.CharType.ASCII字符, 0, false, MarginLeft, MarginTop, 0, 0, 0,
                 -1, false, 0, false));
             scr_CurrIdx = Text.Length - 1;
             // Appending the break is recorded as an insertion so undo can remove it.
@@ -742,7 +742,7 @@ public partial class TextBase : Control
             for (var i = 0; i < new_Str.Length; i++)
             {
                 Lst_CharInfo_Text.Insert(scr_CurrIdx,
-                    new CharInfo(0, 0, -1, 7, 0, false, 0, 0, 0, 0, 0, -1, false, 0,
+                    new CharInfo(0, 0, -1, (int)Utils.CharType.ASCII字符, 0, false, 0, 0, 0, 0, 0, -1, false, 0,
                         false));
                 scr_CurrIdx++;
             }
@@ -810,7 +810,7 @@ public partial class TextBase : Control
             Text.Insert(matchCollection[i].Index, new_Str);
             for (var j = matchCollection[i].Index; j < matchCollection[i].Index + new_Str.Length; j++)
                 Lst_CharInfo_Text.Insert(j,
-                    new CharInfo(0, 0, -1, 7, 0, false, 0, 0, 0, 0, 0, -1, false, 0,
+                    new CharInfo(0, 0, -1, (int)Utils.CharType.ASCII字符, 0, false, 0, 0, 0, 0, 0, -1, false, 0,
                         false));
         }
 
