@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using static ChaseWord.BaseFunc.Messagelnfo;
+using static ChaseWord.BaseFunc.MessageInfo;
 
 namespace ChaseWord
 {

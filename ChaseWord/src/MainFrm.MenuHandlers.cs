@@ -666,7 +666,7 @@ namespace ChaseWord
                             picForm.ShowDialog();
                             // Runs before the result is checked, so the tip setting is saved even
                             // when the dialog is cancelled.
-                            Refresh_Golbal_ShowTip(picForm);
+                            Refresh_Global_ShowTip(picForm);
                             if (picForm.DialogResult != DialogResult.Cancel)
                             {
                                 if (isNewPicture)
@@ -723,7 +723,7 @@ namespace ChaseWord
             }
         }
 
-        private void Refresh_Golbal_ShowTip(Load_Picture pic_Form)
+        private void Refresh_Global_ShowTip(Load_Picture pic_Form)
         {
             // The global setting is written only when the dialog turned the image tip off ("0");
             // turning it back on is not saved here.
@@ -794,7 +794,7 @@ namespace ChaseWord
                 isFocus = 1;
                 Text_Main.MyCaretHide();
                 Text_Memo.MyCaretHide();
-                TreeView_Shwo_MroeInfo();
+                TreeView_Show_MoreInfo();
                 return;
             }
             if (Fname.Length > 0)

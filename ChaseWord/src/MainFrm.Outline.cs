@@ -773,7 +773,7 @@ namespace ChaseWord
         /// 菜单如果处于显示状态，则把菜单的高度计算到距离顶部的距离中
         /// 最后获得当前选中节点的位置并设置鼠标光标
         /// </summary>
-        private void TreeView_Shwo_MroeInfo()
+        private void TreeView_Show_MoreInfo()
         {
             Size tmpSize = TextRenderer.MeasureText("字", Cw.TreeFont,
                 new Size(max, max), TextFormatFlags.NoPadding);

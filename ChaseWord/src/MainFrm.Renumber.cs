@@ -512,7 +512,7 @@ public partial class MainFrm : Form
                     }
 
                     //データを受け渡しする為　MainFrmのglobalImageTipへgetする
-                    Refresh_Golbal_ShowTip(frm);
+                    Refresh_Global_ShowTip(frm);
 
                     frm.Close();
                     image.Dispose();

@@ -37,7 +37,7 @@ public partial class MainFrm : Form
         // StartupPath has no trailing separator, so the file name is joined with "/".
         File.WriteAllText(Application.StartupPath + "/Global.ini", sb.ToString(), Encoding.UTF8);
         Tree_View.Refresh();
-        TreeView_Shwo_MroeInfo();
+        TreeView_Show_MoreInfo();
     }
     private void View_ShowVertMenu_Click(object sender, EventArgs e)
     {

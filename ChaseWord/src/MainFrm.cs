@@ -434,7 +434,7 @@ public partial class MainFrm : Form
                 Cw.ShowNode_Offset = 0;
                 Cw.ShowNode_Curr = 1;
                 Tree_View.Refresh();
-                TreeView_Shwo_MroeInfo();
+                TreeView_Show_MoreInfo();
             }
             // End and Ctrl+End behave alike. The offset is set so the last page of rows fills the
             // view. For example, with 40 visible rows and 15 per page the offset becomes 25.
@@ -457,7 +457,7 @@ public partial class MainFrm : Form
                 }
                 Cw.ShowNode_Curr = Cw.ShowNode_Max;
                 Tree_View.Refresh();
-                TreeView_Shwo_MroeInfo();
+                TreeView_Show_MoreInfo();
             }
             if (e.KeyCode == Keys.PageUp)
             {
@@ -490,7 +490,7 @@ public partial class MainFrm : Form
                     }
                 }
                 Tree_View.Refresh();
-                TreeView_Shwo_MroeInfo();
+                TreeView_Show_MoreInfo();
             }
             if (e.KeyCode == Keys.PageDown)
             {
@@ -536,7 +536,7 @@ public partial class MainFrm : Form
                     }
                 }
                 Tree_View.Refresh();
-                TreeView_Shwo_MroeInfo();
+                TreeView_Show_MoreInfo();
             }
             if (e.KeyCode == Keys.Up)
             {
@@ -558,7 +558,7 @@ public partial class MainFrm : Form
 
                 TreeView_ShowNode_Draw();
                 Tree_View.Refresh();
-                TreeView_Shwo_MroeInfo();
+                TreeView_Show_MoreInfo();
             }
             if (e.KeyCode == Keys.Down)
             {
@@ -618,7 +618,7 @@ public partial class MainFrm : Form
                     }
                 }
                 Tree_View.Refresh();
-                TreeView_Shwo_MroeInfo();
+                TreeView_Show_MoreInfo();
             }
             if (e.KeyCode == Keys.Space)
             {
@@ -690,7 +690,7 @@ public partial class MainFrm : Form
                     }
                     TreeView_Updata();
                     Tree_View.Refresh();
-                    TreeView_Shwo_MroeInfo();
+                    TreeView_Show_MoreInfo();
                 }
                 else
                 {
@@ -738,7 +738,7 @@ public partial class MainFrm : Form
                             }
                             TreeView_Updata();
                             Tree_View.Refresh();
-                            TreeView_Shwo_MroeInfo();
+                            TreeView_Show_MoreInfo();
                         }
                     }
                 }
@@ -772,7 +772,7 @@ public partial class MainFrm : Form
                     Cw.CurrNodeIndex++;
                     TreeView_Updata();
                     Tree_View.Refresh();
-                    TreeView_Shwo_MroeInfo();
+                    TreeView_Show_MoreInfo();
                 }
             }
             // TreeView_FindCurrNodeInText is passed "Key" here and "Mouse" on double-click, so it

@@ -191,7 +191,7 @@ namespace ChaseWord
         /// and pageNumber are advanced by reference.
         /// </summary>
         private void CreatePrintPage(float txtHeight, float lineSpace, float memoSplitHeight, ref float countHeight, ref float lineHeight,
-            ref float nextLiineHeight, ref float memoHeight, ref float picHeight, ref int i)
+            ref float nextLineHeight, ref float memoHeight, ref float picHeight, ref int i)
         {
 
             if (picList.Count > 0)
@@ -298,23 +298,23 @@ namespace ChaseWord
                 {
                     // GetNextLineHeight may remove a line break right after i, so it must run
                     // before the height checks that use its result.
-                    NextLIne_Tuple = GetNextLineHeight(txtHeight, i);
-                    nextLiineHeight = NextLIne_Tuple.Item2;
-                    CalcMemoHeight(memoSplitHeight, ref countHeight, ref lineHeight, nextLiineHeight, ref memoHeight, ref i);
-                    JudgePrnAllMemo(lineSpace, memoSplitHeight, ref countHeight, ref lineHeight, nextLiineHeight, ref memoHeight, ref i);
+                    NextLine_Tuple = GetNextLineHeight(txtHeight, i);
+                    nextLineHeight = NextLine_Tuple.Item2;
+                    CalcMemoHeight(memoSplitHeight, ref countHeight, ref lineHeight, nextLineHeight, ref memoHeight, ref i);
+                    JudgePrnAllMemo(lineSpace, memoSplitHeight, ref countHeight, ref lineHeight, nextLineHeight, ref memoHeight, ref i);
                 }
             }
             else
             {
-                NextLIne_Tuple = GetNextLineHeight(txtHeight, i);
-                nextLiineHeight = NextLIne_Tuple.Item2;
-                CalcMemoHeight(memoSplitHeight, ref countHeight, ref lineHeight, nextLiineHeight, ref memoHeight, ref i);
-                JudgePrnAllMemo(lineSpace, memoSplitHeight, ref countHeight, ref lineHeight, nextLiineHeight, ref memoHeight, ref i);
+                NextLine_Tuple = GetNextLineHeight(txtHeight, i);
+                nextLineHeight = NextLine_Tuple.Item2;
+                CalcMemoHeight(memoSplitHeight, ref countHeight, ref lineHeight, nextLineHeight, ref memoHeight, ref i);
+                JudgePrnAllMemo(lineSpace, memoSplitHeight, ref countHeight, ref lineHeight, nextLineHeight, ref memoHeight, ref i);
             }
         }
 
         //如果不去打印缓存中批注，就会出现两页中批注是连续的
-        private void JudgePrnAllMemo(float lineSpace, float memoSplitHeight, ref float countHeight, ref float lineHeight, float nextLiineHeight, ref float memoHeight, ref int i)
+        private void JudgePrnAllMemo(float lineSpace, float memoSplitHeight, ref float countHeight, ref float lineHeight, float nextLineHeight, ref float memoHeight, ref int i)
         {
             while (prnLessMemoStrs.Count > 0)
             {
@@ -328,7 +328,7 @@ namespace ChaseWord
                     }
                 }
                 //*比较
-                if (preMemoHeight >= prn_Height || (preMemoHeight + memoSplitHeight + nextLiineHeight + lineSpace) >= prn_Height)
+                if (preMemoHeight >= prn_Height || (preMemoHeight + memoSplitHeight + nextLineHeight + lineSpace) >= prn_Height)
                 {
                     int memoCountBefore = prnLessMemoStrs.Count;
                     int pageBefore = pageNumber;
@@ -338,7 +338,7 @@ namespace ChaseWord
                     // firstIsMemo makes CalcMemoHeight skip the separator, because the annotations
                     // start a fresh page. It is reset straight after so later pages get it again.
                     firstIsMemo = true;
-                    CalcMemoHeight(memoSplitHeight, ref countHeight, ref lineHeight, nextLiineHeight, ref memoHeight, ref i);
+                    CalcMemoHeight(memoSplitHeight, ref countHeight, ref lineHeight, nextLineHeight, ref memoHeight, ref i);
                     firstIsMemo = false;
                     if (prnLessMemoStrs.Count == memoCountBefore)
                     {
@@ -373,7 +373,7 @@ namespace ChaseWord
         /// as many waiting annotations as fit, then inserts a soft break and resets the page
         /// counters.
         /// </summary>
-        private void CalcMemoHeight(float memoSplitHeight, ref float countHeight, ref float lineHeight, float nextLiineHeight, ref float memoHeight, ref int i)
+        private void CalcMemoHeight(float memoSplitHeight, ref float countHeight, ref float lineHeight, float nextLineHeight, ref float memoHeight, ref int i)
         {
             Graphics g = this.CreateGraphics();
             float memoHeight2;          //批注最末尾可能存在的回车高度
@@ -386,14 +386,14 @@ namespace ChaseWord
             float HasEnterHei;
             // The allowance at the bottom uses the leading of whichever font is tallest on the
             // next line: body text when Item1 is true, annotation otherwise.
-            if (NextLIne_Tuple.Item1)
+            if (NextLine_Tuple.Item1)
             { HasEnterHei = txtHeight2; }
             else
             { HasEnterHei = memoHeight2; }
 
             // The page overflows when the used height, waiting annotations, separator, next line
             // and body leading exceed the page height plus that allowance.
-            if (countHeight + memoHeight + memoSplitHeight + nextLiineHeight + txtHeight2 > (prn_Height + HasEnterHei))
+            if (countHeight + memoHeight + memoSplitHeight + nextLineHeight + txtHeight2 > (prn_Height + HasEnterHei))
             {
                 float txtHeight1 = g.MeasureString("字", MainFrm.Cw.Prn_text_Fnt, max, sf).Height / scale;
                 float memoHeight1 = g.MeasureString("字", MainFrm.Cw.Prn_Memo_Fnt, max, sf).Height / scale;
@@ -467,7 +467,7 @@ namespace ChaseWord
                             lineHeight = 0;
                         }
                     }
-                    else if (countHeight + nextLiineHeight >= prn_Height)
+                    else if (countHeight + nextLineHeight >= prn_Height)
                     {
                         i += 1;
                         prnStrs.Insert(i, new MyString(softSplitPageFlag, pageNumber));

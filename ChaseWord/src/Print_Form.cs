@@ -84,7 +84,7 @@ public partial class Print_Form : Form
     private float memo_Offset;
     private float menu_Offset;
     private Tuple<string, float> Header_Tuple;
-    private Tuple<bool, float> NextLIne_Tuple;
+    private Tuple<bool, float> NextLine_Tuple;
     public bool firstShow;
     public Font UserBook_Fnt;
     private float prn_StarLeft = 1f;

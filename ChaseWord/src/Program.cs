@@ -43,7 +43,7 @@ internal static class Program
                     ExtendName = ".ncwd",
                     IconPath = Application.ExecutablePath
                 });
-                Staring_Func(args);
+                Starting_Func(args);
             }
             else
             {
@@ -76,15 +76,15 @@ internal static class Program
                     try { Process.Start(info); } catch { }
                     return;
                 }
-                Staring_Func(args);
+                Starting_Func(args);
 
-                // Reached after Staring_Func returns, meaning once the main form has closed.
+                // Reached after Starting_Func returns, meaning once the main form has closed.
                 Application.Exit();
             }
         }
         else
         {
-            Staring_Func(args);
+            Starting_Func(args);
         }
     }
 
@@ -92,7 +92,7 @@ internal static class Program
     /// Creates the working folders, reads and normalizes Global.ini, writes it back, and then opens
     /// the main form.
     /// </summary>
-    private static void Staring_Func(string[] args)
+    private static void Starting_Func(string[] args)
     {
         if (!Directory.Exists(Application.StartupPath)) Directory.CreateDirectory(Application.StartupPath);
 

@@ -333,7 +333,7 @@ public class ExportSettingsAndLanguageTests
                 closer.Start();
                 try
                 {
-                    typeof(MainFrm).Assembly.GetType("ChaseWord.Program").GetMethod("Staring_Func", Any).Invoke(null, new object[] { new string[0] });
+                    typeof(MainFrm).Assembly.GetType("ChaseWord.Program").GetMethod("Starting_Func", Any).Invoke(null, new object[] { new string[0] });
                     Assert.Equal("zh-Hant", Thread.CurrentThread.CurrentUICulture.Name);
                 }
                 finally

@@ -14,7 +14,7 @@ public class ResourceTests
         Assert.Equal("ChaseWord_00070", _ja.ChaseWord_00070);
         Assert.Equal("TreeView_Click", Lang.TreeView_Click);
         Assert.Equal("Front", G_Str.Front);
-        Assert.Equal(_.ChaseWord_00007, BaseFunc.Messagelnfo.MessageId00007);
+        Assert.Equal(_.ChaseWord_00007, BaseFunc.MessageInfo.MessageId00007);
 
         var before = CultureInfo.CurrentUICulture;
         try

@@ -55,7 +55,7 @@ public class CharInfo
 }
 
 /// <summary>
-/// Snapshot of the visible characters' appearance, taken by Line_SaveShwoInfo and compared in
+/// Snapshot of the visible characters' appearance, taken by Line_SaveShowInfo and compared in
 /// Line_Updata_Calc to find which lines changed.
 /// </summary>
 public struct CharInfo_Src

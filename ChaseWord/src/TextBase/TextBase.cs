@@ -791,7 +791,7 @@ namespace ChaseWord.TextBase
                 }
                 // Runs only after text has been painted; with empty text or no lines nothing is
                 // drawn or saved.
-                Line_SaveShwoInfo();
+                Line_SaveShowInfo();
             }
         }
 

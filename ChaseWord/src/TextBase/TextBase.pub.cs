@@ -468,7 +468,7 @@ public partial class TextBase : Control
     /// <summary>
     ///     保存当前屏幕信息
     /// </summary>
-    private void Line_SaveShwoInfo()
+    private void Line_SaveShowInfo()
     {
         // The saved list holds the same LineInfo objects, so a later change to a line's str shows
         // in both lists.

@@ -419,7 +419,7 @@ namespace ChaseWord.TextRich
         /// <summary>
         /// 保存当前屏幕信息，供下次行更新比较
         /// </summary>
-        private void Line_SaveShwoInfo()
+        private void Line_SaveShowInfo()
         {
             this.Lst_LineInfo_Back.Clear();
             this.Lst_LineInfo_Back.AddRange(this.Lst_LineInfo);

@@ -1004,7 +1004,7 @@ namespace ChaseWord.TextRich
 
                 // Called after the loop, so it sees the final state of the pass even when the loop
                 // ended early at the bottom limit.
-                this.Line_SaveShwoInfo();
+                this.Line_SaveShowInfo();
             }
         }
         #endregion

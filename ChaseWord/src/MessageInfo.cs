@@ -3,7 +3,7 @@ namespace ChaseWord.BaseFunc
     /// <summary>
     ///   Message texts by id: MessageIdNNNNN is the string ChaseWord_NNNNN of the class <c>_</c>.
     /// </summary>
-    internal static class Messagelnfo
+    internal static class MessageInfo
     {
         internal static string MessageId00006 => global::ChaseWord._.ChaseWord_00006;
         internal static string MessageId00007 => global::ChaseWord._.ChaseWord_00007;
