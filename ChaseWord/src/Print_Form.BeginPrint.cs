@@ -478,28 +478,20 @@ namespace ChaseWord
                                     }
                                 }
                             }
-                            // A deferred trailing page marker is emitted here, after the notes, so
-                            // the notes stay on the page of their section.
-                            if (softTail & hasSoftInfo)
-                            {
-                                lines.Add(softSplitPageFlag);
-                            }
-                            else if (hasHardInfo & hasSoftInfo)
-                            {
-                                lines.Add(hardSplitPageFlag);
-                            }
-                            if (cb_ClearLine.Checked)
-                            {
-                                lines.Add(spaceLineFlag);
-                            }
                         }
-                        else if (softTail & hasSoftInfo)
+                        // A deferred trailing page marker is emitted here, after the section's
+                        // notes if it has any, so the notes stay on the page of their section.
+                        if (softTail & hasSoftInfo)
                         {
                             lines.Add(softSplitPageFlag);
                         }
                         else if (hasHardInfo & hasSoftInfo)
                         {
                             lines.Add(hardSplitPageFlag);
+                        }
+                        if (matches.Count > 0 && cb_ClearLine.Checked)
+                        {
+                            lines.Add(spaceLineFlag);
                         }
 
                         // The flags are per section and are reset before the next heading.
