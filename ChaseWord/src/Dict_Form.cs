@@ -154,7 +154,7 @@ namespace ChaseWord
                         {
                             m.Result = (System.IntPtr)HTBOTTOM;
                         }
-                        break;
+                        return;
                     }
             }
             base.WndProc(ref m);

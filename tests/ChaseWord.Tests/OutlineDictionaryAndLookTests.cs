@@ -105,6 +105,7 @@ public class OutlineDictionaryAndLookTests
         File.WriteAllText(Path.Combine(dictDir, "乙.txt"), "玄 深奥\r\n", Encoding.UTF8);
         var opened = new List<string>();
         string chosen = null;
+        int edgeHit = 0;
         try
         {
             WithDocument((f, doc) =>
@@ -130,6 +131,11 @@ public class OutlineDictionaryAndLookTests
                     opened.Add(d.cmb_Dict.SelectedIndex + ":" + d.cmb_Dict.SelectedItem);
                     if (chosen == null)
                     {
+                        // The borderless window is sized from its edges: the left edge answers the hit test as such.
+                        var edge = d.PointToScreen(new Point(2, d.ClientSize.Height / 2));
+                        var hitTest = new object[] { Message.Create(d.Handle, 0x84, IntPtr.Zero, (IntPtr)((edge.Y << 16) | edge.X)) };
+                        typeof(Dict_Form).GetMethod("WndProc", Any).Invoke(d, hitTest);
+                        edgeHit = (int)((Message)hitTest[0]).Result;
                         d.cmb_Dict.SelectedIndex = 1;
                         chosen = d.cmb_Dict.SelectedItem.ToString();
                     }
@@ -143,6 +149,7 @@ public class OutlineDictionaryAndLookTests
         }
         string other = chosen == "甲" ? "乙" : "甲";
         Assert.Equal(new[] { "0:" + other, "1:" + chosen, "0:" + other }, opened);
+        Assert.Equal(10 /* HTLEFT */, edgeHit);
     }
 
     /// <summary>A key pressed in the main text with Alt held (Mono's own record of the keyboard says Alt is down).</summary>
