@@ -3509,11 +3509,11 @@ namespace ChaseWord
                                                     && (char.IsLowSurrogate(myStr2[myStr2.Length - 1]))))
                                                     {
 
-                                                        myStr = myStr2.Substring(myStr2.Length - 2);
+                                                        str = myStr2.Substring(myStr2.Length - 2);
                                                     }
                                                     else
                                                     {
-                                                        myStr = myStr2.Substring(myStr2.Length - 1);
+                                                        str = myStr2.Substring(myStr2.Length - 1);
                                                     }
                                                 }
                                                 MenuSplitLine(ref myStr2, ref printinfo, ref jjh, j);
@@ -3675,11 +3675,11 @@ namespace ChaseWord
                                                 if ((myStr2.Length > 1) && (char.IsHighSurrogate(myStr2[myStr2.Length - 2])
                                                 && (char.IsLowSurrogate(myStr2[myStr2.Length - 1]))))
                                                 {
-                                                    myStr = myStr2.Substring(myStr2.Length - 2);
+                                                    str = myStr2.Substring(myStr2.Length - 2);
                                                 }
                                                 else
                                                 {
-                                                    myStr = myStr2.Substring(myStr2.Length - 1);
+                                                    str = myStr2.Substring(myStr2.Length - 1);
                                                 }
                                                 printinfo = true;//若加入则必须换行
 

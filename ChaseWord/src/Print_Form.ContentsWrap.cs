@@ -381,7 +381,7 @@ public partial class Print_Form
                             }
                             else
                             {
-                                matches = Regex.Matches(info.Remove(info.Length - str.Length), @"");
+                                matches = Regex.Matches(info.Remove(info.Length - str.Length), @"[^\x00-\xff]$");
                                 if (matches.Count > 0)       //若終止字後有雙字元文字(中、日、韓等)，需再截斷
                                 {
                                     addLen = 1;
@@ -398,7 +398,7 @@ public partial class Print_Form
                                         {
                                             checkWordLen_2 = info.Substring(c, 1);
                                         }
-                                        if (Regex.IsMatch(checkWordLen_2, @"?"))    //查並單雙字串位數(雙的算兩位計算)
+                                        if (Regex.IsMatch(checkWordLen_2, @"[^\x00-\xff]"))    //查並單雙字串位數(雙的算兩位計算)
                                         {
                                             ++addLen;
                                         }
