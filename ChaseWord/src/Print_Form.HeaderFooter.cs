@@ -301,13 +301,13 @@ namespace ChaseWord
             }
 
 
-            if (reStr != str)//  如果刪減了原來的字串
+            if (new StringInfo(reStr).LengthInTextElements < stringInfo.LengthInTextElements)//  如果刪減了原來的字串（空白已換成空格，故比較文字元素個數）
             {
                 stringInfo = new StringInfo(reStr);
                 reStr = "";
                 //  計算符號是 兩個點還是一個點
                 //  新建正規表示式檢查最後2個字符是否是連著的兩個符號
-                if (Regex.IsMatch(stringInfo.SubstringByTextElements(stringInfo.LengthInTextElements - 2, 2), "^.*((…)|(,)|(。)|(，)|(、)|(；)|(：)|(？)|(！)|(“)|(”)|(‘)|(’)|(（)|(）)|(《)|(》)|(【)|(】)|(—)|(…)|(·)|(〈)|(〉)|(﹔)|(﹕)|(﹖)|(﹗)|(‘)|(’)|(“)|(”)|(〝)|(〞)|(‧))$", RegexOptions.None))
+                if (stringInfo.LengthInTextElements >= 2 && Regex.IsMatch(stringInfo.SubstringByTextElements(stringInfo.LengthInTextElements - 2, 2), "^.*((…)|(,)|(。)|(，)|(、)|(；)|(：)|(？)|(！)|(“)|(”)|(‘)|(’)|(（)|(）)|(《)|(》)|(【)|(】)|(—)|(…)|(·)|(〈)|(〉)|(﹔)|(﹕)|(﹖)|(﹗)|(‘)|(’)|(“)|(”)|(〝)|(〞)|(‧))$", RegexOptions.None))
                 {
                     reWidth = e.Graphics.MeasureString("……", font, max, sf).Width;
 
