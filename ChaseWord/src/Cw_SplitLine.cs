@@ -82,7 +82,7 @@ namespace ChaseWord
                         }                   
                         break;
                     }
-                    else
+                    else if (matches1[a1].Index == 0 && matches1[a1].Length > info.Length)//从头就跨过切点
                     {
                         info = "";
                         break;
@@ -683,6 +683,11 @@ namespace ChaseWord
 
                        
                         //***************截取字符串*******************************
+                        if (mesuText == "" && Text_Width == show_Width)//行首也放不下一个字：至少放下这个字
+                        {
+                            mesuText = mayNext;
+                            mayNext = "";
+                        }
                         if (mesuText.Length > 0)
                         {
                             if (newList.Count == 0 || newList[newList.Count - 1].str == "\n")
