@@ -113,6 +113,23 @@ public class PrintTests
         Assert.Contains(pages[1], l => l.EndsWith("The note."));
         Assert.Equal("2", count);
 
+        // A run that follows a note marker on its line and holds a dotted word stays on that line.
+        (pages, count) = PreviewPages("#0Book title\n\n中文的段落〔注1〕然后是U.S.的中文字还有更多的中文字一直写到行尾以后还有很多很多的中文字继续写下去。\n");
+        Assert.StartsWith("中文的段落〔注1〕然后是", pages[0][1]);
+
+        // The header title: a tab or full-width space in a title that fits keeps it whole, and a room
+        // narrower than two characters gets the ellipsis alone.
+        using (var bmp = new Bitmap(10, 10))
+        using (var g = Graphics.FromImage(bmp))
+        using (var form = new Print_Form())
+        {
+            var e = new PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, new PageSettings());
+            var fit = typeof(Print_Form).GetMethod("CalcHeaderCharOfNUmber", BindingFlags.Instance | BindingFlags.NonPublic);
+            string Fit(string title, float width) => ((Tuple<string, float>)fit.Invoke(form, new object[] { e, MainFrm.Cw.Prn_PageNumber_Font, title, 5f, width })).Item1;
+            Assert.Equal("One Two Three", Fit("One\tTwo\u3000Three", 1000));
+            Assert.Equal("…", Fit("One Two", 12));
+        }
+
         // Notes in the text: a page break line that ends a section without notes still breaks the page.
         (pages, count) = PreviewPages("#1One\nFirst part.\nP\n#1Two\nSecond part.\n", notes: "rb_MemoInText");
         Assert.Equal(new[] { "One", "First part." }, pages[0]);
@@ -149,6 +166,11 @@ public class PrintTests
         Assert.Matches("91Chapter one\\.1-.*91Chapter two\\.1-", pages[1][0]);
         Assert.Equal("Chapter one", pages[2][0]);
         Assert.Equal("4", count);
+
+        // A contents line cut inside an ellipsis: the character before it goes down with the ellipsis.
+        const string heading = "第一章的标题文字很长很长还有更多的文字继续写下去";
+        (pages, count) = PreviewPages("#0Book title\n#1" + heading + "……" + heading + "\nText.\n", true);
+        Assert.Contains("91" + heading.TrimEnd('去') + "91去……" + heading, pages[1][0]);
 
         // The mouse wheel in the view turns one page, as the page box shows.
         var pageShown = new List<(decimal, int)>();
