@@ -121,6 +121,12 @@ public class TextRichTests : IDisposable
         ed.Press(Keys.Control | Keys.Home);
         ed.Paste();
         Assert.Equal("x\ny    zbetaalpha \n", Content);
+
+        // A lone carriage return pasted after a summary line's level mark.
+        Clipboard.SetText("sum_1\r");
+        ed.Press(Keys.Control | Keys.End);
+        ed.Paste();
+        Assert.Equal("x\ny    zbetaalpha sum_1\r\n", Content);
     }
 
     [Fact]

@@ -592,10 +592,10 @@ namespace ChaseWord.TextRich
                 }
             }
             //处理段落情况 优先级最高
-            matches = Regex.Matches(str, @"^.*_[1-5]\r*$", RegexOptions.Multiline);
+            matches = Regex.Matches(str, @"^.*_([1-5])\r*$", RegexOptions.Multiline);
             for (int i = 0; i < matches.Count; i++)
             {
-                sbyte flg = Convert.ToSByte(matches[i].ToString().Substring(matches[i].ToString().Length - 1, 1));
+                sbyte flg = Convert.ToSByte(matches[i].Groups[1].Value);
                 switch (flg)
                 {
                     case 1:

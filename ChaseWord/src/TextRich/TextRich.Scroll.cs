@@ -117,7 +117,7 @@ namespace ChaseWord.TextRich
             }
             else
             {
-                if (this.Scr_Start == 0)
+                if (this.Scr_Start == 0 && this.Lst_CharInfo_Text.Count > 0)
                 {
                     while (this.Lst_CharInfo_Text[this.scr_CurrIdx].hide && (this.scr_CurrIdx + 1) < Text.Length)
                     {
