@@ -99,7 +99,10 @@ public class TextBaseTests
                 Assert.Equal(4, box.Scr_CurrIdx);
                 SendKeys.Send("^{HOME}");
             },
-            box => Assert.Equal(0, box.Scr_CurrIdx));
+            box => Assert.Equal(0, box.Scr_CurrIdx),
+            // A word too long for the line right after opening brackets at the start of the text wraps.
+            box => { box.Text = new System.Text.StringBuilder("((" + new string('a', 200)); box.CreateText(); },
+            box => Assert.Equal("((" + new string('a', 200) + "\n", Text(box)));
     }
 
     [Fact]

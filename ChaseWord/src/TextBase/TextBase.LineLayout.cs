@@ -594,7 +594,7 @@ namespace ChaseWord
                                 continue;
                             }
 
-                            for (; this.Lst_CharInfo_Text[num_Rm].idx_Model == 1; num_Rm--)
+                            for (; this.Lst_CharInfo_Text[num_Rm].idx_Model == 1 && num_Rm > idx_Start; num_Rm--)
                             {
 
                             }
