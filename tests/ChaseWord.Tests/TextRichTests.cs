@@ -88,6 +88,10 @@ public class TextRichTests : IDisposable
         ed.Type(">");
         Assert.Equal(">first line\nsecond line\nthi\n", Content);
         Assert.True(ed.TextChange);
+
+        // A word too long for the row right after opening brackets at the start of the text wraps.
+        Load("((" + new string('a', 200));
+        Assert.Equal("((" + new string('a', 200) + "\n", Content);
     }
 
     [Fact]

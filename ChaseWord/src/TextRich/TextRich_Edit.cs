@@ -624,7 +624,7 @@ namespace ChaseWord.TextRich {
                     if (Lst_CharInfo_Text[l].idx_Model == -1 && Lst_CharInfo_Text[l].byteInfo != 2) {
                         continue;
                     }
-                    while (Lst_CharInfo_Text[l].idx_Model == 1) {
+                    while (Lst_CharInfo_Text[l].idx_Model == 1 && l > idx_Start) {
                         l--;
                     }
                     if (idx_Start < l) {
