@@ -1195,7 +1195,7 @@ namespace ChaseWord.TextBase
             }
             else
             {
-                if (Scr_Start == 0)
+                if (Scr_Start == 0 && Lst_CharInfo_Text.Count > 0)
                 {
                     //已经切上顶了。
                     while (Lst_CharInfo_Text[scr_CurrIdx].hide == true && scr_CurrIdx + 1 < Text.Length)
