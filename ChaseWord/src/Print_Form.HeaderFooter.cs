@@ -301,9 +301,10 @@ namespace ChaseWord
             }
 
 
-            if (new StringInfo(reStr).LengthInTextElements < stringInfo.LengthInTextElements)//  如果刪減了原來的字串（空白已換成空格，故比較文字元素個數）
+            StringInfo fitInfo = new StringInfo(reStr);
+            if (fitInfo.LengthInTextElements < stringInfo.LengthInTextElements)//  如果刪減了原來的字串（空白已換成空格，故比較文字元素個數）
             {
-                stringInfo = new StringInfo(reStr);
+                stringInfo = fitInfo;
                 reStr = "";
                 //  計算符號是 兩個點還是一個點
                 //  新建正規表示式檢查最後2個字符是否是連著的兩個符號
